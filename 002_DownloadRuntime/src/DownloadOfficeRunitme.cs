@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Net;
 using System.IO;
+using System.Configuration;
 
 namespace DownloadRuntime
 {
@@ -28,13 +29,15 @@ namespace DownloadRuntime
             this.Top = screenHeight - this.Height / 2;
             this.Left = screenWidth - this.Width / 2;
             
+            // The address comes from App.config (RuntimeUrl); the fixed address is its default.
+            string url = ConfigurationManager.AppSettings["RuntimeUrl"] ?? "https://download.microsoft.com/download/7/A/F/7AFA5695-2B52-44AA-9A2D-FC431C231EDC/vstor_redist.exe";
             try
             {
                 if (!Directory.Exists(@"C:/sqlcelruntime/"))
                 {
                     Directory.CreateDirectory(@"C:/sqlcelruntime/");
                 }
-                DownloadFile("https://download.microsoft.com/download/7/A/F/7AFA5695-2B52-44AA-9A2D-FC431C231EDC/vstor_redist.exe", @"C:/sqlcelruntime/runtime.exe", downloadprogress, downloadlabel);
+                DownloadFile(url, @"C:/sqlcelruntime/runtime.exe", downloadprogress, downloadlabel);
             }
             catch (Exception)
             {
@@ -42,7 +45,7 @@ namespace DownloadRuntime
                 {
                     Directory.CreateDirectory(@"D:/sqlcelruntime/");
                 }
-                DownloadFile("https://download.microsoft.com/download/7/A/F/7AFA5695-2B52-44AA-9A2D-FC431C231EDC/vstor_redist.exe", @"D:/sqlcelruntime/runtime.exe", downloadprogress, downloadlabel);
+                DownloadFile(url, @"D:/sqlcelruntime/runtime.exe", downloadprogress, downloadlabel);
                 
             }
            

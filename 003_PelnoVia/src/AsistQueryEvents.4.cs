@@ -1,4 +1,3 @@
-using C0.Uti;
 using Microsoft.Office.Interop.Excel;
 using WorksheetFunction = Microsoft.Office.Interop.Excel.WorksheetFunction;
 

@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System.Net.Http;
 using System.Windows.Forms;
-using static PelnoVia.DBMethods;
 using HtmlAgilityPack;
 using System.Data.SqlClient;
 

@@ -1,10 +1,9 @@
 using System;
-using PblcCls;
 using Microsoft.Office.Interop.Excel;
 
 namespace PelnoVia
 {
-    class AsistQueryEvents
+    partial class AsistQueryEvents
     {
         /// <summary>
         /// Runs for every change on the helper sheet. It acts only when exactly one cell is

@@ -1,6 +1,5 @@
 using ADODB;
 using MySql.Data.MySqlClient;
-using Oracle.DataAccess.Client;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -5,10 +5,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 using System.Data;
 using MySql.Data.MySqlClient;
 using Oracle.ManagedDataAccess.Client;
-using PelnoVia.MysqlCon;
 using PelnoVia.Properties;
-using PelnoVia.SqlHelper;
-using PelnoVia.SQLServerCon;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 

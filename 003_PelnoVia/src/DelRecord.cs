@@ -10,8 +10,6 @@ using MySql.Data.MySqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Data.SqlClient;
-using Oracle.DataAccess.Client;
-
 namespace PelnoVia
 {
     public partial class DelRecord : Form

@@ -1,7 +1,6 @@
 namespace PelnoVia
 {
     using HtmlAgilityPack;
-    using ICSharpCode.SharpZipLib.Zip;
     using Microsoft.CSharp.RuntimeBinder;
     using MySql.Data.MySqlClient;
     using Newtonsoft.Json;
@@ -15,7 +14,6 @@ namespace PelnoVia
     using System.Runtime.CompilerServices;
     using System.Security.AccessControl;
     using System.Text;
-    using System.Web.UI.WebControls;
     using System.Windows.Forms;
     using Microsoft.Office.Interop.Excel;
     using Microsoft.VisualStudio.Tools.Applications.Runtime;

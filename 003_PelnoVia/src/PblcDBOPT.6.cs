@@ -7,7 +7,6 @@ using ADODB;
 using System.Text.RegularExpressions;
 using System.Net.NetworkInformation;
 using Newtonsoft.Json.Linq;
-using ICSharpCode.SharpZipLib.Zip;
 using Excel2= Microsoft.Office.Interop.Excel;
 using System.Runtime.Remoting.Contexts;
 using System.Data.SqlClient;
@@ -24,7 +23,6 @@ using System.Runtime.Remoting.Proxies;
 using System.Drawing.Drawing2D;
 using Newtonsoft.Json;
 using System.Web;
-using AxWMPLib;
 using Excel3 = Microsoft.Office.Interop.Excel;
 namespace PelnoVia
 {

@@ -13,9 +13,6 @@ namespace PelnoVia
 {
     partial class PblcDBOPT
     {
-        private static Excel.Application app;
-        private static Pblc pb;    //声明一个公共函数类
-        private static ReadData rd; //声明一个读取excel类
 
         /// <summary>
         /// 起始行

@@ -7,10 +7,6 @@ using Newtonsoft.Json.Linq;
 using Oracle.ManagedDataAccess.Client;
 using ADODB;
 using Excel = global::Microsoft.Office.Interop.Excel;
-
-using MySqlX.XDevAPI.Relational;
-
-
 namespace PelnoVia
 {
     internal partial class PblcDBOPT

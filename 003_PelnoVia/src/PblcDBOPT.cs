@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using MySql.Data.MySqlClient;
-using Oracle.DataAccess.Client;
 using Microsoft.Office.Interop.Excel;
 using ADODB;
 

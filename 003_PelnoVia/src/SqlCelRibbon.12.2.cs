@@ -5,8 +5,6 @@ using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Tools.Ribbon;
 using System.Windows.Forms;
 using Microsoft.Scripting.Hosting;
-using LittleSql;
-
 namespace PelnoVia
 {
     public partial class SqlCelRibbon

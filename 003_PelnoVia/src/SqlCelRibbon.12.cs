@@ -110,10 +110,10 @@ namespace PelnoVia
                 return;
             }
 
-            Form fi = Application.OpenForms["DBConnOracle"];
+            Form fi = Application.OpenForms["DBConnOracle3"];
             if (fi != null)
                 fi.Close();
-            new DBConnOracle().Show();
+            new DBConnOracle3().Show();
         }
 
 

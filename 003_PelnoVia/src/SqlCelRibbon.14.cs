@@ -6,7 +6,6 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Tools.Ribbon;
 using Newtonsoft.Json.Linq;
-using ICSharpCode.SharpZipLib.Zip;
 using System.Data;
 using MySql.Data.MySqlClient;
 using Oracle.ManagedDataAccess.Client;

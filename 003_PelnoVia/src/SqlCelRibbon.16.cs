@@ -17,12 +17,6 @@ namespace PelnoVia
 {
     public partial class SqlCelRibbon : RibbonBase
     {
-        public SqlCelRibbon()
-            : base(Globals.Factory.GetRibbonFactory())
-        {
-            InitializeComponent();
-        }
-
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)

@@ -2,6 +2,8 @@ namespace PelnoVia
 {
     public partial class SqlCelRibbon : Microsoft.Office.Tools.Ribbon.RibbonBase
     {
+        private System.ComponentModel.IContainer components = null;
+
         /// <summary>
         /// 设计器所需的构造函数。
         /// </summary>

@@ -15,7 +15,6 @@ using System.Management;
 using System.Net.Http;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
-using ICSharpCode.SharpZipLib.Zip;
 namespace PelnoVia
 {
     public partial class SqlCelRibbon

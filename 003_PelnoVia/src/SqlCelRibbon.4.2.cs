@@ -8,9 +8,6 @@ using Microsoft.Office.Tools.Ribbon;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using Excel = Microsoft.Office.Interop.Excel;
-
-using LittleSql;
-
 namespace PelnoVia
 {
     public partial class SqlCelRibbon

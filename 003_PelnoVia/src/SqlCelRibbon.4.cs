@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PelnoVia.Properties;
 using Microsoft.Office.Interop.Excel;
-using WMPLib;
 using Oracle.ManagedDataAccess.Client;
 using Oracle.ManagedDataAccess.Types;
 using System.Security.Cryptography;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using Microsoft.Office.Tools;
-using Microsoft.Office.Interop;
 using Microsoft.Office.Interop.Excel;
 using System.Data;
 using System.Windows.Forms;

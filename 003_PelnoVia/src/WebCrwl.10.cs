@@ -9,7 +9,6 @@ using System.Text.RegularExpressions;
 using HtmlAgilityPack;
 using System.Linq;
 using System.Text;
-using ICSharpCode.SharpZipLib.Zip;
 using MySql.Data.MySqlClient;
 using System.Security.Cryptography;
 using System.Web;

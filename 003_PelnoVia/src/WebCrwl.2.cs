@@ -15,8 +15,6 @@ namespace PelnoVia
     //url内容获取器
     public partial class WebCrwl : UserControl
     {
-        Excel.Application app;
-        PelnoVia.Pblc pb = new Pblc();
         //delete
         private void DelNode(Microsoft.Office.Core.CommandBarButton Ctrl, ref bool CancelDefault)
         {

@@ -5,8 +5,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Microsoft.Office.Interop.Excel;
 using System.ComponentModel.Design;
-using ICSharpCode.SharpZipLib.GZip;
-using ICSharpCode.SharpZipLib.Tar;
 using ADODB;
 using MySql.Data.MySqlClient;
 
@@ -15,7 +13,6 @@ namespace PelnoVia
 {
     public partial class WebCrwl : UserControl
     {
-        Microsoft.Office.Interop.Excel.Application app;
 
         /// <summary>
         /// Hides the first custom task pane only while the active sheet's name contains "WebCrawl";

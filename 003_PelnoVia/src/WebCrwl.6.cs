@@ -7,18 +7,12 @@ using Newtonsoft.Json;
 using HtmlAgilityPack;
 using VBIDE= Microsoft.Vbe.Interop;
 using Microsoft.Office.Core;
-using AxWMPLib;
 using System.Security.Policy;
-using IPTool;
-using System.Web.UI.WebControls;
 using Microsoft.Win32;
-using static PelnoVia.Make;
-
 namespace PelnoVia
 {
     public partial class WebCrwl : UserControl
     {
-        private Microsoft.Office.Interop.Excel.Application app;
 		bool PrepareTest()
         {
             Workbook currentWorkbook = app.ActiveWorkbook;

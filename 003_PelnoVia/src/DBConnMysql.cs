@@ -1,0 +1,459 @@
+namespace PelnoVia
+{
+    /// <summary>
+    /// Dialog that edits saved Mysql connections, tests one, and stores it as the active data
+    /// source. Same layout and save steps as DBConnOracle3; the string is the one
+    /// DefConnection.DefMysqlConn builds.
+    /// </summary>
+    public class DBConnMysql : System.Windows.Forms.Form
+    {
+        private System.ComponentModel.IContainer components;
+        private System.Windows.Forms.Label ConnState;
+        private System.Windows.Forms.Label label6;
+        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.ListBox ConnNames;
+        private System.Windows.Forms.ComboBox Charset;
+        private System.Windows.Forms.Label label8;
+        private System.Windows.Forms.TextBox AConnName;
+        private System.Windows.Forms.Label label7;
+        private System.Windows.Forms.TextBox PWD;
+        private System.Windows.Forms.TextBox UID;
+        private System.Windows.Forms.Label label4;
+        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.TextBox Server;
+        private System.Windows.Forms.TextBox Port;
+        private System.Windows.Forms.Label label5;
+        private System.Windows.Forms.TextBox DataBase;
+        private System.Windows.Forms.Label label9;
+        private System.Windows.Forms.Button ExitMe;
+        private System.Windows.Forms.Button Confirm;
+        private System.Windows.Forms.Button TestConnection;
+
+        private System.Collections.Generic.Dictionary<string, string> d = new System.Collections.Generic.Dictionary<string, string>();
+        private Pblc pb = new Pblc();
+
+        public DBConnMysql()
+        {
+            this.InitializeComponent();
+        }
+
+        /// <summary>
+        /// Reads one key of a stored string such as "Server=h;Port=3306;Database=db;Uid=u;Pwd=p;Charset=utf8".
+        /// Keys are matched without regard to case; the first key found wins, "" when none is.
+        /// </summary>
+        private static string ConnValue(string ConnStr, params string[] keys)
+        {
+            System.Data.Common.DbConnectionStringBuilder builder = new System.Data.Common.DbConnectionStringBuilder();
+            try
+            {
+                builder.ConnectionString = ConnStr;
+            }
+            catch (System.ArgumentException)
+            {
+                return "";
+            }
+            foreach (string key in keys)
+            {
+                object value;
+                if (builder.TryGetValue(key, out value))
+                    return System.Convert.ToString(value);
+            }
+            return "";
+        }
+
+        private void DBConnMysql_Load(
+          object sender,
+          System.EventArgs e
+        )
+        {
+            this.Port.Text = "3306";
+            this.Charset.Items.AddRange(new object[] { "utf8", "utf8mb4", "gbk", "latin1" });
+            string appsetting = ConfigMethod.GetAppsetting("MysqlConnName");
+            string appsetting2 = ConfigMethod.GetAppsetting("MysqlConnStr");
+            // The active connection is entered first. A section element with the same name
+            // replaces its string.
+            if (appsetting.Length > 0)
+                this.d[appsetting] = appsetting2;
+            foreach (DBConnElement element in ConfigMethod.GetSection("Mysql").ElementCollection)
+                this.d[element.ConnName] = element.ConnStr;
+            if (this.d.Count > 0)
+            {
+                System.Windows.Forms.ListBox.ObjectCollection items1 = this.ConnNames.Items;
+                object[] items2 = System.Linq.Enumerable.ToArray<string>((System.Collections.Generic.IEnumerable<string>)this.d.Keys);
+                items1.AddRange(items2);
+                // SetSelected raises SelectedIndexChanged, which fills the fields from the first
+                // entry, overwriting the default port.
+                this.ConnNames.SetSelected(0, true);
+            }
+            if (this.Charset.Text.Trim().Length == 0)
+                this.Charset.Text = "utf8";
+            // Centres the dialog on the screen's working area.
+            int num1 = System.Windows.Forms.SystemInformation.WorkingArea.Width / 2;
+            int num2 = System.Windows.Forms.SystemInformation.WorkingArea.Height / 2;
+            this.Top = num2 - this.Height / 2;
+            this.Left = num1 - this.Width / 2;
+        }
+
+        private void ConnNames_SelectedIndexChanged(
+          object sender,
+          System.EventArgs e
+        )
+        {
+            if (this.ConnNames.SelectedItem == null)
+                return;
+            string key = this.ConnNames.SelectedItem.ToString();
+            string ConnStr = this.d[key];
+            // An entry with an empty string leaves the fields showing whatever they held before.
+            if (ConnStr.Length == 0)
+                return;
+            this.AConnName.Text = key;
+            this.Server.Text = ConnValue(ConnStr, "Server", "Data Source");
+            string port = ConnValue(ConnStr, "Port");
+            this.Port.Text = port.Length > 0 ? port : "3306";
+            this.UID.Text = ConnValue(ConnStr, "Uid", "User ID");
+            this.PWD.Text = ConnValue(ConnStr, "Pwd", "Password");
+            this.DataBase.Text = ConnValue(ConnStr, "Database", "Initial Catalog");
+            string charset = ConnValue(ConnStr, "Charset");
+            if (charset.Length > 0)
+                this.Charset.Text = charset;
+        }
+
+        private void TestConnection_Click(
+          object sender,
+          System.EventArgs e
+        )
+        {
+            this.TestConnect();
+        }
+
+        /// <summary>
+        /// Returns true only when the name passes IsRegularWords and TestConnMysql succeeds. The
+        /// status label shows the result.
+        /// </summary>
+        private bool TestConnect()
+        {
+            this.ConnState.Text = "  ...  ";
+            if (!this.pb.IsRegularWords(this.AConnName.Text))
+            {
+                int num = (int)System.Windows.Forms.MessageBox.Show("连接名请填写数字字母或下划线", "填写连接名", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+                return false;
+            }
+            // DoEvents lets the "..." status repaint before the test call blocks the UI thread.
+            System.Windows.Forms.Application.DoEvents();
+            System.Threading.Thread.Sleep(200);
+            TestConnect testConnect = new TestConnect();
+            if (testConnect.TestConnMysql(this.Server.Text.Trim(), this.Port.Text.Trim(), this.DataBase.Text.Trim(), this.UID.Text.Trim(), this.PWD.Text.Trim(), this.Charset.Text.Trim()))
+            {
+                this.ConnState.Text = "连接成功！";
+                this.ConnState.ForeColor = System.Drawing.Color.Black;
+            }
+            else
+            {
+                this.ConnState.Text = "连接失败！";
+                this.ConnState.ForeColor = System.Drawing.Color.Red;
+                return false;
+            }
+            return true;
+        }
+
+        private void ExitMe_Click(
+          object sender,
+          System.EventArgs e
+        )
+        {
+            // Exit closes only once an active connection name is stored in the settings.
+            if (!this.TestConnExist())
+            {
+                int num = (int)System.Windows.Forms.MessageBox.Show("没有设置一个可用的连接名", "设置连接", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+            }
+            else
+                this.Close();
+        }
+
+        private bool TestConnExist()
+        {
+            return !ConfigMethod.GetAppsetting("MysqlConnName").Equals("");
+        }
+
+        private void DBConnMysql_FormClosing(
+          object sender,
+          System.Windows.Forms.FormClosingEventArgs e
+        )
+        {
+            // This only warns. e.Cancel is never set, so the form still closes.
+            if (this.TestConnExist())
+                return;
+            int num = (int)System.Windows.Forms.MessageBox.Show("检测到没有设置一个可用的连接名", "设置连接", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
+        }
+
+        private void Confirm_Click(
+          object sender,
+          System.EventArgs e
+        )
+        {
+            // Confirm runs the test again, so nothing is saved unless the name check and the
+            // connection both succeed.
+            if (!this.TestConnect())
+                return;
+            string text = this.AConnName.Text;
+            string str1 = this.Server.Text.Trim();
+            string str2 = this.DataBase.Text.Trim();
+            string str3 = this.UID.Text.Trim();
+            string str4 = this.PWD.Text.Trim();
+            string str5 = this.Charset.Text.Trim();
+            // The same string DefConnection.DefMysqlConn saves, for example
+            // "Server=127.0.0.1;Port=3306;Database=db1;Uid=u;Pwd=p;Charset=utf8".
+            string str6 = "Server=" + str1 + ";Port=" + this.Port.Text.Trim() + ";Database=" + str2 + ";Uid=" + str3 + ";Pwd=" + str4 + ";Charset=" + str5;
+            ConfigMethod.ReviseAppsetting("MysqlConnStr", str6, true);
+            ConfigMethod.ReviseAppsetting("MysqlConnName", text, true);
+            ConfigMethod.ReviseOraCnnElement("Mysql", "Mysql", text, str6);
+            // The key form "MYSQL!NAME" is the one PblcDBOPT.ExcWithDes looks up.
+            PblcVar.CnnStrs["MYSQL!" + text.ToUpper()] = str6;
+            PblcVar.ComputeType = "Mysql";
+            ConfigMethod.ReviseAppsetting("ComputeType", "Mysql", true);
+            this.pb.ReviseConnectionSettings("Mysql", str1, str2, str3, str4, str5);
+            // Keeps d in step with the saved string, so reselecting the name shows the new values.
+            this.d[text] = str6;
+            this.pb.ButtonAble();
+            this.pb.ReviseDatabaseConnectTag();
+            this.pb.ButtonAble();
+            this.pb.ButtonDisable();
+            if (PblcDBOPT.IsWorksheetIn("DBOPT"))
+            {
+                Microsoft.Office.Interop.Excel.Worksheet activeSheet = Globals.ThisAddIn.Application.Worksheets["DBOPT"];
+                activeSheet.Activate();
+                activeSheet.Cells.Clear();
+                // Clears the fill of every row below the toolbar row.
+                activeSheet.Range[activeSheet.Cells[2, 1], activeSheet.Cells[1048576, 16384]].Interior.ColorIndex = 0;
+            }
+            this.Close();
+        }
+
+        private void ConnNames_DoubleClick(
+          object sender,
+          System.EventArgs e
+        )
+        {
+            if (this.ConnNames.SelectedItem == null)
+                return;
+            string str = this.ConnNames.SelectedItem.ToString();
+            if (System.Windows.Forms.MessageBox.Show("是否删除连接  " + str, "删除连接", System.Windows.Forms.MessageBoxButtons.YesNo) != System.Windows.Forms.DialogResult.Yes)
+                return;
+            string ConnStr = this.d[str];
+            this.ConnNames.Items.Remove(this.ConnNames.SelectedItem);
+            this.d.Remove(str);
+            PblcVar.CnnStrs.Remove("MYSQL!" + str.ToUpper());
+            ConnSection section = ConfigMethod.GetSection("Mysql");
+            if (section.ElementCollection.Get("Mysql" + str) != null)
+            {
+                section.ElementCollection.Remove("Mysql" + str);
+                PblcVar.cfg.Save();
+                ConfigMethod.RefreshSection("Mysql");
+            }
+            if (ConfigMethod.GetAppsetting("MysqlConnName").Equals(str))
+            {
+                ConfigMethod.ReviseAppsetting("MysqlConnName", "", true);
+                ConfigMethod.ReviseAppsetting("MysqlConnStr", "", true);
+            }
+            // The stored Server and UID are cleared only when they belong to the deleted entry.
+            if (ConfigMethod.GetAppsetting("DataSource").Equals("Mysql") && ConfigMethod.GetAppsetting("Server").Equals(ConnValue(ConnStr, "Server")) && ConfigMethod.GetAppsetting("UID").Equals(ConnValue(ConnStr, "Uid")))
+            {
+                ConfigMethod.ReviseAppsetting("DataSource", "", true);
+                ConfigMethod.ReviseAppsetting("Server", "", true);
+                ConfigMethod.ReviseAppsetting("DataBase", "", true);
+                ConfigMethod.ReviseAppsetting("UID", "", true);
+                ConfigMethod.ReviseAppsetting("PWD", "", true);
+                ConfigMethod.ReviseAppsetting("EditCode", "", true);
+            }
+            // With no entries left the fields keep their old values. Otherwise the first entry is
+            // selected to refill them.
+            if (this.ConnNames.Items.Count <= 0)
+                return;
+            this.ConnNames.SetSelected(0, true);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.components != null)
+                this.components.Dispose();
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.ConnState = new System.Windows.Forms.Label();
+            this.label6 = new System.Windows.Forms.Label();
+            this.label1 = new System.Windows.Forms.Label();
+            this.ConnNames = new System.Windows.Forms.ListBox();
+            this.Charset = new System.Windows.Forms.ComboBox();
+            this.label8 = new System.Windows.Forms.Label();
+            this.AConnName = new System.Windows.Forms.TextBox();
+            this.label7 = new System.Windows.Forms.Label();
+            this.PWD = new System.Windows.Forms.TextBox();
+            this.UID = new System.Windows.Forms.TextBox();
+            this.label4 = new System.Windows.Forms.Label();
+            this.label3 = new System.Windows.Forms.Label();
+            this.label2 = new System.Windows.Forms.Label();
+            this.Server = new System.Windows.Forms.TextBox();
+            this.Port = new System.Windows.Forms.TextBox();
+            this.label5 = new System.Windows.Forms.Label();
+            this.DataBase = new System.Windows.Forms.TextBox();
+            this.label9 = new System.Windows.Forms.Label();
+            this.ExitMe = new System.Windows.Forms.Button();
+            this.Confirm = new System.Windows.Forms.Button();
+            this.TestConnection = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            this.ConnState.AutoSize = true;
+            this.ConnState.Location = new System.Drawing.Point(40, 225);
+            this.ConnState.Name = "ConnState";
+            this.ConnState.Size = new System.Drawing.Size(0, 12);
+            this.ConnState.TabIndex = 30;
+            this.label6.AutoSize = true;
+            this.label6.Location = new System.Drawing.Point(6, 226);
+            this.label6.Name = "label6";
+            this.label6.Size = new System.Drawing.Size(41, 12);
+            this.label6.TabIndex = 29;
+            this.label6.Text = "状态：";
+            this.label1.AutoSize = true;
+            this.label1.Location = new System.Drawing.Point(8, 4);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(53, 12);
+            this.label1.TabIndex = 28;
+            this.label1.Text = "连接名：";
+            this.ConnNames.FormattingEnabled = true;
+            this.ConnNames.ItemHeight = 12;
+            this.ConnNames.Location = new System.Drawing.Point(8, 25);
+            this.ConnNames.Name = "ConnNames";
+            this.ConnNames.Size = new System.Drawing.Size(120, 184);
+            this.ConnNames.TabIndex = 27;
+            this.ConnNames.SelectedIndexChanged += new System.EventHandler(this.ConnNames_SelectedIndexChanged);
+            this.ConnNames.DoubleClick += new System.EventHandler(this.ConnNames_DoubleClick);
+            this.Charset.FormattingEnabled = true;
+            this.Charset.Location = new System.Drawing.Point(195, 95);
+            this.Charset.Name = "Charset";
+            this.Charset.Size = new System.Drawing.Size(120, 20);
+            this.Charset.TabIndex = 38;
+            this.label8.AutoSize = true;
+            this.label8.Location = new System.Drawing.Point(134, 98);
+            this.label8.Name = "label8";
+            this.label8.Size = new System.Drawing.Size(53, 12);
+            this.label8.TabIndex = 37;
+            this.label8.Text = "编  码：";
+            this.AConnName.Location = new System.Drawing.Point(195, 4);
+            this.AConnName.Name = "AConnName";
+            this.AConnName.Size = new System.Drawing.Size(120, 21);
+            this.AConnName.TabIndex = 31;
+            this.label7.AutoSize = true;
+            this.label7.Location = new System.Drawing.Point(134, 8);
+            this.label7.Name = "label7";
+            this.label7.Size = new System.Drawing.Size(53, 12);
+            this.label7.TabIndex = 36;
+            this.label7.Text = "连接名：";
+            this.PWD.Location = new System.Drawing.Point(195, 65);
+            this.PWD.Name = "PWD";
+            this.PWD.Size = new System.Drawing.Size(120, 21);
+            this.PWD.TabIndex = 35;
+            this.PWD.UseSystemPasswordChar = true;
+            this.UID.Location = new System.Drawing.Point(195, 34);
+            this.UID.Name = "UID";
+            this.UID.Size = new System.Drawing.Size(120, 21);
+            this.UID.TabIndex = 34;
+            this.label4.AutoSize = true;
+            this.label4.Location = new System.Drawing.Point(134, 68);
+            this.label4.Name = "label4";
+            this.label4.Size = new System.Drawing.Size(53, 12);
+            this.label4.TabIndex = 33;
+            this.label4.Text = "密  码：";
+            this.label3.AutoSize = true;
+            this.label3.Location = new System.Drawing.Point(134, 36);
+            this.label3.Name = "label3";
+            this.label3.Size = new System.Drawing.Size(53, 12);
+            this.label3.TabIndex = 32;
+            this.label3.Text = "用户名：";
+            this.label2.AutoSize = true;
+            this.label2.Location = new System.Drawing.Point(134, 129);
+            this.label2.Name = "label2";
+            this.label2.Size = new System.Drawing.Size(53, 12);
+            this.label2.TabIndex = 39;
+            this.label2.Text = "服务器：";
+            this.Server.Location = new System.Drawing.Point(195, 125);
+            this.Server.Name = "Server";
+            this.Server.Size = new System.Drawing.Size(120, 21);
+            this.Server.TabIndex = 40;
+            this.Port.Location = new System.Drawing.Point(195, 157);
+            this.Port.Name = "Port";
+            this.Port.Size = new System.Drawing.Size(120, 21);
+            this.Port.TabIndex = 42;
+            this.label5.AutoSize = true;
+            this.label5.Location = new System.Drawing.Point(134, 160);
+            this.label5.Name = "label5";
+            this.label5.Size = new System.Drawing.Size(53, 12);
+            this.label5.TabIndex = 41;
+            this.label5.Text = "端口号：";
+            this.DataBase.Location = new System.Drawing.Point(195, 189);
+            this.DataBase.Name = "DataBase";
+            this.DataBase.Size = new System.Drawing.Size(120, 21);
+            this.DataBase.TabIndex = 44;
+            this.label9.AutoSize = true;
+            this.label9.Location = new System.Drawing.Point(134, 192);
+            this.label9.Name = "label9";
+            this.label9.Size = new System.Drawing.Size(53, 12);
+            this.label9.TabIndex = 43;
+            this.label9.Text = "数据库：";
+            this.ExitMe.Location = new System.Drawing.Point(270, 220);
+            this.ExitMe.Name = "ExitMe";
+            this.ExitMe.Size = new System.Drawing.Size(46, 23);
+            this.ExitMe.TabIndex = 47;
+            this.ExitMe.Text = "退出";
+            this.ExitMe.UseVisualStyleBackColor = true;
+            this.ExitMe.Click += new System.EventHandler(this.ExitMe_Click);
+            this.Confirm.Location = new System.Drawing.Point(194, 220);
+            this.Confirm.Name = "Confirm";
+            this.Confirm.Size = new System.Drawing.Size(46, 23);
+            this.Confirm.TabIndex = 46;
+            this.Confirm.Text = "确定";
+            this.Confirm.UseVisualStyleBackColor = true;
+            this.Confirm.Click += new System.EventHandler(this.Confirm_Click);
+            this.TestConnection.Location = new System.Drawing.Point(114, 220);
+            this.TestConnection.Name = "TestConnection";
+            this.TestConnection.Size = new System.Drawing.Size(46, 23);
+            this.TestConnection.TabIndex = 45;
+            this.TestConnection.Text = "测试";
+            this.TestConnection.UseVisualStyleBackColor = true;
+            this.TestConnection.Click += new System.EventHandler(this.TestConnection_Click);
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 12f);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(322, 247);
+            this.Controls.Add(this.ExitMe);
+            this.Controls.Add(this.Confirm);
+            this.Controls.Add(this.TestConnection);
+            this.Controls.Add(this.DataBase);
+            this.Controls.Add(this.label9);
+            this.Controls.Add(this.Port);
+            this.Controls.Add(this.label5);
+            this.Controls.Add(this.Server);
+            this.Controls.Add(this.label2);
+            this.Controls.Add(this.Charset);
+            this.Controls.Add(this.label8);
+            this.Controls.Add(this.AConnName);
+            this.Controls.Add(this.label7);
+            this.Controls.Add(this.PWD);
+            this.Controls.Add(this.UID);
+            this.Controls.Add(this.label4);
+            this.Controls.Add(this.label3);
+            this.Controls.Add(this.ConnState);
+            this.Controls.Add(this.label6);
+            this.Controls.Add(this.label1);
+            this.Controls.Add(this.ConnNames);
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "DBConnMysql";
+            this.Text = "Mysql数据库连接";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.DBConnMysql_FormClosing);
+            this.Load += new System.EventHandler(this.DBConnMysql_Load);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}
