@@ -23,8 +23,10 @@ namespace PelnoVia
 
         public static string GetAppsetting(string Key)
         {
-            // Returns null when Key is absent rather than throwing.
-            return ConfigurationManager.AppSettings[Key];
+            // Returns null when Key is absent rather than throwing. Read from the saved configuration,
+            // since Mono's ConfigurationManager keeps the values it read first despite RefreshSection.
+            var setting = PblcVar.cfg.AppSettings.Settings[Key];
+            return setting == null ? null : setting.Value;
         }
 
         public static void RefreshSection(string section)

@@ -10,10 +10,10 @@ namespace PelnoVia
             try
             {
                 System.Diagnostics.Process.Start("OUTLOOK.exe");
-                // Outlook is created through COM activation from its class ID rather than a typed
-                // constructor.
-                Type OutlookType = Type.GetTypeFromCLSID(new Guid("0006F03A-0000-0000-C000-000000000046"));
-                object OutlookInstance = Activator.CreateInstance(OutlookType);
+                // Outlook.Application's coclass is CLSID 0006F03A-0000-0000-C000-000000000046, so the typed
+                // constructor makes the same COM activation; under Mono, Activator.CreateInstance of the
+                // type from Type.GetTypeFromCLSID (System.__ComObject) aborts the whole runtime.
+                object OutlookInstance = new Microsoft.Office.Interop.Outlook.Application();
                 Microsoft.Office.Interop.Outlook.Application outlookApp = (Microsoft.Office.Interop.Outlook.Application)OutlookInstance;
                 MailItem mailItem = (MailItem)outlookApp.CreateItem(OlItemType.olMailItem);
                 mailItem.To = "author@mail.example";

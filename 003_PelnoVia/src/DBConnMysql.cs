@@ -208,10 +208,10 @@ namespace PelnoVia
             ConfigMethod.ReviseAppsetting("MysqlConnStr", str6, true);
             ConfigMethod.ReviseAppsetting("MysqlConnName", text, true);
             ConfigMethod.ReviseOraCnnElement("Mysql", "Mysql", text, str6);
-            // The key form "MYSQL!NAME" is the one PblcDBOPT.ExcWithDes looks up.
-            PblcVar.CnnStrs["MYSQL!" + text.ToUpper()] = str6;
             PblcVar.ComputeType = "Mysql";
             ConfigMethod.ReviseAppsetting("ComputeType", "Mysql", true);
+            // ReviseConnectionSettings also refreshes PblcVar.CnnStrs from the sections, which puts
+            // this connection under the key "MYSQL!NAME" that PblcDBOPT.ExcWithDes looks up.
             this.pb.ReviseConnectionSettings("Mysql", str1, str2, str3, str4, str5);
             // Keeps d in step with the saved string, so reselecting the name shows the new values.
             this.d[text] = str6;

@@ -190,8 +190,6 @@ namespace PelnoVia
             ConfigMethod.ReviseAppsetting("OracleConnStr", str6, true);
             ConfigMethod.ReviseAppsetting("OracleConnName", text, true);
             ConfigMethod.ReviseOraCnnElement("Oracle", "Oracle", text, str6);
-            // The key form "ORACLE!NAME" is the one PblcDBOPT.ExcWithDes looks up.
-            PblcVar.CnnStrs["ORACLE!" + text.ToUpper()] = str6;
             PblcVar.ComputeType = "Oracle";
             ConfigMethod.ReviseAppsetting("ComputeType", "Oracle", true);
             this.pb.ReviseConnectionSettings("Oracle", str1, str2, str3, str4, "");

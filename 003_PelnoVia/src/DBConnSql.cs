@@ -238,10 +238,10 @@ namespace PelnoVia
             ConfigMethod.ReviseAppsetting("SqlConnStr", str6, true);
             ConfigMethod.ReviseAppsetting("SqlConnName", text, true);
             ConfigMethod.ReviseOraCnnElement("SqlServer", "SqlServer", text, str6);
-            // The key form "SQL!NAME" is the one PblcDBOPT.ExcWithDes looks up.
-            PblcVar.CnnStrs["SQL!" + text.ToUpper()] = str6;
             PblcVar.ComputeType = "SqlServer";
             ConfigMethod.ReviseAppsetting("ComputeType", "SqlServer", true);
+            // ReviseConnectionSettings also refreshes PblcVar.CnnStrs from the sections, which puts
+            // this connection under the key "SQL!NAME" that PblcDBOPT.ExcWithDes looks up.
             this.pb.ReviseConnectionSettings("SqlServer", str1, str2, str3, str4, "");
             // Keeps d in step with the saved string, so reselecting the name shows the new values.
             this.d[text] = str6;

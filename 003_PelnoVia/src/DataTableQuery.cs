@@ -105,5 +105,89 @@ namespace PelnoVia
                 }
             }
         }
+
+        /// <summary>
+        /// DataTable 转为断开的（客户端、静态）ADODB 记录集，定位在第一行；null 视为空表。
+        /// 调用方随后读 Fields、EOF、MoveNext，或用 Range.CopyFromRecordset 写入工作表。
+        /// </summary>
+        public static ADODB.Recordset DataTableToRecordset(System.Data.DataTable dt)
+        {
+            return ADODB.Recordset.FromDataTable(dt ?? new System.Data.DataTable());
+        }
+
+        /// <summary>
+        /// 把 dt 写入工作表 sh：字段名写在 topLeft 所在行，数据从下一行开始，按 object[,] 分块写入
+        /// （用于记录集装不下的大表）。
+        /// </summary>
+        public static void DTToExcel(System.Data.DataTable dt, Worksheet sh, Range topLeft)
+        {
+            int row0 = topLeft.Row;
+            int col0 = topLeft.Column;
+            int cols = dt.Columns.Count;
+            if (cols == 0) return;
+            object[,] head = new object[1, cols];
+            for (int j = 0; j < cols; j++) head[0, j] = dt.Columns[j].ColumnName;
+            Range headRange = sh.Cells[row0, col0];
+            headRange.Resize[1, cols].Value2 = head;
+
+            // 每块约 20 万个单元格
+            int chunk = Math.Max(1, 200000 / cols);
+            int total = Math.Min(dt.Rows.Count, 1048576 - row0);
+            for (int start = 0; start < total; start += chunk)
+            {
+                int n = Math.Min(chunk, total - start);
+                object[,] block = new object[n, cols];
+                for (int i = 0; i < n; i++)
+                {
+                    DataRow r = dt.Rows[start + i];
+                    for (int j = 0; j < cols; j++)
+                    {
+                        object v = r[j];
+                        block[i, j] = v is DBNull ? null : v;
+                    }
+                }
+                Range blockRange = sh.Cells[row0 + 1 + start, col0];
+                blockRange.Resize[n, cols].Value2 = block;
+            }
+        }
+
+        /// <summary>同上；第一个参数是反编译留下的调用方类型（PblcDBOPT.6.cs 这样调用），不使用。</summary>
+        public static void DTToExcel(Type callSite, System.Data.DataTable dt, Worksheet sh, Range topLeft)
+        {
+            DTToExcel(dt, sh, topLeft);
+        }
+
+        /// <summary>一维数组写入工作表：Virtical 为 true 时从 rn 向下写一列，否则向右写一行。</summary>
+        public static void ArrayToExcel2(Array arr, Worksheet Ass, Range rn, bool Virtical)
+        {
+            if (arr == null || arr.Length == 0) return;
+            int lower = arr.GetLowerBound(0);
+            int n = arr.Length;
+            if (Virtical)
+            {
+                n = Math.Min(n, 1048576 - rn.Row + 1);
+                object[,] data = new object[n, 1];
+                for (int i = 0; i < n; i++) data[i, 0] = arr.GetValue(lower + i);
+                Range start = Ass.Cells[rn.Row, rn.Column];
+                start.Resize[n, 1].Value2 = data;
+            }
+            else
+            {
+                n = Math.Min(n, 16384 - rn.Column + 1);
+                object[,] data = new object[1, n];
+                for (int i = 0; i < n; i++) data[0, i] = arr.GetValue(lower + i);
+                Range start = Ass.Cells[rn.Row, rn.Column];
+                start.Resize[1, n].Value2 = data;
+            }
+        }
+    }
+
+    /// <summary>DataTable 的扩展方法（CSVPartFields 写作 dataTable.DataTableToRecordset()）。</summary>
+    internal static class DataTableQueryExtensions
+    {
+        public static ADODB.Recordset DataTableToRecordset(this System.Data.DataTable dt)
+        {
+            return DataTableQuery.DataTableToRecordset(dt);
+        }
     }
 }

@@ -66,7 +66,8 @@ namespace PelnoVia
                 pb.CloseOdbc();
             }
 
-            SetScrollBar(tableLayoutPanel.Handle, 0, 0);
+            // user32 只在 Windows 上有；别处接管面板的窗口句柄会使其失效
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) SetScrollBar(tableLayoutPanel.Handle, 0, 0);
 
             int CenterWidth = System.Windows.Forms.SystemInformation.WorkingArea.Width / 2;
             int CenterHeight = System.Windows.Forms.SystemInformation.WorkingArea.Height / 2;

@@ -74,6 +74,7 @@ namespace PelnoVia
 
         private void Export_Click(object sender, EventArgs e)
         {
+            if (!TestRegular()) return;
             // Recomputed on every click, so a change to the factor applies to the next export.
             Batch = pb.GetBatch(TBName, "");
             // Scales the per-table batch by the form's factor (0.5 to 10 in steps of 0.5). The int
@@ -456,9 +457,9 @@ namespace PelnoVia
         private void ExportJson(DataTable dt, String newName)
         {
             // Writes one table as a JSON array of row objects, serialized in chunks of TargetNum
-            // rows. FolderPath must be non-empty, or the Substring below throws.
-            String path = FolderPath.Text.Trim().Replace("/", @"\");
-            if (!path.Substring(path.Length - 1, 1).Equals(@"\")) path = path + @"\";
+            // rows. TestRegular has checked FolderPath before.
+            String path = FolderPath.Text.Trim().Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
+            if (!path.EndsWith(Path.DirectorySeparatorChar.ToString())) path = path + Path.DirectorySeparatorChar;
             // The JSON is written with a .txt extension.
             path = path + newName + ".txt";
             Int32 TargetNum = 10000;

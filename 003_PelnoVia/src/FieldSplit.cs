@@ -229,8 +229,8 @@ namespace PelnoVia
                         ")+LEN('" + str + "'),1000) ELSE '' END AS " + strFli + (i + 1) + ",";
                 }
                 strSQL = strSQL.Substring(0, strSQL.Length - 1);
-                string strPreColumns = FieldStr.Substring(0, FieldStr.IndexOf(strFli) + strFli.Length);
-                string strLastColumns = FieldStr.Substring(FieldStr.IndexOf(strFli) + strFli.Length);
+                string strPreColumns = FieldStr.Substring(0, ("," + FieldStr).IndexOf("," + strFli + ",") + strFli.Length);
+                string strLastColumns = FieldStr.Substring(("," + FieldStr).IndexOf("," + strFli + ",") + strFli.Length);
                 if (strLastColumns.Length > 0)
                     strLastColumns = strLastColumns.Substring(0, strLastColumns.Length - 1);
                 string strNewTBL = strTBL + pb.RandomStr(12);
@@ -291,8 +291,8 @@ namespace PelnoVia
                 strSQL += "SUBSTRING(" + strFli + ",LENGTH(SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + intCounts +
                     "))+LENGTH('" + str + "')+1) AS " + strFli + (intCounts + 1) + ",";
                 strSQL = strSQL.Substring(0, strSQL.Length - 1);
-                string strPreColumns = FieldStr.Substring(0, FieldStr.IndexOf(strFli) + strFli.Length);
-                string strNextColumns = FieldStr.Substring(FieldStr.IndexOf(strFli) + strFli.Length);
+                string strPreColumns = FieldStr.Substring(0, ("," + FieldStr).IndexOf("," + strFli + ",") + strFli.Length);
+                string strNextColumns = FieldStr.Substring(("," + FieldStr).IndexOf("," + strFli + ",") + strFli.Length);
                 if (strNextColumns.Substring(strNextColumns.Length - 1, 1).Equals(","))
                     strNextColumns = strNextColumns.Substring(0, strNextColumns.Length - 1);
                 string strNewTBL = strTBL + pb.RandomStr(12);
@@ -343,8 +343,8 @@ namespace PelnoVia
                     strSQL += "REPLACE(REGEXP_SUBSTR(" + strFli + ",'" + str + "+?(" + str + ")?',1," + i + "),'" + str + "','') AS " + strFli + i + ",";
                 }
                 strSQL = strSQL.Substring(0, strSQL.Length - 1);
-                string strPreColumns = FieldStr.Substring(0, FieldStr.IndexOf(strFli) + strFli.Length);
-                string strNextColumns = FieldStr.Substring(FieldStr.IndexOf(strFli) + strFli.Length);
+                string strPreColumns = FieldStr.Substring(0, ("," + FieldStr).IndexOf("," + strFli + ",") + strFli.Length);
+                string strNextColumns = FieldStr.Substring(("," + FieldStr).IndexOf("," + strFli + ",") + strFli.Length);
                 if (strNextColumns.Substring(strNextColumns.Length - 1, 1).Equals(","))
                     strNextColumns = strNextColumns.Substring(0, strNextColumns.Length - 1);
                 string strNewTBL = "A" + pb.RandomStr(10);

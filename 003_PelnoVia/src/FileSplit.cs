@@ -311,7 +311,7 @@ namespace PelnoVia
                     // unless IgnoreFlds is checked.
                     if (start > 1 && !IgnoreFlds.Checked)
                     {
-                        sbOut.Append(editTable.flds);
+                        sbOut.Append(editTable.flds + "\r\n");
                     }
                     if (h == credates - 1)
                     {

@@ -220,6 +220,7 @@ namespace PelnoVia
                     {
                         string newf = TBName + "_" + k + affix;
                         DataTrans.StringBilderToFile(str, folderPath + newf, pb.CsvEncoding()); //写入文件
+                        str.Clear();
                         // The header goes into the buffer after a part is written, so it leads the
                         // next part and is not counted in j.
                         if (!IgnoreFlds.Checked)

@@ -95,13 +95,13 @@ namespace PelnoVia
             if (!folder.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
                 folder += System.IO.Path.DirectorySeparatorChar;
             PblcVar.Folder = folder;
-            // The key "FOLDER" is the one PblcDBOPT.ExcWithDes looks up.
-            PblcVar.CnnStrs["FOLDER"] = folder;
             PblcVar.CsvEncode = this.CsvEncode.Text.Trim();
             PblcVar.delimiter = new char[] { delimiters[this.Delimiter.SelectedIndex < 0 ? 0 : this.Delimiter.SelectedIndex] };
             PblcVar.Containsplt = this.Containsplt.Checked;
             PblcVar.ComputeType = "FolderPath";
             ConfigMethod.ReviseAppsetting("ComputeType", "FolderPath", true);
+            // Keeps the folder as the source's Server; this also refreshes PblcVar.CnnStrs, whose
+            // key "FOLDER" PblcDBOPT.ExcWithDes looks up.
             this.pb.ReviseConnectionSettings("FolderPath", folder, "", "", "", PblcVar.CsvEncode);
             this.ConnState.Text = "连接成功！";
             this.ConnState.ForeColor = System.Drawing.Color.Black;

@@ -264,7 +264,7 @@ namespace PelnoVia
             }
             else
             {
-                ExcWithNoDes(aline);
+                PblcDBOPT.ExcWithNoDes(aline);
             }
         }
 

@@ -2,6 +2,11 @@ using Microsoft.Office.Interop.Excel;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Button = System.Windows.Forms.Button;
+using CheckBox = System.Windows.Forms.CheckBox;
+using GroupBox = System.Windows.Forms.GroupBox;
+using Label = System.Windows.Forms.Label;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace PelnoVia
 {

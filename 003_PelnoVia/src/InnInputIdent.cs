@@ -56,7 +56,7 @@ namespace PelnoVia
             get
             {
                 // Any parse or range failure gives 1900 instead of throwing.
-                try { return (new DateTime(birthYear.inn(), birthDay.inn(1, 1).inn(), 1) - (Convert.ToDateTime(code.Substring(14).inn(a => $"{a.Take(4)}-{a.Skip(4).ToList().AddR("01", 2).ToText("", 0, 2)}-{a.Skip(6).ToText("", 0, 2)}"), DateTimeFormatInfo.InvariantInfo) - Convert.ToDateTime(code.Substring(6, 8).inn(a => $"{a.Take(4)}-{a.Skip(4).ToList().AddR("01", 2).ToText("", 0, 2)}-{a.Skip(6).ToText("", 0, 2)}"), DateTimeFormatInfo.InvariantInfo)).Days / 365.0).Year; }
+                try { return (new DateTime(birthYear.inn(), birthDay.inn(1, 1).inn(), 1) - (Convert.ToDateTime(code.Substring(14).inn(a => $"{a.Take(4)}-{a.Skip(4).ToList().AddR("01", 2).ToText("", 0, 2)}-{a.Skip(6).ToText("", 0, 2)}"), DateTimeFormatInfo.InvariantInfo) - Convert.ToDateTime(code.Substring(6, 8).inn(a => $"{a.Take(4)}-{a.Skip(4).ToList().AddR("01", 2).ToText("", 0, 2)}-{a.Skip(6).ToText("", 0, 2)}"), DateTimeFormatInfo.InvariantInfo))).Year; }
                 catch { return 1900; }
             }
         }

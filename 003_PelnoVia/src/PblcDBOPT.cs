@@ -12,6 +12,12 @@ namespace PelnoVia
         private static Microsoft.Office.Interop.Excel.Application app;
         private static Pblc pb;
         private static ReadData rd;
+        static PblcDBOPT()
+        {
+            app = Globals.ThisAddIn.Application;
+            pb = new Pblc();
+            rd = new ReadData();
+        }
         /// <summary>
         /// 获取所有表
         /// </summary>

@@ -2,7 +2,7 @@ using System;
 
 namespace PelnoVia
 {
-    class ProcessStart
+    partial class ProcessStart
     {
         /// <summary>
         /// Each method below passes a name or URL to Process.Start, so the shell opens the default

@@ -157,7 +157,7 @@ namespace PelnoVia
                     app.StatusBar = "正在删除记录" + "-" + (temp / ct).ToString("0.00%");
                     System.Windows.Forms.Application.DoEvents();
 
-                    dt = ReadBatch.CSVBatchTODT(PblcVar.Folder + tn, bct, pb.CsvEncoding());
+                    dt = ReadBatch.CSVBatchTODT(PblcVar.Folder + tn, bct, pb.CsvEncoding(), false);
                 }
                 app.StatusBar = "";
                 ReadBatch.CloseRead();

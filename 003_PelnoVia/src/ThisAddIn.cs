@@ -32,6 +32,25 @@ namespace PelnoVia
         {
         }
 
+        /// <summary>
+        /// The add-in's automation object, made on the first request and handed out on every
+        /// later one, so all callers share it.
+        /// </summary>
+        private SqlFAdd automationObject;
+
+        /// <summary>
+        /// What Excel hands out as COMAddIns.Item("PelnoVia").Object: the add-in's API for other
+        /// programs (Bridge.AddInFuncs, VBA, PowerShell), one cached SqlFAdd.
+        /// </summary>
+        protected override object RequestComAddInAutomationService()
+        {
+            if (automationObject == null)
+            {
+                automationObject = new SqlFAdd();
+            }
+            return automationObject;
+        }
+
         #region VSTO 生成的代码
 
         /// <summary>

@@ -28,11 +28,11 @@ namespace PelnoVia
             // gives null.
             if (app.Selection.Cells.Count > 1)
             {
-                table = app.Intersect(app.Selection, sht.UsedRange);
+                table = app.Intersect(app.Selection, activeSht.UsedRange);
             }
             else
             {
-                table = app.Intersect(sht.UsedRange, sht.Range["A:A"]);
+                table = app.Intersect(activeSht.UsedRange, activeSht.Range["A:A"]);
             }
             Microsoft.Office.Interop.Excel.Range rng = null;
             string tem_re1 = @"^\d+$";
@@ -209,7 +209,7 @@ namespace PelnoVia
                 // Starting from the last worksheet row (1048576) and going up finds the last
                 // filled cell in the target column, and the copy lands one row below it, so
                 // repeated runs append rather than overwrite.
-                rng.Copy(sht.Cells[1048576, tem_c].End[Microsoft.Office.Interop.Excel.XlDirection.xlUp].Offset[1, 0]);
+                rng.Copy(activeSht.Cells[1048576, tem_c].End[Microsoft.Office.Interop.Excel.XlDirection.xlUp].Offset[1, 0]);
             }
 
 

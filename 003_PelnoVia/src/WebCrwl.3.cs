@@ -15,12 +15,12 @@ namespace PelnoVia
     {
 
         /// <summary>
-        /// Hides the first custom task pane only while the active sheet's name contains "WebCrawl";
-        /// any other sheet leaves the pane as it is.
+        /// Hides the first custom task pane when the newly active sheet's name does not contain
+        /// "WebCrawl" (as SqlCelRibbon.WebScrawl_Deactivate).
         /// </summary>
         private void WebScrawl_Deactivate()
         {
-                if (app.ActiveSheet.Name.Contains("WebCrawl"))
+                if (!app.ActiveSheet.Name.Contains("WebCrawl"))
                 {
                     Globals.ThisAddIn.CustomTaskPanes[0].Visible = false;
                 }

@@ -7,7 +7,6 @@ using System.IO;
 using System.Text;
 using System.Runtime.InteropServices;
 using Excel = Microsoft.Office.Interop.Excel;
-using System.Runtime.InteropServices.CustomMarshalers;
 using HtmlAgilityPack;
 using Microsoft.Office.Tools.Ribbon;
 using System.Threading;

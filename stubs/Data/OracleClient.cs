@@ -10,6 +10,13 @@
 //   User Id -> Uid, Password -> Pwd; everything else (Pooling, Connection Timeout, DBA Privilege, ...) is dropped.
 //   A bare TNS alias cannot be resolved (no tnsnames.ora here): Open throws OracleException ORA-12154.
 // Parameters: ":name" placeholders become "@name" for MySql.Data.
+// Transactions are run as SQL by the stand-in itself: [SET TRANSACTION ISOLATION LEVEL x;] START TRANSACTION, then
+//   COMMIT or ROLLBACK (MySql.Data's own BEGIN would be read as a PL/SQL block in sql_mode=ORACLE, and it sends an
+//   empty isolation level for IsolationLevel.Unspecified). A transaction left open is rolled back on Dispose.
+// Oracle's data dictionary views that the add-in reads (USER_TABLES, USER_TAB_COLUMNS, USER_TAB_COLS, ALL_USERS,
+//   USER_SEQUENCES, USER_TRIGGERS) do not exist in MariaDB: where the SQL names one after FROM, JOIN or a comma it is
+//   replaced by a subquery over information_schema for the current schema, with Oracle's column names and values
+//   (DATA_TYPE as Oracle's VARCHAR2/NUMBER/DATE/CLOB/..., NULLABLE 'Y'/'N'); see DictionaryViews.
 // Errors from MariaDB surface as OracleException with the server's error number.
 using System;
 using System.Collections;
@@ -61,13 +68,44 @@ namespace Oracle.ManagedDataAccess.Client
 
         public override void Close()
         {
-            if (Inner != null) { Inner.Close(); Inner.Dispose(); Inner = null; }
+            if (Inner != null)
+            {
+                if (Transaction != null) { try { Transaction.Rollback(); } catch (OracleException) { } Transaction = null; }
+                Inner.Close(); Inner.Dispose(); Inner = null;
+            }
         }
 
         public override void ChangeDatabase(string databaseName) => Inner.ChangeDatabase(databaseName);
+        internal OracleTransaction Transaction;
+
         public new OracleTransaction BeginTransaction() => (OracleTransaction)BeginDbTransaction(IsolationLevel.ReadCommitted);
+
+        /// <summary>Starts a transaction with SQL of its own (see the file header); Unspecified is Oracle's default, read committed.</summary>
         protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
-            => new OracleTransaction(this, Inner.BeginTransaction(isolationLevel));
+        {
+            if (Inner == null) throw new InvalidOperationException("Connection must be open for this operation");
+            if (Transaction != null) throw new InvalidOperationException("Connection is already part of a local or a distributed transaction");
+            string level;
+            switch (isolationLevel)
+            {
+                case IsolationLevel.Unspecified: level = null; break;
+                case IsolationLevel.ReadUncommitted: level = "READ UNCOMMITTED"; break;
+                case IsolationLevel.ReadCommitted: level = "READ COMMITTED"; break;
+                case IsolationLevel.RepeatableRead: level = "REPEATABLE READ"; break;
+                case IsolationLevel.Serializable: level = "SERIALIZABLE"; break;
+                default: throw new ArgumentException("Isolation level " + isolationLevel + " is not supported", nameof(isolationLevel));
+            }
+            if (level != null) Run("SET TRANSACTION ISOLATION LEVEL " + level);
+            Run("START TRANSACTION");
+            return Transaction = new OracleTransaction(this, isolationLevel == IsolationLevel.Unspecified ? IsolationLevel.ReadCommitted : isolationLevel);
+        }
+
+        internal void Run(string sql)
+        {
+            using (var cmd = new MySqlCommand(sql, Inner))
+                try { cmd.ExecuteNonQuery(); }
+                catch (MySqlException ex) { throw OracleException.From(ex); }
+        }
         public new OracleCommand CreateCommand() => new OracleCommand { Connection = this };
         protected override DbCommand CreateDbCommand() => CreateCommand();
 
@@ -163,15 +201,35 @@ namespace Oracle.ManagedDataAccess.Client
         }
     }
 
+    /// <summary>A transaction begun by OracleConnection.BeginTransaction; ends with COMMIT or ROLLBACK sent as SQL.</summary>
     public sealed class OracleTransaction : DbTransaction
     {
-        readonly OracleConnection conn;
-        internal readonly MySqlTransaction Inner;
-        internal OracleTransaction(OracleConnection conn, MySqlTransaction inner) { this.conn = conn; Inner = inner; }
-        public override IsolationLevel IsolationLevel => Inner.IsolationLevel;
+        OracleConnection conn;
+        readonly IsolationLevel level;
+        internal OracleTransaction(OracleConnection conn, IsolationLevel level) { this.conn = conn; this.level = level; }
+        public override IsolationLevel IsolationLevel => level;
         protected override DbConnection DbConnection => conn;
-        public override void Commit() => Inner.Commit();
-        public override void Rollback() => Inner.Rollback();
+        public new OracleConnection Connection => conn;
+        public override void Commit() => End("COMMIT");
+        public override void Rollback() => End("ROLLBACK");
+
+        void End(string sql)
+        {
+            if (conn == null || conn.Transaction != this || conn.Inner == null)
+                throw new InvalidOperationException("The transaction has already been committed or rolled back, or its connection is closed");
+            var c = conn;
+            conn.Transaction = null; conn = null;
+            c.Run(sql);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && conn != null && conn.Transaction == this && conn.Inner != null)
+            {
+                try { End("ROLLBACK"); } catch (OracleException) { }
+            }
+            base.Dispose(disposing);
+        }
     }
 
     public sealed class OracleCommand : DbCommand
@@ -206,9 +264,13 @@ namespace Oracle.ManagedDataAccess.Client
                 throw new InvalidOperationException("Connection must be open for this operation");
             string sql = CommandText ?? "";
             if (CommandType == CommandType.TableDirect) sql = "SELECT * FROM " + sql;
-            var cmd = new MySqlCommand { Connection = Connection.Inner, Transaction = Transaction?.Inner, CommandTimeout = CommandTimeout };
+            var cmd = new MySqlCommand { Connection = Connection.Inner, CommandTimeout = CommandTimeout };
             if (CommandType == CommandType.StoredProcedure) { cmd.CommandType = CommandType.StoredProcedure; cmd.CommandText = sql; }
-            else cmd.CommandText = parameters.Count > 0 ? Regex.Replace(sql, @"(?<![:\w]):(\w+)", "@$1") : sql;
+            else
+            {
+                sql = DictionaryViews.Rewrite(sql);
+                cmd.CommandText = parameters.Count > 0 ? Regex.Replace(sql, @"(?<![:\w]):(\w+)", "@$1") : sql;
+            }
             foreach (OracleParameter p in parameters)
             {
                 string name = (p.ParameterName ?? "").TrimStart(':', '@');
@@ -342,6 +404,71 @@ namespace Oracle.ManagedDataAccess.Client
         protected override void SetParameter(string parameterName, DbParameter value) => items[IndexOf(parameterName)] = (OracleParameter)value;
         public new OracleParameter this[int index] { get => items[index]; set => items[index] = value; }
         public new OracleParameter this[string name] { get => items[IndexOf(name)]; set => items[IndexOf(name)] = value; }
+    }
+
+    /// <summary>Oracle's data dictionary views the add-in reads, as subqueries over MariaDB's information_schema
+    /// for the current schema (DATABASE()), with Oracle's column names.</summary>
+    internal static class DictionaryViews
+    {
+        const string OracleType =
+            "CASE WHEN DATA_TYPE = 'varchar' THEN 'VARCHAR2' WHEN DATA_TYPE = 'char' THEN 'CHAR' " +
+            "WHEN DATA_TYPE IN ('decimal','int','bigint','smallint','tinyint','mediumint','double','float') THEN 'NUMBER' " +
+            "WHEN DATA_TYPE IN ('date','datetime') THEN 'DATE' WHEN DATA_TYPE = 'timestamp' THEN 'TIMESTAMP(6)' " +
+            "WHEN DATA_TYPE LIKE '%text' THEN 'CLOB' WHEN DATA_TYPE LIKE '%blob' THEN 'BLOB' " +
+            "WHEN DATA_TYPE IN ('varbinary','binary') THEN 'RAW' ELSE UPPER(DATA_TYPE) END";
+
+        const string Columns =
+            "(SELECT TABLE_NAME, COLUMN_NAME, " + OracleType + " AS DATA_TYPE, " +
+            "CASE WHEN DATA_TYPE IN ('varchar','char','varbinary','binary') THEN CHARACTER_MAXIMUM_LENGTH " +
+            "WHEN DATA_TYPE IN ('date','datetime') THEN 7 WHEN DATA_TYPE = 'timestamp' THEN 11 " +
+            "WHEN CHARACTER_MAXIMUM_LENGTH IS NOT NULL THEN 4000 ELSE 22 END AS DATA_LENGTH, " +
+            "CASE WHEN DATA_TYPE IN ('double','float') THEN NULL ELSE NUMERIC_PRECISION END AS DATA_PRECISION, " +
+            "CASE WHEN DATA_TYPE IN ('double','float') THEN NULL ELSE NUMERIC_SCALE END AS DATA_SCALE, " +
+            "CASE WHEN IS_NULLABLE = 'YES' THEN 'Y' ELSE 'N' END AS NULLABLE, ORDINAL_POSITION AS COLUMN_ID " +
+            "FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE())";
+
+        static readonly Dictionary<string, string> Views = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["USER_TABLES"] = "(SELECT TABLE_NAME, TABLE_ROWS AS NUM_ROWS FROM information_schema.TABLES " +
+                              "WHERE TABLE_SCHEMA = DATABASE() AND TABLE_TYPE = 'BASE TABLE')",
+            ["USER_TAB_COLUMNS"] = Columns,
+            ["USER_TAB_COLS"] = Columns,
+            // USER: Oracle's current user (the schema here), so that "WHERE USERNAME <> USER" reads as in Oracle.
+            // MariaDB's own schemas are not users of the Oracle stand-in.
+            ["ALL_USERS"] = "(SELECT SCHEMA_NAME AS USERNAME, DATABASE() AS \"USER\" FROM information_schema.SCHEMATA " +
+                            "WHERE SCHEMA_NAME NOT IN ('information_schema','mysql','performance_schema','sys'))",
+            ["USER_SEQUENCES"] = "(SELECT TABLE_NAME AS SEQUENCE_NAME FROM information_schema.TABLES " +
+                                 "WHERE TABLE_SCHEMA = DATABASE() AND TABLE_TYPE = 'SEQUENCE')",
+            ["USER_TRIGGERS"] = "(SELECT TRIGGER_NAME, EVENT_OBJECT_TABLE AS TABLE_NAME, EVENT_MANIPULATION AS TRIGGERING_EVENT, " +
+                                "'ENABLED' AS STATUS FROM information_schema.TRIGGERS WHERE TRIGGER_SCHEMA = DATABASE())",
+        };
+
+        // A view name standing as a table: after FROM, JOIN or a comma, not qualified further ("X.col").
+        static readonly Regex Name = new Regex(
+            @"(?<=\b(?:FROM|JOIN)\s+|,\s*)(?:SYS\.|PUBLIC\.)?(" + string.Join("|", Views.Keys) + @")\b(?!\s*\.)(?<alias>\s+(?:AS\s+)?(?<word>\w+))?",
+            RegexOptions.IgnoreCase);
+
+        static readonly HashSet<string> NotAliases = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            "WHERE", "ORDER", "GROUP", "HAVING", "UNION", "MINUS", "INTERSECT", "EXCEPT", "JOIN", "INNER", "LEFT", "RIGHT",
+            "FULL", "CROSS", "NATURAL", "ON", "USING", "CONNECT", "START", "FETCH", "LIMIT", "FOR", "OFFSET", "WINDOW",
+        };
+
+        /// <summary>The SQL with the views replaced; string literals and quoted names are left as they are.</summary>
+        public static string Rewrite(string sql)
+        {
+            if (sql.IndexOf("USER_", StringComparison.OrdinalIgnoreCase) < 0 && sql.IndexOf("ALL_USERS", StringComparison.OrdinalIgnoreCase) < 0)
+                return sql;
+            var parts = Regex.Split(sql, @"('(?:[^']|'')*'|""[^""]*""|`[^`]*`)");
+            for (int i = 0; i < parts.Length; i += 2)
+                parts[i] = Name.Replace(parts[i], m =>
+                {
+                    string name = m.Groups[1].Value, alias = m.Groups["alias"].Value;
+                    bool aliased = m.Groups["word"].Success && !NotAliases.Contains(m.Groups["word"].Value);
+                    return Views[name] + (aliased ? "" : " " + name.ToUpperInvariant()) + alias;
+                });
+            return string.Concat(parts);
+        }
     }
 
     public sealed class OracleException : DbException
