@@ -199,6 +199,13 @@ namespace Tests
             Host.Ui(() => sheet.Range["C10"].Select());
             host.On(b => b.arrToRange(new object[] { "k|v" }, "|"));
             Assert.Equal(new object[,] { { "k", "v" } }, Values(sheet, "C10:D10"));
+
+            var picture = Path.Combine(Path.GetTempPath(), "pv_bridge.png");
+            using (var bitmap = new System.Drawing.Bitmap(4, 3)) bitmap.Save(picture);
+            host.On(b => b.PicToExcel(picture, sheet, "图"));
+            host.On(b => b.PicToExcel(picture, sheet, "图"));
+            Assert.Equal(1, Host.Ui(() => sheet.Shapes.Count));
+            Assert.Equal("图", Host.Ui(() => sheet.Shapes[1].Name));
         }
 
         // ---- code modules and Python

@@ -30,14 +30,24 @@ namespace Tests
             Form form = null;
             Excel.Application excel = null;
             ThisAddIn addIn = null;
+            Exception failed = null;
             var thread = new Thread(() =>
             {
-                form = new Form();
-                _ = form.Handle;
-                addIn = Example.Program.LoadAddIn(out excel);
-                var timer = new System.Windows.Forms.Timer { Interval = 50 };
-                timer.Tick += (s, e) => AnswerBoxes();
-                timer.Start();
+                try
+                {
+                    form = new Form();
+                    _ = form.Handle;
+                    addIn = Example.Program.LoadAddIn(out excel);
+                    var timer = new System.Windows.Forms.Timer { Interval = 50 };
+                    timer.Tick += (s, e) => AnswerBoxes();
+                    timer.Start();
+                }
+                catch (Exception e)
+                {
+                    failed = e;
+                    ready.Set();
+                    return;
+                }
                 ready.Set();
                 Application.Run();
             });
@@ -45,6 +55,7 @@ namespace Tests
             thread.IsBackground = true;
             thread.Start();
             ready.WaitOne();
+            if (failed != null) throw new InvalidOperationException("The host did not start", failed);
             anchor = form;
             Excel = excel;
             AddIn = addIn;

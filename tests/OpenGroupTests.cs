@@ -133,12 +133,6 @@ namespace Tests
             if (File.Exists(file)) File.Delete(file);
             try
             {
-                Host.Ui(() =>
-                {
-                    var settings = PblcVar.cfg.AppSettings.Settings;
-                    if (settings["UpdateUrl"] == null) settings.Add("UpdateUrl", "");
-                    ConfigMethod.ReviseAppsetting("UpdateUrl", "http://127.0.0.1:18049/version.action", true);
-                });
                 Host.Reply = DialogResult.Yes;
                 Host.Ui(() => Host.Ribbon.Vupdate.PerformClick());
                 Assert.Equal(new[] { "版本更新: 发现新版本99.1.0.0（当前版本1.0.0.0），是否立刻下载？", "版本更新: 新版本已下载到" + file + "，请关闭Excel后安装。" }, Host.Messages);
@@ -152,11 +146,11 @@ namespace Tests
                 Assert.Equal(new[] { "版本更新: 当前已是最新版本1.0.0.0！" }, Host.Messages);
                 Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(file), "old.zip")));
             }
-            finally { server.Stop(); }
+            finally { server.Stop(); File.Delete(file); }
         }
 
         [Fact]
-        public void J50_ContactTheAuthorStartsOutlookAndWritesTheMail()
+        public void J50_ContactTheAuthorFillsTheMail()
         {
             Host.Ui(() => Host.Ribbon.ConnectAuth.PerformClick());
             var form = Open<ConnectAuth>();
@@ -167,8 +161,12 @@ namespace Tests
 
             Host.Messages.Clear();
             Shim("OUTLOOK.exe");
+            Microsoft.Office.Interop.Outlook.Application.HostItems.Clear();
             Assert.Equal(new[] { "OUTLOOK.exe" }, Started(() => Db.Click(form, "SendALetter"), 1));
             Assert.Empty(Host.Messages);
+            var mail = Microsoft.Office.Interop.Outlook.Application.HostItems.Single();
+            Assert.Equal("author@mail.example", mail.To);
+            Assert.True(mail.HostDisplayed);
             Host.Ui(() => form.Close());
         }
     }

@@ -41,7 +41,7 @@ namespace PelnoVia
             DataTable dt;
             if (PblcVar.ComputeType.Equals("Mysql"))
             {
-                dt = PblcDBOPT.QueryWithParams("SELECT COLUMN_NAME, COLUMN_TYPE, IS_NULLABLE FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = @tb ORDER BY ORDINAL_POSITION", "@tb", TBName);
+                dt = PblcDBOPT.QueryParams("SELECT COLUMN_NAME, COLUMN_TYPE, IS_NULLABLE FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = @tb ORDER BY ORDINAL_POSITION", "@tb", TBName);
                 foreach (DataRow r in dt.Rows)
                 {
                     AddField(Convert.ToString(r[0]), Convert.ToString(r[1]).ToUpper(), Convert.ToString(r[2]).ToUpper().Equals("YES"));
@@ -49,7 +49,7 @@ namespace PelnoVia
             }
             else if (PblcVar.ComputeType.Equals("SqlServer"))
             {
-                dt = PblcDBOPT.QueryWithParams("SELECT COLUMN_NAME, DATA_TYPE, CHARACTER_MAXIMUM_LENGTH, NUMERIC_PRECISION, NUMERIC_SCALE, IS_NULLABLE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @tb ORDER BY ORDINAL_POSITION", "@tb", TBName);
+                dt = PblcDBOPT.QueryParams("SELECT COLUMN_NAME, DATA_TYPE, CHARACTER_MAXIMUM_LENGTH, NUMERIC_PRECISION, NUMERIC_SCALE, IS_NULLABLE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @tb ORDER BY ORDINAL_POSITION", "@tb", TBName);
                 foreach (DataRow r in dt.Rows)
                 {
                     string type = Convert.ToString(r[1]).ToUpper();
@@ -67,7 +67,7 @@ namespace PelnoVia
             }
             else if (PblcVar.ComputeType.Equals("Oracle"))
             {
-                dt = PblcDBOPT.QueryWithParams("SELECT COLUMN_NAME, DATA_TYPE, DATA_LENGTH, DATA_PRECISION, DATA_SCALE, NULLABLE FROM USER_TAB_COLUMNS WHERE TABLE_NAME = :tb ORDER BY COLUMN_ID", "tb", TBName);
+                dt = PblcDBOPT.QueryParams("SELECT COLUMN_NAME, DATA_TYPE, DATA_LENGTH, DATA_PRECISION, DATA_SCALE, NULLABLE FROM USER_TAB_COLUMNS WHERE TABLE_NAME = :tb ORDER BY COLUMN_ID", "tb", TBName);
                 foreach (DataRow r in dt.Rows)
                 {
                     string type = Convert.ToString(r[1]).ToUpper();

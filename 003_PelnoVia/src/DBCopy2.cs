@@ -157,7 +157,7 @@ namespace PelnoVia
                     return;
                 }
                 if (type.Equals("Oracle")) newTB = newTB.ToUpper();
-                string src = TableCopy.Quote(type, TBName);
+                string src = PblcDBOPT.QuoteName(type, TBName);
                 if (BetweenServers)
                 {
                     if (!cnns.ContainsKey(target))
@@ -166,7 +166,7 @@ namespace PelnoVia
                         return;
                     }
                     string cnn = cnns[target];
-                    string dst = TableCopy.Quote(type, newTB);
+                    string dst = PblcDBOPT.QuoteName(type, newTB);
                     if (TableCopy.Exists(type, cnn, dst))
                     {
                         MessageBox.Show("目标库中已存在表" + newTB, "表已存在", MessageBoxButtons.OK);
@@ -191,7 +191,7 @@ namespace PelnoVia
                 else
                 {
                     // 同一服务器：库名.表名（SqlServer 为 库名..表名，取默认架构）
-                    string dst = TableCopy.Quote(type, target) + (type.Equals("SqlServer") ? ".." : ".") + TableCopy.Quote(type, newTB);
+                    string dst = PblcDBOPT.QuoteName(type, target) + (type.Equals("SqlServer") ? ".." : ".") + PblcDBOPT.QuoteName(type, newTB);
                     if (TableCopy.Exists(type, "", dst))
                     {
                         MessageBox.Show("目标库中已存在表" + newTB, "表已存在", MessageBoxButtons.OK);

@@ -204,7 +204,7 @@ namespace PelnoVia
                     name = tb + ".csv";
                 }
                 if (dstTyp.Equals("Oracle")) name = name.ToUpper();
-                string dst = dstTyp.Equals("FolderPath") ? name : TableCopy.Quote(dstTyp, name);
+                string dst = dstTyp.Equals("FolderPath") ? name : PblcDBOPT.QuoteName(dstTyp, name);
                 if (TableCopy.Exists(dstTyp, dstCnn, dst))
                 {
                     existed.Add(name);

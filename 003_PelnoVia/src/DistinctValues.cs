@@ -63,13 +63,6 @@ namespace PelnoVia
             }
         }
 
-        private string QuoteField(string field)
-        {
-            if (PblcVar.ComputeType.Equals("Mysql")) return "`" + field.Replace("`", "``") + "`";
-            if (PblcVar.ComputeType.Equals("SqlServer")) return "[" + field.Replace("]", "]]") + "]";
-            return "\"" + field.Replace("\"", "\"\"") + "\"";
-        }
-
         private void View_Click(object sender, EventArgs e)
         {
             if (Fields.SelectedItem == null)
@@ -97,7 +90,7 @@ namespace PelnoVia
                     MessageBox.Show("表名 " + TBName + " 无效！", "表名无效", MessageBoxButtons.OK);
                     return;
                 }
-                string f = QuoteField(field);
+                string f = PblcDBOPT.QuoteName(field);
                 pb.Strsql = "SELECT " + f + ", COUNT(*) FROM " + TBName + " GROUP BY " + f + " ORDER BY " + f;
                 DataTable dt = pb.GetData(pb.Strsql, "", "");
                 foreach (DataRow r in dt.Rows)

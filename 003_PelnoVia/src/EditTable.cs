@@ -381,7 +381,7 @@ namespace PelnoVia
 
         private static string AddParam(List<object> nv, object value)
         {
-            string mark = PblcDBOPT.ParamMark(nv.Count / 2);
+            string mark = PblcDBOPT.ParamMark("p" + (nv.Count / 2));
             nv.Add(mark.TrimStart(':'));
             nv.Add(value);
             return mark;

@@ -219,7 +219,7 @@ namespace PelnoVia
             object[] prms = new object[0];
             if (cmptype.Equals(FldTxt))
             {
-                prms = new object[] { "p0", operand };
+                prms = new object[] { PblcDBOPT.ParamMark("p0").TrimStart(':'), operand };
                 string a = TxtExpr(cmpfld);
                 string b = PblcDBOPT.ParamMark("p0");
                 if (oprt.Equals(TxtBefore))
@@ -251,7 +251,7 @@ namespace PelnoVia
                 }
                 else
                 {
-                    prms = new object[] { "p0", double.Parse(operand.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture) };
+                    prms = new object[] { PblcDBOPT.ParamMark("p0").TrimStart(':'), double.Parse(operand.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture) };
                     b = PblcDBOPT.ParamMark("p0");
                 }
                 if (oprt.Equals("/"))
@@ -277,7 +277,7 @@ namespace PelnoVia
             }
             pb.UpdateDirectly(pb.Strsql, "", "");
             pb.Strsql = "UPDATE " + tb + " SET " + nf + " = " + expr;
-            PblcDBOPT.ExecWithParams(pb.Strsql, prms);
+            PblcDBOPT.ExecParams(pb.Strsql, prms);
             Close();
             MessageBox.Show("已经完成了字段计算！", "字段计算", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }

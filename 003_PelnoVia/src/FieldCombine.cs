@@ -174,7 +174,7 @@ namespace PelnoVia
                 if (i > 0)
                 {
                     // 每处连接符各用一个参数（Oracle 按位置绑定）
-                    prms.Add("p" + i);
+                    prms.Add(PblcDBOPT.ParamMark("p" + i).TrimStart(':'));
                     prms.Add(Joiner.Text);
                     parts.Add(PblcDBOPT.ParamMark("p" + i));
                 }
@@ -203,7 +203,7 @@ namespace PelnoVia
             }
             pb.UpdateDirectly(pb.Strsql, "", "");
             pb.Strsql = "UPDATE " + tb + " SET " + nf + " = " + expr;
-            PblcDBOPT.ExecWithParams(pb.Strsql, prms.ToArray());
+            PblcDBOPT.ExecParams(pb.Strsql, prms.ToArray());
             this.Close();
             MessageBox.Show("已经完成了字段合并！", "字段合并", MessageBoxButtons.OK);
         }

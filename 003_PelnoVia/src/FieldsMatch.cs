@@ -141,13 +141,13 @@ namespace PelnoVia
                 MessageBox.Show("表" + tgt + "中已存在字段" + nfld, "字段已存在", MessageBoxButtons.OK);
                 return;
             }
-            string t = TableCopy.Quote(typ, tgt);
-            string where = string.Join(" AND ", conds.Select(c => "s." + TableCopy.Quote(typ, c[1]) + " = " + (typ.Equals("FolderPath") ? "t" : t) + "." + TableCopy.Quote(typ, c[0])));
-            string from = " FROM " + TableCopy.Quote(typ, src) + " s WHERE " + where;
+            string t = PblcDBOPT.QuoteName(typ, tgt);
+            string where = string.Join(" AND ", conds.Select(c => "s." + PblcDBOPT.QuoteName(typ, c[1]) + " = " + (typ.Equals("FolderPath") ? "t" : t) + "." + PblcDBOPT.QuoteName(typ, c[0])));
+            string from = " FROM " + PblcDBOPT.QuoteName(typ, src) + " s WHERE " + where;
             string expr = mfld.Length > 0
-                ? "(SELECT MAX(s." + TableCopy.Quote(typ, mfld) + ")" + from + ")"
+                ? "(SELECT MAX(s." + PblcDBOPT.QuoteName(typ, mfld) + ")" + from + ")"
                 : "CASE WHEN EXISTS (SELECT 1" + from + ") THEN 1 ELSE 0 END";
-            string nf = TableCopy.Quote(typ, typ.Equals("Oracle") ? nfld.ToUpper() : nfld);
+            string nf = PblcDBOPT.QuoteName(typ, typ.Equals("Oracle") ? nfld.ToUpper() : nfld);
             if (typ.Equals("FolderPath"))
             {
                 DataTable dt;

@@ -247,18 +247,18 @@ namespace PelnoVia
             {
                 if (PblcVar.ComputeType.Equals("Mysql"))
                 {
-                    PblcDBOPT.ExecWithParams("CREATE TABLE " + PblcDBOPT.QuoteName(str1) + " SELECT * FROM " + tb + where, pars.ToArray());
+                    PblcDBOPT.ExecParams("CREATE TABLE " + PblcDBOPT.QuoteName(str1) + " SELECT * FROM " + tb + where, pars.ToArray());
                 }
                 else if (PblcVar.ComputeType.Equals("SqlServer"))
                 {
-                    PblcDBOPT.ExecWithParams("SELECT * INTO " + PblcDBOPT.QuoteName(str1) + " FROM " + tb + where, pars.ToArray());
+                    PblcDBOPT.ExecParams("SELECT * INTO " + PblcDBOPT.QuoteName(str1) + " FROM " + tb + where, pars.ToArray());
                 }
                 else if (PblcVar.ComputeType.Equals("Oracle"))
                 {
                     // Oracle 的建表语句不接受参数：先建空表，再插入符合条件的记录
                     str1 = str1.ToUpper();
-                    PblcDBOPT.ExecWithParams("CREATE TABLE " + PblcDBOPT.QuoteName(str1) + " AS SELECT * FROM " + tb + " WHERE 1 = 0");
-                    PblcDBOPT.ExecWithParams("INSERT INTO " + PblcDBOPT.QuoteName(str1) + " SELECT * FROM " + tb + where, pars.ToArray());
+                    PblcDBOPT.ExecParams("CREATE TABLE " + PblcDBOPT.QuoteName(str1) + " AS SELECT * FROM " + tb + " WHERE 1 = 0");
+                    PblcDBOPT.ExecParams("INSERT INTO " + PblcDBOPT.QuoteName(str1) + " SELECT * FROM " + tb + where, pars.ToArray());
                 }
             }
             catch (Exception ex)
@@ -426,7 +426,7 @@ namespace PelnoVia
                 default:
                     return "";
             }
-            pars.Add(name);
+            pars.Add(p.TrimStart(':'));
             pars.Add(val);
             return filter;
         }

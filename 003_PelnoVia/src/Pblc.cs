@@ -256,7 +256,8 @@ namespace PelnoVia
             throw new InvalidOperationException("未知的数据源类型：" + typ);
         }
 
-        private static DbCommand NewCommand(DbConnection c, string sql, params object[] nameValues)
+        /// <summary>连接 c 上的命令：语句 sql、超时 PblcVar.commandTimeout，参数以 名称, 值 成对给出（名称原样，null 值为 DBNull）。</summary>
+        internal static DbCommand NewCommand(DbConnection c, string sql, params object[] nameValues)
         {
             DbCommand cmd = c.CreateCommand();
             cmd.CommandText = sql;

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
-using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using MySql.Data.MySqlClient;
-using Oracle.ManagedDataAccess.Client;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace PelnoVia
@@ -281,46 +277,6 @@ namespace PelnoVia
         {
             double d;
             return !string.IsNullOrEmpty(text) && double.TryParse(text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out d);
-        }
-
-        /// <summary>在当前连接上执行带参数的查询，参数以 名称, 值 成对给出。</summary>
-        internal static DataTable QueryParams(string sql, params object[] nameValues)
-        {
-            DbConnection c;
-            if (PblcVar.ComputeType.Equals("Mysql"))
-            {
-                c = new MySqlConnection(Pblc.MysqlCnnStr(""));
-            }
-            else if (PblcVar.ComputeType.Equals("SqlServer"))
-            {
-                c = new SqlConnection(Pblc.SqlCnnStr(""));
-            }
-            else
-            {
-                c = new OracleConnection(Pblc.OracleCnnStr(""));
-            }
-            using (c)
-            {
-                c.Open();
-                using (DbCommand cmd = c.CreateCommand())
-                {
-                    cmd.CommandText = sql;
-                    cmd.CommandTimeout = PblcVar.commandTimeout;
-                    for (int i = 0; i + 1 < nameValues.Length; i += 2)
-                    {
-                        DbParameter p = cmd.CreateParameter();
-                        p.ParameterName = (string)nameValues[i];
-                        p.Value = nameValues[i + 1] ?? DBNull.Value;
-                        cmd.Parameters.Add(p);
-                    }
-                    DataTable dt = new DataTable();
-                    using (DbDataReader r = cmd.ExecuteReader())
-                    {
-                        dt.Load(r);
-                    }
-                    return dt;
-                }
-            }
         }
     }
 }

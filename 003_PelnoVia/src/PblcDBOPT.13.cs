@@ -119,19 +119,25 @@ namespace PelnoVia
         /// <summary>按当前数据源给表名或字段名加引号：Mysql `x`，SqlServer [x]，Oracle "x"；文件夹模式不变。</summary>
         internal static string QuoteName(string name)
         {
-            if (PblcVar.ComputeType.Equals("Mysql"))
+            if (PblcVar.ComputeType.Equals("Mysql") || PblcVar.ComputeType.Equals("SqlServer") || PblcVar.ComputeType.Equals("Oracle"))
             {
-                return "`" + name.Replace("`", "``") + "`";
-            }
-            if (PblcVar.ComputeType.Equals("SqlServer"))
-            {
-                return "[" + name.Replace("]", "]]") + "]";
-            }
-            if (PblcVar.ComputeType.Equals("Oracle"))
-            {
-                return "\"" + name.Replace("\"", "\"\"") + "\"";
+                return QuoteName(PblcVar.ComputeType, name);
             }
             return name;
+        }
+
+        /// <summary>按类型给表名或字段名加引号：Mysql `x`，SqlServer [x]，Oracle "x"，文件夹 [x]。</summary>
+        internal static string QuoteName(string typ, string name)
+        {
+            switch (typ)
+            {
+                case "Mysql":
+                    return "`" + name.Replace("`", "``") + "`";
+                case "Oracle":
+                    return "\"" + name.Replace("\"", "\"\"") + "\"";
+                default:
+                    return "[" + name.Replace("]", "]]") + "]";
+            }
         }
 
         /// <summary>用户填写的新名称：Oracle 中的普通标识符不加引号，其余同 QuoteName。</summary>
@@ -144,20 +150,37 @@ namespace PelnoVia
             return QuoteName(name);
         }
 
-        /// <summary>第 i 个参数在 SQL 中的写法：Oracle 为 :pi，其余为 @pi（参数名同此）。</summary>
-        internal static string ParamMark(int i)
+        /// <summary>SQL 中参数 name 的写法：Oracle 为 :name，其它为 @name（表名、字段名的引号见 QuoteName）。</summary>
+        internal static string ParamMark(string name)
         {
-            return (PblcVar.ComputeType.Equals("Oracle") ? ":p" : "@p") + i;
+            return (PblcVar.ComputeType.Equals("Oracle") ? ":" : "@") + name;
         }
 
-        /// <summary>在当前连接上执行带参数的查询，参数以 名称, 值 成对给出。</summary>
-        internal static DataTable QueryWithParams(string sql, params object[] nameValues)
+        /// <summary>
+        /// 在当前连接上执行带参数的查询，参数以 名称, 值 成对给出；名称原样交给驱动，
+        /// 即 Mysql、SqlServer 为 @名称，Oracle 为不带冒号的名称（ParamMark(名称).TrimStart(':')）。
+        /// </summary>
+        internal static DataTable QueryParams(string sql, params object[] nameValues)
         {
-            return QueryParams(sql, nameValues);
+            return RunParams(sql, nameValues, cmd =>
+            {
+                DataTable dt = new DataTable();
+                using (DbDataReader r = cmd.ExecuteReader())
+                {
+                    dt.Load(r);
+                }
+                return dt;
+            });
         }
 
-        /// <summary>在当前连接上执行带参数的非查询语句（参数以 名称, 值 成对给出），返回受影响的行数。</summary>
+        /// <summary>在当前连接上执行带参数的非查询语句（参数同 QueryParams），返回受影响的行数。</summary>
         internal static int ExecParams(string sql, params object[] nameValues)
+        {
+            return RunParams(sql, nameValues, cmd => cmd.ExecuteNonQuery());
+        }
+
+        // 当前连接（Mysql、SqlServer，其余按 Oracle）上打开连接，建好带参数的命令交给 run
+        private static T RunParams<T>(string sql, object[] nameValues, Func<DbCommand, T> run)
         {
             DbConnection c;
             if (PblcVar.ComputeType.Equals("Mysql"))
@@ -175,18 +198,9 @@ namespace PelnoVia
             using (c)
             {
                 c.Open();
-                using (DbCommand cmd = c.CreateCommand())
+                using (DbCommand cmd = Pblc.NewCommand(c, sql, nameValues))
                 {
-                    cmd.CommandText = sql;
-                    cmd.CommandTimeout = PblcVar.commandTimeout;
-                    for (int i = 0; i + 1 < nameValues.Length; i += 2)
-                    {
-                        DbParameter p = cmd.CreateParameter();
-                        p.ParameterName = (string)nameValues[i];
-                        p.Value = nameValues[i + 1] ?? DBNull.Value;
-                        cmd.Parameters.Add(p);
-                    }
-                    return cmd.ExecuteNonQuery();
+                    return run(cmd);
                 }
             }
         }

@@ -34,13 +34,13 @@ namespace PelnoVia
             {
                 newTB = tb + "_dup";
             }
-            if (PblcVar.ComputeType.Equals("FolderPath") ? pb.IsTablein(newTB, "", "") : TableCopy.Exists(PblcVar.ComputeType, "", TableCopy.Quote(PblcVar.ComputeType, newTB)))
+            if (PblcVar.ComputeType.Equals("FolderPath") ? pb.IsTablein(newTB, "", "") : TableCopy.Exists(PblcVar.ComputeType, "", QuoteName(PblcVar.ComputeType, newTB)))
             {
                 MessageBox.Show("数据库中已存在表" + newTB, "表已存在", MessageBoxButtons.OK);
                 return;
             }
-            string src = TableCopy.Quote(PblcVar.ComputeType, tb);
-            string dst = TableCopy.Quote(PblcVar.ComputeType, newTB);
+            string src = QuoteName(PblcVar.ComputeType, tb);
+            string dst = QuoteName(PblcVar.ComputeType, newTB);
             int ok = 0;
             if (PblcVar.ComputeType.Equals("Mysql"))
             {

@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Common;
-using System.Data.SqlClient;
-using MySql.Data.MySqlClient;
-using Oracle.ManagedDataAccess.Client;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace PelnoVia
@@ -122,52 +118,6 @@ namespace PelnoVia
                 }
             }
             return false;
-        }
-
-        /// <summary>SQL 中参数 name 的写法：Oracle 为 :name，其它为 @name（表名、字段名的引号见 QuoteName）。</summary>
-        internal static string ParamMark(string name)
-        {
-            return (PblcVar.ComputeType.Equals("Oracle") ? ":" : "@") + name;
-        }
-
-        /// <summary>
-        /// 在当前连接（Mysql、SqlServer 或 Oracle）上执行带参数的非查询语句，参数以 名称, 值 成对给出
-        /// （名称不带前缀，SQL 中写 ParamMark(名称)），返回受影响的行数。
-        /// </summary>
-        internal static int ExecWithParams(string sql, params object[] nameValues)
-        {
-            DbConnection c;
-            switch (PblcVar.ComputeType)
-            {
-                case "Mysql":
-                    c = new MySqlConnection(Pblc.MysqlCnnStr(""));
-                    break;
-                case "SqlServer":
-                    c = new SqlConnection(Pblc.SqlCnnStr(""));
-                    break;
-                case "Oracle":
-                    c = new OracleConnection(Pblc.OracleCnnStr(""));
-                    break;
-                default:
-                    throw new InvalidOperationException("请先设置数据库连接！");
-            }
-            using (c)
-            {
-                c.Open();
-                using (DbCommand cmd = c.CreateCommand())
-                {
-                    cmd.CommandText = sql;
-                    cmd.CommandTimeout = PblcVar.commandTimeout;
-                    for (int i = 0; i + 1 < nameValues.Length; i += 2)
-                    {
-                        DbParameter p = cmd.CreateParameter();
-                        p.ParameterName = (PblcVar.ComputeType.Equals("Oracle") ? "" : "@") + nameValues[i];
-                        p.Value = nameValues[i + 1] ?? DBNull.Value;
-                        cmd.Parameters.Add(p);
-                    }
-                    return cmd.ExecuteNonQuery();
-                }
-            }
         }
     }
 }

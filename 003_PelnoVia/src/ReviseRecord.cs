@@ -49,15 +49,15 @@ namespace PelnoVia
             {
                 if (PblcVar.ComputeType.Equals("Mysql"))
                 {
-                    dt = PblcDBOPT.QueryWithParams("SELECT COLUMN_NAME, DATA_TYPE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = @tb ORDER BY ORDINAL_POSITION", "@tb", TBName);
+                    dt = PblcDBOPT.QueryParams("SELECT COLUMN_NAME, DATA_TYPE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = @tb ORDER BY ORDINAL_POSITION", "@tb", TBName);
                 }
                 else if (PblcVar.ComputeType.Equals("SqlServer"))
                 {
-                    dt = PblcDBOPT.QueryWithParams("SELECT COLUMN_NAME, DATA_TYPE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @tb ORDER BY ORDINAL_POSITION", "@tb", TBName);
+                    dt = PblcDBOPT.QueryParams("SELECT COLUMN_NAME, DATA_TYPE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @tb ORDER BY ORDINAL_POSITION", "@tb", TBName);
                 }
                 else
                 {
-                    dt = PblcDBOPT.QueryWithParams("SELECT COLUMN_NAME, DATA_TYPE FROM USER_TAB_COLUMNS WHERE TABLE_NAME = :tb ORDER BY COLUMN_ID", "tb", TBName);
+                    dt = PblcDBOPT.QueryParams("SELECT COLUMN_NAME, DATA_TYPE FROM USER_TAB_COLUMNS WHERE TABLE_NAME = :tb ORDER BY COLUMN_ID", "tb", TBName);
                 }
                 foreach (DataRow r in dt.Rows)
                 {
@@ -411,13 +411,13 @@ namespace PelnoVia
             else
             {
                 string type = colTypes.ContainsKey(fld) ? colTypes[fld] : "";
-                string mark = PblcDBOPT.ParamMark(ps.Count);
+                string mark = PblcDBOPT.ParamMark("p" + ps.Count);
                 ps.Add(ParamValue(type, nv, true));
                 pb.Strsql = "UPDATE " + PblcDBOPT.QuoteName(TBName) + " SET " + PblcDBOPT.QuoteName(fld) + " = " + mark + (str.Length > 0 ? " WHERE " + str : "");
                 object[] nameValues = new object[ps.Count * 2];
                 for (int i = 0; i < ps.Count; i++)
                 {
-                    nameValues[2 * i] = PblcDBOPT.ParamMark(i).TrimStart(':');
+                    nameValues[2 * i] = PblcDBOPT.ParamMark("p" + i).TrimStart(':');
                     nameValues[2 * i + 1] = ps[i];
                 }
                 try
@@ -490,7 +490,7 @@ namespace PelnoVia
         {
             string type = colTypes.ContainsKey(FieldStr) ? colTypes[FieldStr] : "";
             string f = PblcDBOPT.QuoteName(FieldStr);
-            string m = PblcDBOPT.ParamMark(ps.Count);
+            string m = PblcDBOPT.ParamMark("p" + ps.Count);
             string filter = "";
             switch (ChooseStr)
             {

@@ -603,8 +603,8 @@ namespace PelnoVia
                             sql.Append(PblcDBOPT.QuoteName(conds[i].Key) + " IS NULL");
                             continue;
                         }
-                        sql.Append(PblcDBOPT.QuoteName(conds[i].Key) + " = " + PblcDBOPT.ParamMark(i));
-                        paras.Add(PblcDBOPT.ParamMark(i).TrimStart(':'));
+                        sql.Append(PblcDBOPT.QuoteName(conds[i].Key) + " = " + PblcDBOPT.ParamMark("p" + i));
+                        paras.Add(PblcDBOPT.ParamMark("p" + i).TrimStart(':'));
                         paras.Add(v);
                     }
                     dt = PblcDBOPT.QueryParams(sql.ToString(), paras.ToArray());
@@ -686,7 +686,7 @@ namespace PelnoVia
             string[] names = new string[tcot];
             for (int j = 0; j < tcot; j++) names[j] = PblcDBOPT.GetString(sheet.Cells[1, 7 + j]).Trim();
             string sql = "INSERT INTO " + tbnm + " (" + string.Join(",", names.Select(n => PblcDBOPT.QuoteName(n))) + ") VALUES ("
-                + string.Join(",", Enumerable.Range(0, tcot).Select(j => PblcDBOPT.ParamMark(j))) + ")";
+                + string.Join(",", Enumerable.Range(0, tcot).Select(j => PblcDBOPT.ParamMark("p" + j))) + ")";
             object raw = sheet.Range[sheet.Cells[2, 7], sheet.Cells[lastrow, lastcol]].Value;
             object[,] values = raw as object[,] ?? new object[,] { { raw } };   //只有一个单元格时 Value 不是数组
             int n = 0;
@@ -701,7 +701,7 @@ namespace PelnoVia
                         object v = values[i, values.GetLowerBound(1) + j];
                         if (v is string && ((string)v).Length == 0) v = null;
                         if (v != null) empty = false;
-                        paras[2 * j] = PblcDBOPT.ParamMark(j).TrimStart(':');
+                        paras[2 * j] = PblcDBOPT.ParamMark("p" + j).TrimStart(':');
                         paras[2 * j + 1] = v;
                     }
                     if (empty) continue;

@@ -218,8 +218,8 @@ namespace PelnoVia
             {
                 Cond c = conds[i];
                 if (i > 0) where.Append(c.Link.Equals("或") ? " OR " : " AND ");
-                string f = Quote(c.Field);
-                string p = (ora ? ":" : "@") + "p" + i;
+                string f = PblcDBOPT.QuoteName(c.Field);
+                string p = PblcDBOPT.ParamMark("p" + i);
                 object v = c.Value;
                 switch (c.Op)
                 {
@@ -258,13 +258,6 @@ namespace PelnoVia
                 sql = "SELECT * FROM " + TBName + " WHERE (" + where + ") AND ROWNUM <= 1048575";
             }
             return PblcDBOPT.QueryParams(sql, paras.ToArray());
-        }
-
-        private string Quote(string field)
-        {
-            if (PblcVar.ComputeType.Equals("Mysql")) return "`" + field.Replace("`", "``") + "`";
-            if (PblcVar.ComputeType.Equals("SqlServer")) return "[" + field.Replace("]", "]]") + "]";
-            return "\"" + field.Replace("\"", "\"\"") + "\"";
         }
 
         /// <summary>内存中筛选：“且”先结合，“或”连接各组。</summary>

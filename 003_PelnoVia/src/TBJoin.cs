@@ -143,7 +143,7 @@ namespace PelnoVia
             HashSet<string> used = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             foreach (string f in leftFlds)
             {
-                cols.Add("a." + TableCopy.Quote(typ, f));
+                cols.Add("a." + PblcDBOPT.QuoteName(typ, f));
                 used.Add(f);
             }
             foreach (string f in rightFlds)
@@ -151,12 +151,12 @@ namespace PelnoVia
                 string alias = f;
                 for (int i = 1; used.Contains(alias); i++) alias = f + "_" + i;
                 used.Add(alias);
-                cols.Add("b." + TableCopy.Quote(typ, f) + (alias.Equals(f) ? "" : " AS " + TableCopy.Quote(typ, alias)));
+                cols.Add("b." + PblcDBOPT.QuoteName(typ, f) + (alias.Equals(f) ? "" : " AS " + PblcDBOPT.QuoteName(typ, alias)));
             }
             string select = "SELECT " + string.Join(", ", cols);
-            string from = " FROM " + TableCopy.Quote(typ, TBName) + " a, " + TableCopy.Quote(typ, right) + " b WHERE " +
-                string.Join(" AND ", conds.Select(c => "a." + TableCopy.Quote(typ, c[0]) + " = b." + TableCopy.Quote(typ, c[1])));
-            string dst = TableCopy.Quote(typ, newTB);
+            string from = " FROM " + PblcDBOPT.QuoteName(typ, TBName) + " a, " + PblcDBOPT.QuoteName(typ, right) + " b WHERE " +
+                string.Join(" AND ", conds.Select(c => "a." + PblcDBOPT.QuoteName(typ, c[0]) + " = b." + PblcDBOPT.QuoteName(typ, c[1])));
+            string dst = PblcDBOPT.QuoteName(typ, newTB);
             if (typ.Equals("Mysql"))
             {
                 if (pb.UpdateDB("CREATE TABLE " + dst + " " + select + from, "", "") < 0) return;

@@ -12,26 +12,12 @@ using Oracle.ManagedDataAccess.Client;
 namespace PelnoVia
 {
     /// <summary>
-    /// 复制表与跨表操作共用的函数：按数据源类型（"Mysql"、"SqlServer"、"Oracle"、"FolderPath"）给标识符加引号，
+    /// 复制表与跨表操作共用的函数：按数据源类型（"Mysql"、"SqlServer"、"Oracle"、"FolderPath"，标识符的引号见 PblcDBOPT.QuoteName(typ, name)）
     /// 列出某个连接中的表和字段，以及把一个表按批复制到另一个连接（跨服务器、跨数据源）。
     /// 连接参数 cnn 为连接字符串（"" 为当前连接）；文件夹类型时为文件夹路径（以分隔符结尾，"" 为 PblcVar.Folder）。
     /// </summary>
     internal static class TableCopy
     {
-        /// <summary>按类型给表名或字段名加引号：Mysql `x`，SqlServer [x]，Oracle "x"，文件夹 [x]。</summary>
-        public static string Quote(string typ, string name)
-        {
-            switch (typ)
-            {
-                case "Mysql":
-                    return "`" + name.Replace("`", "``") + "`";
-                case "Oracle":
-                    return "\"" + name.Replace("\"", "\"\"") + "\"";
-                default:
-                    return "[" + name.Replace("]", "]]") + "]";
-            }
-        }
-
         /// <summary>文件夹路径，以分隔符结尾；"" 为 PblcVar.Folder。</summary>
         public static string FolderOf(string cnn)
         {
@@ -103,7 +89,7 @@ namespace PelnoVia
             }
             else
             {
-                dt = pb.GetData("SELECT * FROM " + Quote(typ, tb) + " WHERE 1 = 0", cnn, typ);
+                dt = pb.GetData("SELECT * FROM " + PblcDBOPT.QuoteName(typ, tb) + " WHERE 1 = 0", cnn, typ);
             }
             return dt.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToList();
         }
@@ -116,7 +102,7 @@ namespace PelnoVia
                 c.Open();
                 using (DbCommand cmd = c.CreateCommand())
                 {
-                    cmd.CommandText = "SELECT " + Quote(typ, field) + " FROM " + Quote(typ, tb) + " WHERE 1 = 0";
+                    cmd.CommandText = "SELECT " + PblcDBOPT.QuoteName(typ, field) + " FROM " + PblcDBOPT.QuoteName(typ, tb) + " WHERE 1 = 0";
                     using (DbDataReader reader = cmd.ExecuteReader())
                     {
                         DataTable dt = new DataTable();
@@ -239,7 +225,7 @@ namespace PelnoVia
                 c.Open();
                 using (DbCommand cmd = c.CreateCommand())
                 {
-                    cmd.CommandText = "SELECT * FROM " + Quote(srcTyp, srcTB);
+                    cmd.CommandText = "SELECT * FROM " + PblcDBOPT.QuoteName(srcTyp, srcTB);
                     cmd.CommandTimeout = PblcVar.commandTimeout;
                     using (DbDataReader reader = cmd.ExecuteReader())
                     {
@@ -336,7 +322,7 @@ namespace PelnoVia
                 if (File.Exists(path)) File.Delete(path);
                 return cols.Select(c => c.Name).ToArray();
             }
-            string[] flds = cols.Select(c => Quote(typ, typ.Equals("Oracle") ? c.Name.ToUpper() : c.Name)).ToArray();
+            string[] flds = cols.Select(c => PblcDBOPT.QuoteName(typ, typ.Equals("Oracle") ? c.Name.ToUpper() : c.Name)).ToArray();
             string sql = "CREATE TABLE " + tb + " (" +
                 string.Join(", ", cols.Select((c, i) => flds[i] + " " + ColumnType(typ, c.Type, c.Size, c.Precision, c.Scale))) + ")";
             new Pblc().UpdateDirectly(sql, cnn, typ);

@@ -22,8 +22,8 @@ namespace Microsoft.Office.Interop.Outlook
             return m;
         }
 
-        /// <summary>Host-only: the items created, in order.</summary>
-        public List<MailItem> HostItems { get; } = new List<MailItem>();
+        /// <summary>Host-only: the items created by any Outlook, in order.</summary>
+        public static List<MailItem> HostItems { get; } = new List<MailItem>();
     }
 
     public class MailItem
