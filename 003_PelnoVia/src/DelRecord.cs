@@ -608,7 +608,7 @@ namespace PelnoVia
                 }
                 else if (PblcVar.ComputeType.Equals("FolderPath"))
                 {
-                    str = str + l + GetWhereStr_FolderPath(c, f, v) + r + " " + a + " ";
+                    str = str + l + GetWhereStr_FolderPath(c, f, v, TBName, rd, pb) + r + " " + a + " ";
                 }
             }
             int dre = 0;
@@ -769,7 +769,7 @@ namespace PelnoVia
             ConfigMethod.ReviseAppsetting("DelRecordWhere", str, true);
             ConfigMethod.ReviseAppsetting("DelRecordTB", TBName, true);
         }
-        private string GetWhereStr_FolderPath(string ChooseStr, string FieldStr, string TextStr)
+        internal static string GetWhereStr_FolderPath(string ChooseStr, string FieldStr, string TextStr, string TBName, ReadData rd, Pblc pb)
         {
             TextStr = TextStr.Replace("'", "''");
             DataTable dt = rd.CSVTODatatable5(PblcVar.Folder + TBName, FieldStr, 1000, pb.CsvEncoding());
@@ -989,7 +989,7 @@ namespace PelnoVia
             }
             return filter;
         }
-        private static bool IsNumericLiteral(string TextStr)
+        internal static bool IsNumericLiteral(string TextStr)
         {
             return Regex.IsMatch(TextStr.Trim(), @"^[+-]?(([0-9]+)|([0-9]+\.[0-9]*)|(\.[0-9]+))\z");
         }

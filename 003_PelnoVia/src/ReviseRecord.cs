@@ -330,7 +330,7 @@ namespace PelnoVia
                 }
                 if (PblcVar.ComputeType.Equals("FolderPath"))
                 {
-                    str = str + l + GetWhereStr_FolderPath(c, f, v) + r + " " + a + " ";
+                    str = str + l + DelRecord.GetWhereStr_FolderPath(c, f, v, TBName, rd, pb) + r + " " + a + " ";
                 }
                 else
                 {
@@ -477,7 +477,7 @@ namespace PelnoVia
                 {
                     return DBNull.Value;
                 }
-                if (IsNumericLiteral(text))
+                if (DelRecord.IsNumericLiteral(text))
                 {
                     return decimal.Parse(text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture);
                 }
@@ -546,96 +546,6 @@ namespace PelnoVia
                     break;
             }
             return filter;
-        }
-        private string GetWhereStr_FolderPath(string ChooseStr, string FieldStr, string TextStr)
-        {
-            TextStr = TextStr.Replace("'", "''");
-            DataTable dt = rd.CSVTODatatable5(PblcVar.Folder + TBName, FieldStr, 1000, pb.CsvEncoding());
-            bool isnumb = true;
-            for (int i = 0; i < dt.Rows.Count; i++)
-            {
-                if (!Regex.IsMatch(dt.Rows[i][0].ToString(), @"^[+-]?(([0-9]+$)|([0-9]+\.[0-9]*$)|(\.[0-9]+$))"))
-                {
-                    isnumb = false;
-                    break;
-                }
-            }
-
-            string func = "";
-            switch (ChooseStr)
-            {
-                case ("等于"):
-                    func = FieldStr + " = '" + TextStr + "'";
-                    break;
-                case ("不等于"):
-                    func = FieldStr + " <> '" + TextStr + "'";
-                    break;
-                case ("大于"):
-                    if (isnumb && IsNumericLiteral(TextStr))
-                    {
-                        func = FieldStr + " > " + TextStr + "";
-                    }
-                    else
-                    {
-                        func = FieldStr + " > '" + TextStr + "'";
-                    }
-                    break;
-                case ("大于或等于"):
-                    if (isnumb && IsNumericLiteral(TextStr))
-                    {
-                        func = FieldStr + " >= " + TextStr + "";
-                    }
-                    else
-                    {
-                        func = FieldStr + " >= '" + TextStr + "'";
-                    }
-                    break;
-                case ("小于"):
-                    if (isnumb && IsNumericLiteral(TextStr))
-                    {
-                        func = FieldStr + " < " + TextStr + "";
-                    }
-                    else
-                    {
-                        func = FieldStr + " < '" + TextStr + "'";
-                    }
-                    break;
-                case ("小于或等于"):
-                    if (isnumb && IsNumericLiteral(TextStr))
-                    {
-                        func = FieldStr + " <= " + TextStr + "";
-                    }
-                    else
-                    {
-                        func = FieldStr + " <= '" + TextStr + "'";
-                    }
-                    break;
-                case ("开头是"):
-                    func = FieldStr + " LIKE '" + TextStr + "%'";
-                    break;
-                case ("开头不是"):
-                    func = "(NOT " + FieldStr + " LIKE '" + TextStr + "%')";
-                    break;
-                case ("结尾是"):
-                    func = FieldStr + " LIKE '%" + TextStr + "'";
-                    break;
-                case ("结尾不是"):
-                    func = "(NOT " + FieldStr + " LIKE '%" + TextStr + "')";
-                    break;
-                case ("包含"):
-                    func = FieldStr + " LIKE '%" + TextStr + "%'";
-                    break;
-                case ("不包含"):
-                    func = "(NOT " + FieldStr + " LIKE '%" + TextStr + "%')";
-                    break;
-                default:
-                    break;
-            }
-            return func;
-        }
-        private static bool IsNumericLiteral(string TextStr)
-        {
-            return Regex.IsMatch(TextStr.Trim(), @"^[+-]?(([0-9]+)|([0-9]+\.[0-9]*)|(\.[0-9]+))\z");
         }
         private int GetLastRow()
         {
