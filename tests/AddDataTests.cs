@@ -70,6 +70,7 @@ namespace Tests
                         Control c = f.Controls.Find(steps[i].TrimStart('!', '+'), true)[0];
                         if (steps[i][0] == '!') ((Button)c).PerformClick();
                         else if (steps[i][0] == '+') ((CheckedListBox)c).SetItemChecked(((CheckedListBox)c).Items.IndexOf(steps[i + 1]), true);
+                        else if (c is CheckBox chk) chk.Checked = bool.Parse(steps[i + 1]);
                         else if (c is ComboBox cb && cb.DropDownStyle == ComboBoxStyle.DropDownList) cb.SelectedIndex = cb.FindStringExact(steps[i + 1]);
                         else c.Text = steps[i + 1];
                     }
@@ -105,23 +106,18 @@ namespace Tests
             Assert.Equal(new[] { "id,name,name2", "1,a,a" }, Lines(dir + "t23.csv"));
         }
 
-        // The built SplitField_Click (SqlCelRibbon.3.cs) opens FieldSplit only for a table listed in column A of the sheet "字段属性".
+        // 字段分列 on the DBOPT row's table; Chinese text splits by characters; on a folder the table chosen in the form is split.
         [Fact]
         public void SplitField_J24()
         {
-            Host.Ui(() =>
-            {
-                if (!PelnoVia.PblcDBOPT.IsWorksheetIn("字段属性")) ((Excel.Worksheet)(object)Host.Excel.ActiveWorkbook.Worksheets.Add()).Name = "字段属性";
-                Excel.Worksheet props = (Excel.Worksheet)(object)Host.Excel.ActiveWorkbook.Worksheets["字段属性"];
-                props.Range["A1:A3"].Value = new object[,] { { "表名" }, { "t24" }, { "t24.csv" } };
-            });
-            Mysql("t24", "CREATE TABLE t24 (id INT, names VARCHAR(9), name VARCHAR(20))", "INSERT INTO t24 VALUES (1,'u','a-b'),(2,'v','c-d')");
-            Run(Host.Ribbon.SplitField.PerformClick, "FieldSplit", "SlctField", "name", "Spliter", "-", "!GetSplit", "");
-            Assert.Equal("u:a-b:a,b|v:c-d:c,d", Col("SELECT CONCAT_WS(':',names,name,CONCAT(name1,',',name2)) FROM t24 ORDER BY id"));
+            Mysql("t24", "CREATE TABLE t24 (id INT, names VARCHAR(9), name VARCHAR(20))", "INSERT INTO t24 VALUES (1,'u','北京/上海'),(2,'v','c/d')");
+            Run(Host.Ribbon.SplitField.PerformClick, "FieldSplit", "SlctField", "name", "Spliter", "/", "!GetSplit", "");
+            Assert.Equal("u:北京/上海:北京,上海|v:c/d:c,d", Col("SELECT CONCAT_WS(':',names,name,CONCAT(name1,',',name2)) FROM t24 ORDER BY id"));
 
             string dir = Folder("t24.csv", "id,name\r\n1,a-b\r\n");
-            Run(Host.Ribbon.SplitField.PerformClick, "FieldSplit", "SlctField", "name", "Spliter", "-", "!GetSplit", "");
-            Assert.Equal(new[] { "id,name,name1,name2", "1,a-b,a,b" }, Lines(dir + "t24.csv"));
+            File.WriteAllText(dir + "u24.csv", "id,name\r\n1,c-d\r\n");
+            Run(Host.Ribbon.SplitField.PerformClick, "FieldSplit", "SlctTB", "u24.csv", "SlctField", "name", "Spliter", "-", "!GetSplit", "");
+            Assert.Equal(new[] { "id,name,name1,name2", "1,c-d,c,d" }, Lines(dir + "u24.csv"));
         }
 
         [Fact]
@@ -182,9 +178,16 @@ namespace Tests
             Run(Host.Ribbon.FieldTruc.PerformClick, "FieldTrucate", "CmptType", "Left", "CmpFld", "name", "TrucPosit", "3", "NewField", "l3", "!StartTruc", "");
             Assert.Equal("abc", Col("SELECT l3 FROM t28"));
 
-            string dir = Folder("t28.csv", "id,name\r\n1,abcdef\r\n");
-            Run(Host.Ribbon.FieldTruc.PerformClick, "FieldTrucate", "CmptType", "Right", "CmpFld", "name", "TrucPosit", "2", "NewField", "r2", "!StartTruc", "");
-            Assert.Equal(new[] { "id,name,r2", "1,abcdef,ef" }, Lines(dir + "t28.csv"));
+            // On a folder FIND() and Mid's start count from 1, and LEN() is each row's own, as on the database.
+            string dir = Folder("t28.csv", "id,name\r\n1,AB-1234\r\n2,XY-56\r\n");
+            Run(Host.Ribbon.FieldTruc.PerformClick, "FieldTrucate", "CmptType", "Mid", "CmpFld", "name", "TrucPosit", "4", "Leadpos", "LEN()-FIND(-)-1", "NewField", "m", "!StartTruc", "");
+            Assert.Equal(new[] { "id,name,m", "1,AB-1234,123", "2,XY-56,5" }, Lines(dir + "t28.csv"));
+            Select("t28.csv");
+            Run(Host.Ribbon.FieldTruc.PerformClick, "FieldTrucate", "CmptType", "Left", "CmpFld", "name", "TrucPosit", "LEN()-1", "NewField", "l", "!StartTruc", "");
+            Assert.Equal(new[] { "id,name,m,l", "1,AB-1234,123,AB-123", "2,XY-56,5,XY-5" }, Lines(dir + "t28.csv"));
+            Select("t28.csv");   // 显示截取 shows the same on the sheet QueryTable
+            Run(Host.Ribbon.FieldTruc.PerformClick, "FieldTrucate", "CmptType", "Right", "CmpFld", "name", "TrucPosit", "LEN()-FIND(-)", "DispTruc", "True", "!StartTruc", "");
+            Assert.Equal("TrucRslt|1234|56", Host.Ui(() => string.Join("|", new[] { "A1", "A2", "A3" }.Select(a => Cell((Excel.Worksheet)(object)Host.Excel.ActiveWorkbook.Worksheets["QueryTable"], a)))));
         }
 
         // Harmless mistakes each form checks for, with their messages; nothing changes in the table.
@@ -197,7 +200,6 @@ namespace Tests
             Run(Host.Ribbon.FolderPath.PerformClick, "FieldCombine", DialogResult.OK, "+SlctFields", "id", "NewField", "x", "!GetCombine", "");
             Run(Host.Ribbon.FieldCompute.PerformClick, "FieldCmpt", DialogResult.OK, "CmptType", "字段与数字", "CmpFld", "id", "Operand", "abc", "NewField", "x", "!StartCmpt", "");
             Run(Host.Ribbon.FieldTruc.PerformClick, "FieldTrucate", DialogResult.OK, "TrucPosit", "2", "NewField", "x", "!StartTruc", "");
-            Run(Host.Ribbon.SplitField.PerformClick, "", DialogResult.OK);
             Run(Host.Ribbon.InsertDt.PerformClick, "", DialogResult.OK);
             Host.Ui(() => Dbopt.Range["J3"].Select());
             Host.Ui(() => { foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) if (f.Name.StartsWith("Field") || f.Name == "DupField" || f.Name == "TableFilter") f.Close(); });
@@ -207,7 +209,6 @@ namespace Tests
                 "选择字段: 请至少选择两个待合并的字段！",
                 "数字: 请填写参与计算的数字！",
                 "选择字段: 请选择待截取的字段！",
-                "选择表: 请选择一个待分裂字段的表！", // t29 is not listed on the sheet 字段属性
                 "缺少数据: 请从B5向下黏贴要插入的数据！",
             }, Host.Messages.ToArray());
             Assert.Equal("id,name", string.Join(",", Db.Query(DB, "SELECT * FROM t29").Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName)));

@@ -64,19 +64,21 @@ namespace Tests
             Select("AsistQuery", "C4");
         }
 
-        // Column B of kind (B5): the value filter keeps only "A".
-        static void FilterKindA()
+        // Column B of a field: the value filter keeps the values but the one unchecked.
+        static void Filter(string cell, string[] values, int uncheck)
         {
-            Select("AsistQuery", "B5");
+            Select("AsistQuery", cell);
             var filter = Host.Forms<ReportFilter>().Single();
             Host.Ui(() =>
             {
                 var list = (CheckedListBox)filter.Controls.Find("ValueList", true)[0];
-                Assert.Equal(new[] { "A", "B" }, list.Items.Cast<string>());
-                list.SetItemChecked(1, false);
+                Assert.Equal(values, list.Items.Cast<string>());
+                list.SetItemChecked(uncheck, false);
                 Db.Click(filter, "Confirm");
             });
         }
+
+        static void FilterKindA() => Filter("B5", new[] { "A", "B" }, 1);
 
         [Fact]
         public void J07_Mysql_QuerySheetGroupsFiltersAndGivesDetail()
@@ -86,22 +88,23 @@ namespace Tests
             SumAmountByCity();
             Assert.Equal(new[] { "city", "Beijing", "16", "Wuhan", "7", "合计", "43" }, Cells("AsistQuery", "G1", "G2", "H2", "G4", "H4", "G5", "H5"));
 
-            FilterKindA();
-            Assert.Equal("='A'", Cells("AsistQuery", "B5")[0]);
-            Select("AsistQuery", "D5");    // kind as columns: a cross table of the filtered rows
-            Assert.Equal(new[] { "city", "A", "合计", "Beijing", "11", "Shanghai", "20", "合计", "31" }, Cells("AsistQuery", "G1", "H1", "I1", "G2", "H2", "G3", "H3", "G4", "I4"));
+            Filter("B4", new[] { "Beijing", "Shanghai", "Wuhan" }, 2);
+            Assert.Equal("IN ('Beijing','Shanghai')", Cells("AsistQuery", "B4")[0]);
+            Select("AsistQuery", "D5");    // kind as columns: a cross table of the filtered rows, each field's name in its own cell
+            Assert.Equal(new[] { "kind", "A", "B", "合计", "city", "Beijing", "11", "5", "Shanghai", "20", "合计", "36" },
+                Cells("AsistQuery", "G1", "H1", "I1", "J1", "G2", "G3", "H3", "I3", "G4", "H4", "G5", "J5"));
 
-            Select("AsistQuery", "H2");   // double-click 11: the records behind it
-            Host.Ui(() => { bool cancel = false; Sheet("AsistQuery").RaiseBeforeDoubleClick(Sheet("AsistQuery").Range["H2"], ref cancel); });
+            Select("AsistQuery", "H3");   // double-click 11: the records behind it
+            Host.Ui(() => { bool cancel = false; Sheet("AsistQuery").RaiseBeforeDoubleClick(Sheet("AsistQuery").Range["H3"], ref cancel); });
             Assert.Equal(new[] { "id", "1", "5", "" }, Cells("AsistDetail", "A1", "A2", "A3", "A4"));
             Assert.Empty(Host.Messages);
 
             Select("AsistQuery", "C1");   // 明细 shows the filtered records at G1; 插入 adds them to the table again
-            Assert.Equal(new[] { "id", "1", "2", "5", "" }, Cells("AsistQuery", "G1", "G2", "G3", "G4", "G5"));
+            Assert.Equal(new[] { "id", "1", "2", "3", "5", "" }, Cells("AsistQuery", "G1", "G2", "G3", "G4", "G5", "G6"));
             Host.Reply = DialogResult.Yes;
             Select("AsistQuery", "E1");
             Host.Reply = DialogResult.OK;
-            Assert.Equal("插入进度: 数据插入完毕！共插入 3 条记录。", Host.Messages.Last());
+            Assert.Equal("插入进度: 数据插入完毕！共插入 4 条记录。", Host.Messages.Last());
             Assert.Equal(22, Convert.ToInt32(Db.Query(Base, "SELECT SUM(amount) FROM pv_sales WHERE id = 1 OR id = 5").Rows[0][0]));
         }
 

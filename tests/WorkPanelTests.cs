@@ -125,8 +125,22 @@ namespace Tests
             Assert.Equal("QueryTable", ActiveSheetName());
             Assert.Equal(new[] { "city", "Shanghai", "Beijing", "" }, ColumnA("QueryTable", 1, 4));
             Assert.Equal("11", Cell("QueryTable", "B2"));
+            Assert.Equal("已执行 2 条语句，返回或影响 3 行", Host.Ui(() => editor.Controls.Find("State", true)[0].Text));
             Assert.Empty(Host.Messages);
             Db.Exec(PanelDb.Name, "UPDATE pv_cities SET people = 1 WHERE city = 'Shanghai'");
+
+            // On a folder of CSV files a SELECT reports the rows it returned.
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pv_panel_e1");
+            System.IO.Directory.CreateDirectory(dir);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "c.csv"), "id\n1\n2\n3\n");
+            Db.ConnectFolder(dir);
+            Host.Ui(() =>
+            {
+                editor.SqlText = "SELECT * FROM c.csv";
+                Db.Click(editor, "Excute");
+            });
+            Assert.Equal("已执行 1 条语句，返回或影响 3 行", Host.Ui(() => editor.Controls.Find("State", true)[0].Text));
+            System.IO.Directory.Delete(dir, true);
         }
 
         [Fact]
@@ -189,6 +203,10 @@ namespace Tests
                 ((ComboBox)filter.Controls.Find("Field", true)[0]).SelectedItem = "id";
                 ((ComboBox)filter.Controls.Find("Operator", true)[0]).SelectedItem = ">";
                 Db.Set(filter, "Value", "3");
+                Db.Click(filter, "AddCond");
+                ((ComboBox)filter.Controls.Find("Field", true)[0]).SelectedItem = "name";   // typed, not added: not applied
+                ((ComboBox)filter.Controls.Find("Operator", true)[0]).SelectedItem = "=";
+                Db.Set(filter, "Value", "Bob");
                 Db.Click(filter, "Filter");
             });
             Assert.Equal("FilterTable", ActiveSheetName());

@@ -284,12 +284,12 @@ namespace PelnoVia
                 string strSQL = "SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + 1 + ") AS " + strFli + "1,";
                 for (int i = 1; i < intCounts; i++)
                 {
-                    strSQL += "SUBSTRING(" + strFli + ",LENGTH(SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + i +
-                        ")) + LENGTH('" + str + "')+1,LENGTH(SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + (i + 1) +
-                        "))-LENGTH(SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + i + "))-1) AS " + strFli + (i + 1) + ",";
+                    strSQL += "SUBSTRING(" + strFli + ",CHAR_LENGTH(SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + i +
+                        ")) + CHAR_LENGTH('" + str + "')+1,CHAR_LENGTH(SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + (i + 1) +
+                        "))-CHAR_LENGTH(SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + i + "))-1) AS " + strFli + (i + 1) + ",";
                 }
-                strSQL += "SUBSTRING(" + strFli + ",LENGTH(SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + intCounts +
-                    "))+LENGTH('" + str + "')+1) AS " + strFli + (intCounts + 1) + ",";
+                strSQL += "SUBSTRING(" + strFli + ",CHAR_LENGTH(SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + intCounts +
+                    "))+CHAR_LENGTH('" + str + "')+1) AS " + strFli + (intCounts + 1) + ",";
                 strSQL = strSQL.Substring(0, strSQL.Length - 1);
                 string strPreColumns = FieldStr.Substring(0, ("," + FieldStr).IndexOf("," + strFli + ",") + strFli.Length);
                 string strNextColumns = FieldStr.Substring(("," + FieldStr).IndexOf("," + strFli + ",") + strFli.Length);
@@ -403,10 +403,10 @@ namespace PelnoVia
 
             #region 用ReadBatch实现分批读取
 
-            dt = rd.CSVTODatatable3(PblcVar.Folder + TBName, 0, pb.CsvEncoding());   /*读取第一行以获取列名*/
+            dt = rd.CSVTODatatable3(PblcVar.Folder + SlctTable, 0, pb.CsvEncoding());   /*读取第一行以获取列名*/
             
             int BatchSize = pb.GetBatchDt(dt);                                      /*获取批量大小*/
-            dt = ReadBatch.CSVBatchTODT(PblcVar.Folder + TBName, BatchSize, pb.CsvEncoding(), true);
+            dt = ReadBatch.CSVBatchTODT(PblcVar.Folder + SlctTable, BatchSize, pb.CsvEncoding(), true);
             while (dt.Rows.Count > 0)
             {
                 int dcCounts = dt.Columns.Count;
@@ -432,11 +432,11 @@ namespace PelnoVia
 
                 if (blnFirst)
                 {
-                    DataTrans.SaveDataTable(dt, TBName, strNewFile, true, null);
+                    DataTrans.SaveDataTable(dt, SlctTable, strNewFile, true, null);
                     blnFirst = false;
                 }
                 else
-                    DataTrans.SaveDataTable(dt, TBName, strNewFile, false, null);
+                    DataTrans.SaveDataTable(dt, SlctTable, strNewFile, false, null);
 
                 intRows++;
                 decimal value = Convert.ToDecimal(intRows * BatchSize * ReadBatch.BatchMultiplier);
@@ -444,7 +444,7 @@ namespace PelnoVia
                 if (value > Rows) value = Rows;
                 Text = tname + "-" + (value / Rows).ToString("0.00%");
                 Application.DoEvents();
-                dt = ReadBatch.CSVBatchTODT(PblcVar.Folder + TBName, BatchSize, pb.CsvEncoding(), false);
+                dt = ReadBatch.CSVBatchTODT(PblcVar.Folder + SlctTable, BatchSize, pb.CsvEncoding(), false);
             }
 
             ReadBatch.CloseRead();
@@ -453,8 +453,8 @@ namespace PelnoVia
             if (MessageBox.Show("已经将分列后的数据存于表" + strNewFile + "中，是否替换原表？",
                     "为尊重原数据友情提醒", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
-                if (File.Exists(PblcVar.Folder + TBName)) File.Delete(PblcVar.Folder + TBName);
-                File.Move(PblcVar.Folder + strNewFile, PblcVar.Folder + TBName);
+                if (File.Exists(PblcVar.Folder + SlctTable)) File.Delete(PblcVar.Folder + SlctTable);
+                File.Move(PblcVar.Folder + strNewFile, PblcVar.Folder + SlctTable);
             }
             else
                 PblcDBOPT.GetTables("AND TABLE_NAME ='" + strNewFile + "'");

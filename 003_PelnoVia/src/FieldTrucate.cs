@@ -330,22 +330,15 @@ namespace PelnoVia
                                     regstr2 = regstr2.Substring(regstr2.IndexOf("(")).Substring(1);
                                     regstr2 = regstr2.Substring(0, regstr2.Length - 1);
                                     trpos = trpos.Remove(x, regstr.Length);                                    
-                                    int i3 = s2.ToString().IndexOf(regstr2);
-                                    if (i3 == -1)
-                                    {
-                                        i3 = 0;
-                                    }
+                                    int i3 = s2.ToString().IndexOf(regstr2) + 1;
                                     trpos = trpos.Insert(x, i3.ToString());
                                 }
                                 lftdtlen = new char[Convert.ToInt32(cptb.Compute(trpos, ""))];
                             }
                             else if (trpos.Contains("LEN()"))
                             {
-                                if(lftdtlen == null)
-                                {
-                                    int srtllen = s2.Length;
-                                    lftdtlen = new char[Convert.ToInt32(cptb.Compute(trpos.Replace("LEN()", srtllen.ToString()), ""))];
-                                }
+                                int srtllen = s2.Length;
+                                lftdtlen = new char[Convert.ToInt32(cptb.Compute(trpos.Replace("LEN()", srtllen.ToString()), ""))];
                             }
                             else if (trpos.Contains("FIND("))
                             {
@@ -357,11 +350,7 @@ namespace PelnoVia
                                     regstr2 = regstr2.Substring(regstr2.IndexOf("(")).Substring(1);
                                     regstr2 = regstr2.Substring(0, regstr2.Length - 1);
                                     trpos = trpos.Remove(x, regstr.Length);
-                                    int i3 = s2.ToString().IndexOf(regstr2);
-                                    if (i3 == -1)
-                                    {
-                                        i3 = 0;
-                                    }
+                                    int i3 = s2.ToString().IndexOf(regstr2) + 1;
                                     trpos = trpos.Insert(x, i3.ToString());
                                 }
                                 lftdtlen = new char[Convert.ToInt32(cptb.Compute(trpos, ""))];
@@ -409,7 +398,7 @@ namespace PelnoVia
                                             regstr2 = regstr2.Substring(regstr2.IndexOf("(")).Substring(1);
                                             regstr2 = regstr2.Substring(0, regstr2.Length - 1);
                                             lspos = lspos.Remove(x, regstr.Length);
-                                            int i3 = s2.ToString().IndexOf(regstr2);
+                                            int i3 = s2.ToString().IndexOf(regstr2) + 1;
                                             lspos = lspos.Insert(x, i3.ToString());
                                         }
                                     }
@@ -428,8 +417,8 @@ namespace PelnoVia
                                             regstr2 = regstr2.Substring(regstr2.IndexOf("(")).Substring(1);
                                             regstr2 = regstr2.Substring(0, regstr2.Length - 1);
                                             lspos = lspos.Remove(x, regstr.Length);
-                                            int i3 = s2.ToString().IndexOf(regstr2);
-                                            if (i3 == -1)
+                                            int i3 = s2.ToString().IndexOf(regstr2) + 1;
+                                            if (i3 == 0)
                                             {
                                                 i3 = s2.Length;
                                             }
@@ -438,7 +427,7 @@ namespace PelnoVia
                                     }
                                 }
                                 inlen = Convert.ToInt32(cptb.Compute(lspos, ""));
-                                int outlen = Convert.ToInt32(cptb.Compute(trpos, ""));
+                                int outlen = Convert.ToInt32(cptb.Compute(trpos, "")) - 1;
                                 if (s2.Length - outlen <= inlen)
                                 {
                                     inlen = s2.Length - outlen;
@@ -459,6 +448,7 @@ namespace PelnoVia
                         subc = null;
                         s2 = null;
                         trpos = trpoorg;
+                        lspos = leadpos;
                     }
                     if (ksln)
                     {
@@ -639,22 +629,15 @@ namespace PelnoVia
                                     regstr2 = regstr2.Substring(regstr2.IndexOf("(")).Substring(1);
                                     regstr2 = regstr2.Substring(0, regstr2.Length - 1);
                                     trpos = trpos.Remove(x, regstr.Length);
-                                    int i3 = s2.ToString().IndexOf(regstr2);
-                                    if (i3 == -1)
-                                    {
-                                        i3 = 0;
-                                    }
+                                    int i3 = s2.ToString().IndexOf(regstr2) + 1;
                                     trpos = trpos.Insert(x, i3.ToString());
                                 }
                                 lftdtlen = new char[Convert.ToInt32(cptb.Compute(trpos, ""))];
                             }
                             else if (trpos.Contains("LEN()"))
                             {
-                                if(lftdtlen == null)
-                                {
-                                    int srtllen = s2.Length;
-                                    lftdtlen = new char[Convert.ToInt32(cptb.Compute(trpos.Replace("LEN()", srtllen.ToString()), ""))];
-                                }                                                                
+                                int srtllen = s2.Length;
+                                lftdtlen = new char[Convert.ToInt32(cptb.Compute(trpos.Replace("LEN()", srtllen.ToString()), ""))];
                             }
                             else if (trpos.Contains("FIND("))
                             {
@@ -666,11 +649,7 @@ namespace PelnoVia
                                     regstr2 = regstr2.Substring(regstr2.IndexOf("(")).Substring(1);
                                     regstr2 = regstr2.Substring(0, regstr2.Length - 1);
                                     trpos = trpos.Remove(x, regstr.Length);
-                                    int i3 = s2.ToString().IndexOf(regstr2);
-                                    if (i3 == -1)
-                                    {
-                                        i3 = 0;
-                                    }
+                                    int i3 = s2.ToString().IndexOf(regstr2) + 1;
                                     trpos = trpos.Insert(x, i3.ToString());
                                 }
                                 lftdtlen = new char[Convert.ToInt32(cptb.Compute(trpos, ""))];
@@ -718,7 +697,7 @@ namespace PelnoVia
                                             regstr2 = regstr2.Substring(regstr2.IndexOf("(")).Substring(1);
                                             regstr2 = regstr2.Substring(0, regstr2.Length - 1);
                                             lspos = lspos.Remove(x, regstr.Length);
-                                            int i3 = s2.ToString().IndexOf(regstr2);
+                                            int i3 = s2.ToString().IndexOf(regstr2) + 1;
                                             lspos = lspos.Insert(x, i3.ToString());
                                         }
                                     }
@@ -737,8 +716,8 @@ namespace PelnoVia
                                             regstr2 = regstr2.Substring(regstr2.IndexOf("(")).Substring(1);
                                             regstr2 = regstr2.Substring(0, regstr2.Length - 1);
                                             lspos = lspos.Remove(x, regstr.Length);
-                                            int i3 = s2.ToString().IndexOf(regstr2);
-                                            if (i3 == -1)
+                                            int i3 = s2.ToString().IndexOf(regstr2) + 1;
+                                            if (i3 == 0)
                                             {
                                                 i3 = s2.Length;
                                             }
@@ -747,7 +726,7 @@ namespace PelnoVia
                                     }
                                 }
                                 inlen = Convert.ToInt32(cptb.Compute(lspos, ""));
-                                int outlen = Convert.ToInt32(cptb.Compute(trpos, ""));
+                                int outlen = Convert.ToInt32(cptb.Compute(trpos, "")) - 1;
                                 if (s2.Length - outlen <= inlen)
                                 {
                                     inlen = s2.Length - outlen;
@@ -769,6 +748,7 @@ namespace PelnoVia
                         subc = null;
                         s2 = null;
                         trpos = trpoorg;
+                        lspos = leadpos;
                     }
                     pb.rs = DataTableQuery.DataTableToRecordset(qrytb);
                     if (ksln)

@@ -133,9 +133,10 @@ namespace PelnoVia
 
                 Adjustcolumns(1);
             }
-            // For FolderPath, recordsAffected is never set, so the return is 0.
+            // For FolderPath, the rows the recordset holds are returned.
             if (PblcVar.ComputeType.Equals("FolderPath"))
             {
+                recordsAffected = pb.rs.RecordCount;
                 pb.CloseOdbc();
                 return recordsAffected;
             }

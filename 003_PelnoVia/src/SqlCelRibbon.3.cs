@@ -15,6 +15,7 @@ using System.Management;
 using System.Net.Http;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
+using ICSharpCode.SharpZipLib.Zip;
 namespace PelnoVia
 {
     public partial class SqlCelRibbon

@@ -57,11 +57,11 @@ namespace PelnoVia
             return " WHERE " + string.Join(" AND ", conds);
         }
 
-        /// <summary>在条件中每个比较（开头、“(”、AND、OR 之后）前补上字段名；引号内的文字不变。</summary>
+        /// <summary>在条件中每个比较（开头、“(”、AND、OR 之后）前补上字段名；引号内的文字与 IN 列表中的值不变。</summary>
         private static string AddField(string field, string cond)
         {
             StringBuilder sb = new StringBuilder();
-            bool expectField = true;
+            bool expectField = true, inList = false;
             int i = 0;
             while (i < cond.Length)
             {
@@ -91,7 +91,7 @@ namespace PelnoVia
                 if (ch == '(')
                 {
                     sb.Append(ch);
-                    expectField = true;
+                    expectField = !inList;
                     i++;
                     continue;
                 }
@@ -125,6 +125,7 @@ namespace PelnoVia
                     sb.Append(field + " = ");
                     expectField = false;
                 }
+                inList = up == "IN";
                 sb.Append(word);
                 i = k;
             }
@@ -247,7 +248,8 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 交叉表输出：dt 依次为行字段、列字段和计算值。第 1..列字段数 行为列字段的取值，左侧为行字段的取值；
+        /// 交叉表输出：dt 依次为行字段、列字段和计算值。第 1..列字段数 行为列字段的取值（左侧为列字段名），
+        /// 有行字段时其下一行为行字段名，再往下左侧为行字段的取值；
         /// 求和、计数时加“合计”行与“合计”列。
         /// </summary>
         internal static void WriteCross(Excel.Worksheet sheet, DataTable dt, List<string> rowF, List<string> colF, string aggType, string aggField)
@@ -268,9 +270,9 @@ namespace PelnoVia
             }
             List<string> rows = rowKeys.Keys.OrderBy(k => rowKeys[k], KeyComparer.Instance).ToList();
             List<string> cols = colKeys.Keys.OrderBy(k => colKeys[k], KeyComparer.Instance).ToList();
-            int L = Math.Max(nr, 1);
+            int L = Math.Max(nr, 1), top = nc + (nr > 0 ? 1 : 0);
             bool total = aggType.Equals("SUM") || aggType.Equals("COUNT");
-            if (7 + L + cols.Count + (total ? 1 : 0) > 16384 || nc + rows.Count + 1 > 1048576)
+            if (7 + L + cols.Count + (total ? 1 : 0) > 16384 || top + rows.Count + 1 > 1048576)
             {
                 DialogResult result = MessageBox.Show("表格超出了Excel的容量限制！是否将其保存在本地？", "表格过大", MessageBoxButtons.YesNo);
                 if (result == DialogResult.Yes)
@@ -279,7 +281,7 @@ namespace PelnoVia
                 app.ScreenUpdating = true;
                 return;
             }
-            int height = nc + rows.Count + (total ? 1 : 0);
+            int height = top + rows.Count + (total ? 1 : 0);
             int width = L + cols.Count + (total ? 1 : 0);
             object[,] arr = new object[height, width];
             string label = aggType.Length > 0 ? ComputeNames[new[] { "SUM", "COUNT", "AVG", "MAX", "MIN" }.ToList().IndexOf(aggType)] + "项:" + aggField : "";
@@ -290,7 +292,7 @@ namespace PelnoVia
             }
             if (nr > 0)
             {
-                for (int i = 0; i < nr; i++) arr[nc - 1, i] = rowF[i];
+                for (int i = 0; i < nr; i++) arr[top - 1, i] = rowF[i];
             }
             if (arr[0, 0] == null) arr[0, 0] = label;
             if (total) arr[nc - 1, width - 1] = "合计";
@@ -298,15 +300,15 @@ namespace PelnoVia
             for (int r = 0; r < rows.Count; r++)
             {
                 object[] rk = rowKeys[rows[r]];
-                if (nr == 0) arr[nc + r, 0] = label;
-                for (int i = 0; i < nr; i++) arr[nc + r, i] = CellValueOf(rk[i]);
+                if (nr == 0) arr[top + r, 0] = label;
+                for (int i = 0; i < nr; i++) arr[top + r, i] = CellValueOf(rk[i]);
                 double rowSum = 0;
                 for (int j = 0; j < cols.Count; j++)
                 {
                     object v;
                     if (cells.TryGetValue(rows[r] + "\u0002" + cols[j], out v))
                     {
-                        arr[nc + r, L + j] = CellValueOf(v);
+                        arr[top + r, L + j] = CellValueOf(v);
                         double d;
                         if (v != null && !(v is DBNull) && double.TryParse(Convert.ToString(v, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out d))
                         {
@@ -315,7 +317,7 @@ namespace PelnoVia
                         }
                     }
                 }
-                if (total) arr[nc + r, width - 1] = rowSum;
+                if (total) arr[top + r, width - 1] = rowSum;
             }
             if (total)
             {
@@ -326,7 +328,7 @@ namespace PelnoVia
             app.ScreenUpdating = false;
             sheet.Range[sheet.Cells[1, 7], sheet.Cells[1048576, 16384]].Clear();
             sheet.Range[sheet.Cells[1, 7], sheet.Cells[height, 7 + width - 1]].Value = arr;
-            sheet.Range[sheet.Cells[1, 7], sheet.Cells[nc, 7 + width - 1]].Interior.Color = RowColor;
+            sheet.Range[sheet.Cells[1, 7], sheet.Cells[top, 7 + width - 1]].Interior.Color = RowColor;
             sheet.Range[sheet.Cells[1, 7], sheet.Cells[height, 7 + L - 1]].Interior.Color = RowColor;
             AdjustCols(nc);
             app.ScreenUpdating = true;

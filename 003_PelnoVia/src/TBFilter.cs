@@ -150,11 +150,6 @@ namespace PelnoVia
                 PblcDBOPT.PlayVedio("/查看表/筛选.mp4", "筛选");
                 return;
             }
-            // 输入了值但没有添加的条件，一并加入
-            if (Field.SelectedItem != null && (Value.Text.Length > 0 || NoValue(Operator.SelectedItem.ToString())) )
-            {
-                AddCond_Click(sender, e);
-            }
             if (conds.Count == 0)
             {
                 MessageBox.Show("请添加筛选条件！", "筛选", MessageBoxButtons.OK);
