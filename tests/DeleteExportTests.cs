@@ -166,15 +166,30 @@ namespace Tests
         public void ExportTBWritesEachFormat()
         {
             Host.Reply = DialogResult.OK;
-            Start(false, "pv_exp", "t:a,b/1,x/2,y");
             var dir = Dir("pv_exp_out");
             if (Directory.Exists(dir)) Directory.Delete(dir, true);
             Directory.CreateDirectory(dir);
+            // 配置 ▸ Folder saves the TXT delimiter '|'; the next start restores it with the folder.
+            Host.Ui(() =>
+            {
+                Host.Ribbon.FolderPth2.PerformClick();
+                var folderForm = Application.OpenForms["FolderOnly"];
+                Db.Set(folderForm, "FolderPath", dir);
+                Ctl<ComboBox>(folderForm, "Delimiter").SelectedIndex = 2;
+                Db.Click(folderForm, "Confirm");
+                PblcVar.delimiter = new[] { ',' };
+                PblcVar.ComputeType = "";
+                ConfigMethod.ReviseAppsetting("ActivatePanel", "T", true);
+            });
+            Host.Restart();
+            Assert.Equal('|', PblcVar.delimiter[0]);
+            Start(false, "pv_exp", "t:a,b/1,x/2,y");
+            Db.Exec("pv_exp", "CREATE TABLE TX (A VARCHAR(9), B VARCHAR(9))", "INSERT INTO TX VALUES ('1','x')");
             Select("t");
             Host.Ui(() => Host.Ribbon.ExportTB.PerformClick());
-            var form = Host.Forms<ExportTB>().Single();
             void Export(string fmt) => Host.Ui(() =>
             {
+                var form = Host.Forms<ExportTB>().Single();
                 Db.Set(form, "FolderPath", dir);
                 Db.Set(form, "FileFmrt", fmt);
                 Db.Click(form, "Export");
@@ -184,8 +199,8 @@ namespace Tests
             Export("CSV");
             Assert.Equal(new[] { "a,b", "1,x", "2,y" }, File.ReadAllLines(F("t.csv")));
             Export("TXT");
-            var d = Host.Ui(() => PblcVar.delimiter[0].ToString());
-            Assert.Equal(new[] { "a" + d + "b", "1" + d + "x", "2" + d + "y" }, File.ReadAllLines(F("t.txt")));
+            Assert.Contains("列分隔符: 列分隔符为'|'，您可以通过“数据库连接”下的“Folder”修改", Host.Messages);
+            Assert.Equal(new[] { "a|b", "1|x", "2|y" }, File.ReadAllLines(F("t.txt")));
             Export("XML");
             Assert.Equal(new[] { "x", "y" }, XDocument.Load(F("t.xml")).Descendants("b").Select(e => e.Value));
             Export("JSON");
@@ -199,8 +214,29 @@ namespace Tests
                 book.Close(false);
                 return v;
             }));
-            Host.Ui(() => form.Close());
+            Host.Ui(() => Host.Forms<ExportTB>().Single().Close());
             Assert.Contains("导出表: 已导出表t", Host.Messages);
+
+            // The one-query path of the Oracle stand-in writes the same delimiter.
+            Host.Ui(() =>
+            {
+                Host.Ribbon.Oracle2.PerformClick();
+                var ora = Application.OpenForms["DBConnOracle3"];
+                foreach (var kv in new[] { "Server:127.0.0.1", "Port:3306", "DBQ:pv_exp", "UID:pelnovia", "PWD:pelnovia", "AConnName:pv_exp" })
+                    Db.Set(ora, kv.Split(':')[0], kv.Split(':')[1]);
+                Db.Click(ora, "Confirm");
+                Host.Ribbon.MainPanel.PerformClick();
+            });
+            Select("TX");
+            Host.Ui(() => Host.Ribbon.ExportTB.PerformClick());
+            Export("TXT");
+            Host.Ui(() =>
+            {
+                Host.Forms<ExportTB>().Single().Close();
+                PblcVar.delimiter = new[] { ',' };
+                ConfigMethod.ReviseAppsetting("ColDelimiter", ",", true);
+            });
+            Assert.Equal(new[] { "A|B", "1|x" }, File.ReadAllLines(F("TX.txt")));
         }
 
         [Fact]
@@ -267,6 +303,13 @@ namespace Tests
             Assert.Contains("导出表名: 请输入恰当的待导出表名", Host.Messages);
             Assert.DoesNotContain("导出表: 已导出表t", Host.Messages);
             Assert.Equal(new[] { "a,b", "1,x" }, Read(false, "pv_delmiss", "t"));
+
+            // A folder's tables are files already: 导出表 opens no form.
+            Start(true, "pv_delmiss", "t:a,b/1,x");
+            Select("t.csv");
+            Host.Ui(() => Host.Ribbon.ExportTB.PerformClick());
+            Assert.Equal(new[] { "导出表: 文件夹中的表已是文件，无需导出！" }, Host.Messages);
+            Assert.Empty(Host.Forms<ExportTB>());
         }
     }
 }

@@ -148,6 +148,7 @@ namespace Tests
                     {
                         var c = http.GetContext();
                         var b = Encoding.UTF8.GetBytes(page);
+                        c.Response.ContentLength64 = b.Length;
                         c.Response.OutputStream.Write(b, 0, b.Length);
                         c.Response.Close();
                     }
@@ -185,6 +186,7 @@ namespace Tests
                 Host.Ui(() =>
                 {
                     Db.Click(pane, "GetData");                         // 抓取数据: the page again, the value by its xpath
+                    Db.Click(pane, "GetData");                         // and again: each fetch closes its response
                     Assert.Equal("43", Cell(Sheet("WebCrawl_Model"), 2, 1));
                     Db.Click(pane, "MailSetups");
                     var f = Host.Forms<WebCrawMail>().Single();

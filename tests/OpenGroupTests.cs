@@ -139,11 +139,12 @@ namespace Tests
                 Assert.Equal(data, File.ReadAllBytes(file));
                 Assert.Empty(Host.Forms<VersionUpdateFrm>());
 
-                // The server's version is not newer: nothing to download.
+                // The server's version is not newer: nothing to download (checked twice more: each check closes its response).
                 Host.Messages.Clear();
                 version = "{\"version\":\"1.0.0.0\",\"downloadurl\":\"/files/old.zip\"}";
                 Host.Ui(() => Host.Ribbon.Vupdate.PerformClick());
-                Assert.Equal(new[] { "版本更新: 当前已是最新版本1.0.0.0！" }, Host.Messages);
+                Host.Ui(() => Host.Ribbon.Vupdate.PerformClick());
+                Assert.Equal(new[] { "版本更新: 当前已是最新版本1.0.0.0！", "版本更新: 当前已是最新版本1.0.0.0！" }, Host.Messages);
                 Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(file), "old.zip")));
             }
             finally { server.Stop(); File.Delete(file); }

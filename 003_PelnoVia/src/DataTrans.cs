@@ -108,7 +108,7 @@ namespace PelnoVia
             return n.EndsWith(".csv") || n.EndsWith(".txt");
         }
 
-        private static string DelimiterOf(string path)
+        internal static string DelimiterOf(string path)
         {
             if (path.Trim().ToLower().EndsWith(".csv")) return ",";
             return PblcVar.delimiter != null && PblcVar.delimiter.Length > 0 ? PblcVar.delimiter[0].ToString() : ",";

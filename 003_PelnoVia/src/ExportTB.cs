@@ -210,7 +210,7 @@ namespace PelnoVia
                     return;
                 }
                 pb.Strsql = "SELECT * FROM " + TBName;
-                DataTrans.StringBilderToFile(DataTrans.DataTableToCsv(pb.SqlDBToTB(pb.Strsql), ""), FileName, Encode());
+                DataTrans.StringBilderToFile(DataTrans.DataTableToCsv(pb.SqlDBToTB(pb.Strsql), DataTrans.DelimiterOf(FileName)), FileName, Encode());
             }
             else if (PblcVar.ComputeType.Equals("Oracle"))                  // Oracle 导出
             {
@@ -254,7 +254,7 @@ namespace PelnoVia
                     return;
                 }
                 pb.Strsql = "SELECT * FROM " + TBName;
-                DataTrans.StringBilderToFile(DataTrans.DataTableToCsv(pb.OrclDBToTB(pb.Strsql), ""), FileName, Encode());
+                DataTrans.StringBilderToFile(DataTrans.DataTableToCsv(pb.OrclDBToTB(pb.Strsql), DataTrans.DelimiterOf(FileName)), FileName, Encode());
                 td = null;
             }
         }

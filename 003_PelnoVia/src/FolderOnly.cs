@@ -100,6 +100,7 @@ namespace PelnoVia
             PblcVar.Containsplt = this.Containsplt.Checked;
             PblcVar.ComputeType = "FolderPath";
             ConfigMethod.ReviseAppsetting("ComputeType", "FolderPath", true);
+            ConfigMethod.ReviseAppsetting("ColDelimiter", PblcVar.delimiter[0].ToString(), true);
             // Keeps the folder as the source's Server; this also refreshes PblcVar.CnnStrs, whose
             // key "FOLDER" PblcDBOPT.ExcWithDes looks up.
             this.pb.ReviseConnectionSettings("FolderPath", folder, "", "", "", PblcVar.CsvEncode);

@@ -378,6 +378,11 @@ namespace PelnoVia
                 PblcDBOPT.PlayVedio("/导出/导出表.mp4", "导出表");
                 return;
             }
+            if (PblcVar.ComputeType.Equals("FolderPath"))
+            {
+                MessageBox.Show("文件夹中的表已是文件，无需导出！", "导出表", MessageBoxButtons.OK);
+                return;
+            }
             string tb = PickDBOPTTable("请选择一个待导出的表！", false, false);
             if (tb == null) return;
             new ExportTB { TBName = tb }.Show();

@@ -33,12 +33,13 @@ namespace PelnoVia
                 string type = ConfigMethod.GetAppsetting("ComputeType") ?? "";
                 if (type.Equals("FolderPath"))
                 {
-                    // FolderOnly 把文件夹保存为数据源的 Server，编码保存为 EditCode
+                    // FolderOnly 把文件夹保存为数据源的 Server，编码保存为 EditCode，TXT 分隔符保存为 ColDelimiter
                     string folder = ConfigMethod.GetAppsetting("Server") ?? "";
                     if (folder.Length > 0 && System.IO.Directory.Exists(folder))
                     {
                         PblcVar.Folder = folder;
                         PblcVar.CsvEncode = ConfigMethod.GetAppsetting("EditCode") ?? "";
+                        PblcVar.delimiter = (ConfigMethod.GetAppsetting("ColDelimiter") ?? ",").ToCharArray();
                         PblcVar.ComputeType = type;
                     }
                 }

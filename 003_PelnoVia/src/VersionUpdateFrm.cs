@@ -40,7 +40,11 @@ namespace PelnoVia
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
                 request.Method = "GET";
-                JObject obj = (JObject)JsonConvert.DeserializeObject(new StreamReader(((HttpWebResponse)request.GetResponse()).GetResponseStream(), Encoding.UTF8).ReadToEnd());
+                JObject obj;
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                {
+                    obj = (JObject)JsonConvert.DeserializeObject(new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd());
+                }
                 PblcVar.latestVersion = Convert.ToString(obj["version"]);
                 latest = new Version(PblcVar.latestVersion);
                 downloadUri = new Uri(new Uri(url), Convert.ToString(obj["downloadurl"]));

@@ -313,6 +313,7 @@ namespace PelnoVia
 
             }
             doc.Load(sr);
+            sr.Close();
 
             for (int i = 0; i < values.Length; i++)
             {
