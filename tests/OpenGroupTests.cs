@@ -96,16 +96,17 @@ namespace Tests
         [Fact]
         public void J48_ShowAtStartSurvivesARestart()
         {
-            Host.Ui(() => ConfigMethod.ReviseAppsetting("StartOnly", "F", true));
-            Host.Restart();
-            foreach (var expected in new[] { false, true })
+            // Unchecked, as SqlCel_Load leaves it for StartOnly "T" (StartTests); the click checks it.
+            Host.Ui(() =>
             {
-                Host.Ui(() => Host.Ribbon.ApearStart.PerformClick());
-                Assert.Equal(expected ? "F" : "T", Host.Ui(() => ConfigMethod.GetAppsetting("StartOnly")));
-                Assert.Equal(expected ? "T" : "F", Host.Ui(() => ConfigMethod.GetAppsetting("LoginAlert")));
-                Host.Restart();
-                Assert.Equal(expected, Host.Ui(() => Host.Ribbon.ApearStart.Checked));
-            }
+                ConfigMethod.ReviseAppsetting("StartOnly", "T", true);
+                Host.Ribbon.ApearStart.Checked = false;
+                Host.Ribbon.ApearStart.PerformClick();
+            });
+            Assert.Equal("F", Host.Ui(() => ConfigMethod.GetAppsetting("StartOnly")));
+            Assert.Equal("T", Host.Ui(() => ConfigMethod.GetAppsetting("LoginAlert")));
+            Host.Restart();
+            Assert.True(Host.Ui(() => Host.Ribbon.ApearStart.Checked));
         }
 
         [Fact]

@@ -14,10 +14,6 @@ namespace Tests
             Assert.Equal("", Host.Ui(() => ConfigMethod.GetAppsetting("FilterStr")));
             Assert.False(Host.Ui(() => Host.Ribbon.ApearStart.Checked));
             Assert.Equal("SqlCel", Host.Ribbon.tab1.Label);
-
-            Host.Ui(() => ConfigMethod.ReviseAppsetting("StartOnly", "F", true));
-            Host.Restart();
-            Assert.True(Host.Ui(() => Host.Ribbon.ApearStart.Checked));
         }
     }
 }

@@ -257,7 +257,7 @@ namespace PelnoVia
         }
         #endregion
 
-        #region 复制表 and 跨表操作
+        #region 复制表、跨表操作
         //跨库复制
         private void BetweenDB_Click(object sender, RibbonControlEventArgs e)
         {
