@@ -9,14 +9,12 @@ namespace PelnoVia
     /// SQL语句（DBOPT E1）：在当前连接（文件夹模式为文本驱动）上执行输入的语句，多条以分号分隔。
     /// 有结果集的语句结果写入 QueryTable 工作表（PblcDBOPT.ExcWithNoDes）；
     /// 写成“语句 -> 工作表!单元格”或“连接 -> 语句 -> 工作表!单元格”的，结果写到指定位置（PblcDBOPT.ExcWithDes）。
-    /// F5 或 Ctrl+Enter 执行。
     /// </summary>
     public partial class ExcuteSql : Form
     {
         private System.ComponentModel.IContainer components = null;
         private TextBox SqlBox;
         private Button Excute;
-        private Button ClearSql;
         private Label State;
 
         public ExcuteSql()
@@ -114,21 +112,6 @@ namespace PelnoVia
             State.Text = "已执行 " + done + " 条语句，返回或影响 " + rows + " 行";
         }
 
-        private void ClearSql_Click(object sender, EventArgs e)
-        {
-            SqlBox.Clear();
-            State.Text = "";
-        }
-
-        private void SqlBox_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.KeyCode == Keys.F5 || (e.Control && e.KeyCode == Keys.Enter))
-            {
-                e.SuppressKeyPress = true;
-                Excute_Click(sender, EventArgs.Empty);
-            }
-        }
-
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -142,7 +125,6 @@ namespace PelnoVia
         {
             this.SqlBox = new System.Windows.Forms.TextBox();
             this.Excute = new System.Windows.Forms.Button();
-            this.ClearSql = new System.Windows.Forms.Button();
             this.State = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
@@ -159,29 +141,17 @@ namespace PelnoVia
             this.SqlBox.Size = new System.Drawing.Size(464, 220);
             this.SqlBox.TabIndex = 0;
             this.SqlBox.WordWrap = false;
-            this.SqlBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SqlBox_KeyDown);
             // 
             // Excute
             // 
             this.Excute.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.Excute.Location = new System.Drawing.Point(316, 236);
+            this.Excute.Location = new System.Drawing.Point(397, 236);
             this.Excute.Name = "Excute";
             this.Excute.Size = new System.Drawing.Size(75, 23);
             this.Excute.TabIndex = 1;
             this.Excute.Text = "执 行";
             this.Excute.UseVisualStyleBackColor = true;
             this.Excute.Click += new System.EventHandler(this.Excute_Click);
-            // 
-            // ClearSql
-            // 
-            this.ClearSql.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.ClearSql.Location = new System.Drawing.Point(397, 236);
-            this.ClearSql.Name = "ClearSql";
-            this.ClearSql.Size = new System.Drawing.Size(75, 23);
-            this.ClearSql.TabIndex = 2;
-            this.ClearSql.Text = "清 空";
-            this.ClearSql.UseVisualStyleBackColor = true;
-            this.ClearSql.Click += new System.EventHandler(this.ClearSql_Click);
             // 
             // State
             // 
@@ -197,7 +167,6 @@ namespace PelnoVia
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(480, 266);
             this.Controls.Add(this.State);
-            this.Controls.Add(this.ClearSql);
             this.Controls.Add(this.Excute);
             this.Controls.Add(this.SqlBox);
             this.MinimumSize = new System.Drawing.Size(300, 200);

@@ -11,10 +11,8 @@ namespace PelnoVia
     {
         private System.ComponentModel.IContainer components = null;
         private Label label1;
-        private ComboBox MatchType;
         private TextBox FilterText;
         private Button Filter;
-        private Button AllTables;
         private Button Cancel;
 
         public TableFilter()
@@ -34,7 +32,6 @@ namespace PelnoVia
             int y = SystemInformation.WorkingArea.Height / 2;
             this.Top = y - this.Height / 2;
             this.Left = x - this.Width / 2;
-            MatchType.SelectedIndex = 0;
             FilterText.Text = ConfigMethod.GetAppsetting("FilterStr") ?? "";
             FilterText.SelectAll();
         }
@@ -66,26 +63,8 @@ namespace PelnoVia
             {
                 return;
             }
-            string pattern;
-            switch (MatchType.SelectedIndex)
-            {
-                case 1: pattern = str + "%"; break;       //开头是
-                case 2: pattern = "%" + str; break;       //结尾是
-                case 3: pattern = str; break;             //等于
-                default: pattern = "%" + str + "%"; break; //包含
-            }
             ConfigMethod.ReviseAppsetting("FilterStr", str, true);
-            PblcDBOPT.GetTablesLike(pattern);
-            this.Close();
-        }
-
-        private void AllTables_Click(object sender, EventArgs e)
-        {
-            if (!PanelReady())
-            {
-                return;
-            }
-            PblcDBOPT.GetAllTables();
+            PblcDBOPT.GetTablesLike("%" + str + "%");
             this.Close();
         }
 
@@ -106,10 +85,8 @@ namespace PelnoVia
         private void InitializeComponent()
         {
             this.label1 = new System.Windows.Forms.Label();
-            this.MatchType = new System.Windows.Forms.ComboBox();
             this.FilterText = new System.Windows.Forms.TextBox();
             this.Filter = new System.Windows.Forms.Button();
-            this.AllTables = new System.Windows.Forms.Button();
             this.Cancel = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
@@ -122,26 +99,16 @@ namespace PelnoVia
             this.label1.TabIndex = 0;
             this.label1.Text = "表名：";
             // 
-            // MatchType
-            // 
-            this.MatchType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.MatchType.FormattingEnabled = true;
-            this.MatchType.Items.AddRange(new object[] { "包含", "开头是", "结尾是", "等于" });
-            this.MatchType.Location = new System.Drawing.Point(56, 13);
-            this.MatchType.Name = "MatchType";
-            this.MatchType.Size = new System.Drawing.Size(70, 20);
-            this.MatchType.TabIndex = 1;
-            // 
             // FilterText
             // 
-            this.FilterText.Location = new System.Drawing.Point(132, 13);
+            this.FilterText.Location = new System.Drawing.Point(56, 13);
             this.FilterText.Name = "FilterText";
-            this.FilterText.Size = new System.Drawing.Size(150, 21);
+            this.FilterText.Size = new System.Drawing.Size(226, 21);
             this.FilterText.TabIndex = 2;
             // 
             // Filter
             // 
-            this.Filter.Location = new System.Drawing.Point(45, 48);
+            this.Filter.Location = new System.Drawing.Point(80, 48);
             this.Filter.Name = "Filter";
             this.Filter.Size = new System.Drawing.Size(70, 23);
             this.Filter.TabIndex = 3;
@@ -149,19 +116,9 @@ namespace PelnoVia
             this.Filter.UseVisualStyleBackColor = true;
             this.Filter.Click += new System.EventHandler(this.Filter_Click);
             // 
-            // AllTables
-            // 
-            this.AllTables.Location = new System.Drawing.Point(121, 48);
-            this.AllTables.Name = "AllTables";
-            this.AllTables.Size = new System.Drawing.Size(70, 23);
-            this.AllTables.TabIndex = 4;
-            this.AllTables.Text = "全部表";
-            this.AllTables.UseVisualStyleBackColor = true;
-            this.AllTables.Click += new System.EventHandler(this.AllTables_Click);
-            // 
             // Cancel
             // 
-            this.Cancel.Location = new System.Drawing.Point(197, 48);
+            this.Cancel.Location = new System.Drawing.Point(156, 48);
             this.Cancel.Name = "Cancel";
             this.Cancel.Size = new System.Drawing.Size(70, 23);
             this.Cancel.TabIndex = 5;
@@ -177,10 +134,8 @@ namespace PelnoVia
             this.CancelButton = this.Cancel;
             this.ClientSize = new System.Drawing.Size(296, 84);
             this.Controls.Add(this.Cancel);
-            this.Controls.Add(this.AllTables);
             this.Controls.Add(this.Filter);
             this.Controls.Add(this.FilterText);
-            this.Controls.Add(this.MatchType);
             this.Controls.Add(this.label1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
