@@ -765,26 +765,7 @@ namespace PelnoVia
                 case "SqlServer":
                     return Convert.ToInt64(QueryTable(t, cnn, "SELECT COUNT(1) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = @tb", "@tb", tb).Rows[0][0]) > 0;
                 case "Oracle":
-                    DataTable dt;
-                    try
-                    {
-                        dt = QueryTable(t, cnn, "SELECT COUNT(1) FROM USER_TABLES WHERE TABLE_NAME = :tb OR TABLE_NAME = UPPER(:tb2)", "tb", tb, "tb2", tb);
-                    }
-                    catch (Exception)
-                    {
-                        // 数据字典不可读时，直接探查该表
-                        if (!Regex.IsMatch(tb, @"^[\w$#.]+$")) return false;
-                        try
-                        {
-                            QueryTable(t, cnn, "SELECT * FROM " + tb + " WHERE 1 = 0");
-                            return true;
-                        }
-                        catch (Exception)
-                        {
-                            return false;
-                        }
-                    }
-                    return Convert.ToInt64(dt.Rows[0][0]) > 0;
+                    return Convert.ToInt64(QueryTable(t, cnn, "SELECT COUNT(1) FROM USER_TABLES WHERE TABLE_NAME = :tb OR TABLE_NAME = UPPER(:tb2)", "tb", tb, "tb2", tb).Rows[0][0]) > 0;
             }
             throw new InvalidOperationException("请先设置数据库连接！");
         }
@@ -806,16 +787,7 @@ namespace PelnoVia
                     dt = QueryTable(t, "", "SELECT COUNT(1) FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @tb AND UPPER(COLUMN_NAME) = UPPER(@col)", "@tb", tb, "@col", col);
                     break;
                 case "Oracle":
-                    try
-                    {
-                        dt = QueryTable(t, "", "SELECT COUNT(1) FROM USER_TAB_COLUMNS WHERE (TABLE_NAME = :tb OR TABLE_NAME = UPPER(:tb2)) AND UPPER(COLUMN_NAME) = UPPER(:col)", "tb", tb, "tb2", tb, "col", col);
-                    }
-                    catch (Exception)
-                    {
-                        // 数据字典不可读时，读取表头
-                        return QueryTable(t, "", "SELECT * FROM " + tb + " WHERE 1 = 0").Columns
-                            .Cast<DataColumn>().Any(c => c.ColumnName.Equals(col, StringComparison.OrdinalIgnoreCase));
-                    }
+                    dt = QueryTable(t, "", "SELECT COUNT(1) FROM USER_TAB_COLUMNS WHERE (TABLE_NAME = :tb OR TABLE_NAME = UPPER(:tb2)) AND UPPER(COLUMN_NAME) = UPPER(:col)", "tb", tb, "tb2", tb, "col", col);
                     break;
                 default:
                     throw new InvalidOperationException("请先设置数据库连接！");
