@@ -280,11 +280,6 @@ namespace PelnoVia
                 coordinates.Add(coordinate);
             }
 
-            public int Count
-            {
-                get { return coordinates.Count; }
-            }
-
             /// <summary>{row of the i-th match, [its coordinate]}, or {-1, []} when there is none.</summary>
             public object[] this[int i]
             {

@@ -78,7 +78,6 @@ namespace PelnoVia
         public static bool UserPower = false;//用户权限是否只读
 
         public static System.Exception Err = null;//宏执行中的错误信息，Try 检查
-        public static bool skipBlank = false;//跳过空白单元格
 
         #endregion Var
     }
