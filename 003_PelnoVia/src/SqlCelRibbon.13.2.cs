@@ -12,10 +12,18 @@ using Microsoft.Office.Interop.Excel;
 using Excel = Microsoft.Office.Interop.Excel;
 using Office = Microsoft.Office.Core;
 using Microsoft.Office.Tools.Excel;
+using PhNum1;
+using PhNum2;
 using HtmlAgilityPack;
+using IPLocator;
 using System.Net.Http;
+using Pipi;
 using Microsoft.Scripting.Hosting;
 using IronPython;
+using LittleSql;
+
+
+
 using IronPython.Hosting;
 
 namespace PelnoVia

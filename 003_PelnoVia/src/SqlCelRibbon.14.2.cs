@@ -9,6 +9,8 @@ using Newtonsoft.Json.Linq;
 using MySql.Data.MySqlClient;
 using System.Linq;
 using HtmlAgilityPack;
+using Oracle.DataAccess.Client;
+
 namespace PelnoVia
 {
     public partial class SqlCelRibbon : Microsoft.Office.Tools.Ribbon.RibbonBase

@@ -7,12 +7,16 @@ using Newtonsoft.Json;
 using ADODB;
 using System.Data.OleDb;
 using MySql.Data.MySqlClient;
+using LittleSql;
 using System.Data.Odbc;
 using Microsoft.Office.Interop.Excel;
+using Oracle.DataAccess.Client;
 using HtmlAgilityPack;
 using Microsoft.Scripting.Hosting;
 using IronPython.Hosting;
 using IronPython.Runtime;
+using AxWMPLib;
+using matrix_chat_csharp;
 using System.Security.Cryptography;
 
 namespace PelnoVia
