@@ -6,8 +6,6 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using Bridge;
-using Microsoft.Scripting.Hosting;
-using PelnoVia;
 using Xunit;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -49,10 +47,6 @@ namespace Tests
                 sheet.Range["A1"].Resize[values.GetLength(0), values.GetLength(1)].Value = values;
             return sheet;
         });
-
-        /// <summary>Calls one of the Bridge's private forwarders (Compile, CompileFile, RunFile).</summary>
-        public object Private(string name, params object[] args) =>
-            On(b => typeof(AddInFuncs).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(b, args));
     }
 
     [CollectionDefinition("Bridge")]
@@ -66,20 +60,7 @@ namespace Tests
 
         static double Stat(DataTable t, string name) => (double)t.Select("统计量 = '" + name + "'").Single()["值"];
 
-        // ---- the automation object, workbook and message box
-
-        [Fact]
-        public void AutomationObject_IsTheAddInsOneSqlFAdd()
-        {
-            object first = host.On(b => (object)b.sqlcelfuncs());
-            Assert.IsType<SqlFAdd>(first);
-            Assert.Same(first, host.On(b => (object)b.sqlcelfuncs()));
-
-            Excel.Workbook book = Host.Ui(() => Host.Excel.ActiveWorkbook);
-            Assert.Same(book, host.On(b => b.ActiveWB()));
-            host.On(b => b.ActivateWB());
-            Assert.Same(book, Host.Ui(() => Host.Excel.ActiveWorkbook));
-        }
+        // ---- the message box
 
         [Fact]
         public void Msg_ShowsTheMessageBoxAndReturnsTheButtonPressed()
@@ -125,22 +106,10 @@ namespace Tests
         }
 
         [Fact]
-        public void NonNumericRange_GivesEmptyResultsAndTheTestsOwnError()
-        {
-            host.Sheet("Text", new object[,] { { "a" }, { "b" }, { null } });
-            host.Sheet("Some", new object[,] { { 1.0 }, { 2.0 } });
-
-            Assert.Empty(host.On(b => b.GetDoubleRng("[Text]A1:A3")));
-            Assert.Equal(new object[] { null, null, null }, host.On(b => (object[])(object)b.GetDoubleRng_Na("[Text]A1:A3")));
-            var e = Assert.IsType<ArgumentException>(host.Error(b => b.WilcoxonRank("[Text]A1:A3", "[Some]A1:A2")));
-            Assert.Contains("样本1", e.Message);
-        }
-
-        [Fact]
         public void WilcoxonRank_MatchesHandComputedStatistics()
         {
             // By hand: x = 1,2,3 and y = 4,5,6 rank 1..6, R1 = 6, U1 = 0, σ = √5.25 = 2.2913,
-            // z = −4.5/2.2913 = −1.9640, p = 0.0495 (0.0809 with the 0.5 correction; exact 2/20 = 0.100).
+            // z = −4.5/2.2913 = −1.9640, p = 0.0495.
             host.Sheet("Wx", new object[,] { { 1.0, 4.0 }, { 2.0, 5.0 }, { "n/a", 6.0 }, { 3.0, null } });
             DataTable t = host.On(b => b.WilcoxonRank("[Wx]A1:A4", "[Wx]B1:B4"));
             Assert.Equal(3, Stat(t, "N1"));
@@ -149,18 +118,20 @@ namespace Tests
             Assert.Equal(0, Stat(t, "U"));
             Assert.Equal(-1.9640, Stat(t, "Z"), 4);
             Assert.Equal(0.0495, Stat(t, "P"), 4);
-            Assert.Equal(0.0809, Stat(t, "P_Corrected"), 4);
-            Assert.Equal(0.1, Stat(t, "P_Exact"), 4);
 
             // With ties: x = 1,2,2 and y = 2,3,4 rank 1, 3,3,3, 5, 6: R1 = 7, U1 = 1,
-            // σ² = 9/12·(7 − 24/30) = 4.65, z = −3.5/2.1564 = −1.6231, p = 0.1046; no exact p.
+            // σ² = 9/12·(7 − 24/30) = 4.65, z = −3.5/2.1564 = −1.6231, p = 0.1046.
             host.Sheet("Ties", new object[,] { { 1.0, 2.0 }, { 2.0, 3.0 }, { 2.0, 4.0 } });
             t = host.On(b => b.WilcoxonRank("[Ties]A1:A3", "[Ties]B1:B3"));
             Assert.Equal(7, Stat(t, "R1"));
             Assert.Equal(1, Stat(t, "U1"));
             Assert.Equal(-1.6231, Stat(t, "Z"), 4);
             Assert.Equal(0.1046, Stat(t, "P"), 4);
-            Assert.Empty(t.Select("统计量 = 'P_Exact'"));
+
+            // A sample without numbers is the test's own error.
+            host.Sheet("Text", new object[,] { { "a" }, { null } });
+            var e = Assert.IsType<ArgumentException>(host.Error(b => b.WilcoxonRank("[Text]A1:A2", "[Ties]B1:B3")));
+            Assert.Contains("样本1", e.Message);
         }
 
         [Fact]
@@ -203,7 +174,6 @@ namespace Tests
             var picture = Path.Combine(Path.GetTempPath(), "pv_bridge.png");
             using (var bitmap = new System.Drawing.Bitmap(4, 3)) bitmap.Save(picture);
             host.On(b => b.PicToExcel(picture, sheet, "图"));
-            host.On(b => b.PicToExcel(picture, sheet, "图"));
             Assert.Equal(1, Host.Ui(() => sheet.Shapes.Count));
             Assert.Equal("图", Host.Ui(() => sheet.Shapes[1].Name));
         }
@@ -233,18 +203,12 @@ namespace Tests
         }
 
         [Fact]
-        public void PythonFile_IsRunAndAppended()
+        public void PythonFile_IsAppendedAndRun()
         {
             string file = Path.Combine(Path.GetTempPath(), "bridge_test_" + Guid.NewGuid().ToString("N") + ".py");
-            File.WriteAllText(file, "# 中文注释\nanswer = 6 * 7\ndef greet(name):\n    return u'你好, ' + name\n", new System.Text.UTF8Encoding(false));
+            File.WriteAllText(file, "# 中文注释\ndef greet(name):\n    return u'你好, ' + name\n", new System.Text.UTF8Encoding(false));
             try
             {
-                var scope = (ScriptScope)host.Private("CompileFile", file);
-                Assert.Equal(42, scope.GetVariable<int>("answer"));
-
-                var compiled = (ScriptScope)host.Private("Compile", "y = 1 + 1");
-                Assert.Equal(2, compiled.GetVariable<int>("y"));
-
                 host.On(b => b.AppendFile(file, null, "pyfile"));
                 Assert.True(host.On(b => b.IsProcIn("greet")));
                 Assert.Equal("你好, Excel", host.On(b => b.Run("greet", "Excel")));

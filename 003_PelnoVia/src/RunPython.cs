@@ -11,49 +11,48 @@ namespace PelnoVia
     class RunPython
     {
         /// <summary>
-        /// One IronPython engine for the add-in: creating an engine costs about a second, while
-        /// each compile still gets a scope of its own, so scripts do not see each other's names.
-        /// </summary>
-        private static readonly Lazy<ScriptEngine> pyEngine = new Lazy<ScriptEngine>(() => Python.CreateEngine());
-
-        /// <summary>
-        /// The encodings a caller names: "utf8", "gbk" or "unicode" (any case); anything else is
-        /// the system default.
-        /// </summary>
-        internal static Encoding GetEncoding(string encode)
-        {
-            switch ((encode ?? "").ToLower())
-            {
-                case "utf8":
-                    return Encoding.UTF8;
-                case "gbk":
-                    return Encoding.GetEncoding("GBK");
-                case "unicode":
-                    return Encoding.Unicode;
-                default:
-                    return Encoding.Default;
-            }
-        }
-
-        /// <summary>
-        /// 编译并执行一段Python代码，返回其作用域（ScriptScope），函数和变量可由作用域取出
-        /// </summary>
-        public object Compile(string code)
-        {
-            ScriptEngine engine = pyEngine.Value;
-            ScriptScope pyScope = engine.CreateScope();
-            ScriptSource source = engine.CreateScriptSourceFromString(code ?? "", Microsoft.Scripting.SourceCodeKind.Statements);
-            source.Execute(pyScope);
-            return pyScope;
-        }
-
-        /// <summary>
         /// 从文件中编译Python脚本并返回对象
         /// </summary>
         public object CompileFile(string filePath, string encode = "utf8")
         {
-            string code = File.ReadAllText(filePath, GetEncoding(encode));
-            return Compile(code);
+            Encoding encoding = Encoding.Default;
+            switch (encode.ToLower())
+            {
+                case "utf8":
+                    encoding = Encoding.UTF8;
+                    break;
+                case "gbk":
+                    encoding = Encoding.GetEncoding("GBK");
+                    break;
+                case "unicode":
+                    encoding = Encoding.Unicode;
+                    break;
+                default:
+                    break;
+            }
+            string code = File.ReadAllText(filePath, encoding);
+            
+                
+                ScriptEngine pyEngine = Python.CreateEngine();
+                ScriptScope pyScope = pyEngine.CreateScope();
+
+
+                ScriptSource source = pyEngine.CreateScriptSourceFromString(code);
+
+                object result = source.Execute(pyScope);
+                return pyScope;
+             
+        }
+        /// <summary>
+        /// 编译并执行一段Python代码，返回其作用域
+        /// </summary>
+        public object Compile(string code)
+        {
+            ScriptEngine pyEngine = Python.CreateEngine();
+            ScriptScope pyScope = pyEngine.CreateScope();
+            ScriptSource source = pyEngine.CreateScriptSourceFromString(code);
+            object result = source.Execute(pyScope);
+            return pyScope;
         }
         /// <summary>
         /// 以命令行方式运行一个Python脚本

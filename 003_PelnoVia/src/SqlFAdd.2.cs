@@ -5,6 +5,7 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using Microsoft.Scripting.Hosting;
 using Microsoft.Vbe.Interop;
@@ -35,14 +36,14 @@ namespace PelnoVia
         #region 区域与数值
 
         /// <summary>
-        /// 接收用户的输入区域：shows Excel's range picker (InputBox of type 8) and returns the
+        /// Shows Excel's range picker (InputBox of type 8) and returns the
         /// picked address as "[Sheet]A1:C3", or null when the user cancels. The default shown is
         /// defaultstr, or else the current selection. With slct the picked range is selected
         /// afterwards.
         /// </summary>
         public string GetCmptRange(string prmt, string tlt, object defaultstr = null, bool slct = true)
         {
-            Excel.Range picked = PickRange(prmt, tlt, defaultstr ?? SelectionAddress());
+            Excel.Range picked = InnPblc.GetCmptRange(prmt, tlt, defaultstr, true);
             if (picked == null) return null;
             if (slct)
             {
@@ -53,19 +54,16 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 打开一个地址菜单并返回一个地址的Range: the same picker, defaulting to defaultStr or the
-        /// active cell; null when cancelled.
+        /// The same picker, returning the picked Range, defaulting to defaultStr or the
+        /// current selection; null when cancelled.
         /// </summary>
         public Excel.Range GetPlaceRange(object defaultStr = null)
         {
-            object def = defaultStr;
-            if (def == null && App.ActiveCell != null)
-                def = "[" + App.ActiveCell.Worksheet.Name + "]" + App.ActiveCell.Address[0, 0];
-            return PickRange("请选择输出位置", "选择位置", def);
+            return InnPblc.GetCmptRange("请选择输出位置", "选择位置", defaultStr, true);
         }
 
         /// <summary>
-        /// 将区域转变为浮点数组: the numbers of the range, row by row; text that reads as a number
+        /// The numbers of the range, row by row; text that reads as a number
         /// counts, every other cell (text, empty, logical, date) is left out. A range without
         /// numbers gives an empty array.
         /// </summary>
@@ -76,7 +74,7 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 获取区域内数字（将非数字置为null）: one entry per cell, row by row: the number, or null.
+        /// One entry per cell, row by row: the number, or null.
         /// </summary>
         public object[] GetDoubleRng_Na(string slctRngStr)
         {
@@ -85,7 +83,7 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 将区域由对应的值转变为按数组顺序返回: the cell values row by row, empty cells as null.
+        /// The cell values row by row, empty cells as null.
         /// </summary>
         public object[] getObjectRng_Na(string slctRngStr)
         {
@@ -93,7 +91,7 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 判断字符串是否为数字类型: the add-in's own test (Pblc.IsStrNum).
+        /// Whether the text is a number, by the add-in's own test (Pblc.IsStrNum).
         /// </summary>
         public bool IsStrNum(string str)
         {
@@ -101,7 +99,7 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 将区域转变为DataTable: the range at the address, through RngToQAX (row 1 as column names
+        /// The range at the address as a DataTable, through RngToQAX (row 1 as column names
         /// when FirstRowIsField; dataType names a System type per column, e.g. "Double").
         /// </summary>
         public DataTable RngToDt(string range, bool FirstRowIsField = false, object dataType = null)
@@ -114,7 +112,7 @@ namespace PelnoVia
         #region 工作簿与输出
 
         /// <summary>
-        /// 激活当前WorkBook: activates the active workbook (the first open one if none is active,
+        /// Activates the active workbook (the first open one if none is active,
         /// a new one if none is open), so that later calls have a workbook to work on.
         /// </summary>
         public void ActivateWB()
@@ -132,7 +130,7 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 新建工作表，指定工作表名: adds the sheet after the last one of WB and activates it; a
+        /// Adds the sheet after the last one of WB and activates it; a
         /// sheet of that name that already exists is activated instead.
         /// </summary>
         public void AddSheet(Excel.Workbook WB, string shtName)
@@ -147,7 +145,7 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 输出区域直接指定Range对象: writes the list down from the top-left cell of rn, one entry
+        /// Writes the list down from the top-left cell of rn, one entry
         /// per row. An entry that is an array or list fills the cells of its row; a text entry is
         /// split at dlmt ("a:1" gives a | 1, parts that read as numbers are written as numbers).
         /// </summary>
@@ -159,13 +157,13 @@ namespace PelnoVia
             ArrayToExcel(grid, start, false);
         }
 
-        /// <summary>将对象数组复制到区域: ListToExcel at the active cell.</summary>
+        /// <summary>ListToExcel at the active cell.</summary>
         public void arrToRange(object[] list, string dlmt)
         {
             ListToExcel(list, App.ActiveCell, dlmt);
         }
 
-        /// <summary>输出数值: the numbers down from the active cell.</summary>
+        /// <summary>The numbers down from the active cell.</summary>
         public void NumToExcel(double[] list)
         {
             if (list == null) return;
@@ -173,7 +171,7 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 指定结果表工作表: writes a result into the first empty column of sht: the name rsltName in
+        /// Writes a result into the first empty column of sht: the name rsltName in
         /// row 1 when headLine, then the list one entry per row (an array entry fills its row).
         /// </summary>
         public void ListRsltToExcel(object[] list, Excel.Worksheet sht, string rsltName, bool headLine = true)
@@ -188,17 +186,12 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 输出图片: puts the picture file on sht at its first empty column, named picName; an older
-        /// picture of that name is replaced.
+        /// Puts the picture file on sht at its first empty column, named picName.
         /// </summary>
         public void PicToExcel(string picPath, Excel.Worksheet sht, string picName)
         {
             if (!File.Exists(picPath)) throw new FileNotFoundException("图片文件不存在", picPath);
             dynamic shapes = ((dynamic)sht).Shapes;
-            foreach (dynamic old in shapes)
-            {
-                if (old.Name == picName) { old.Delete(); break; }
-            }
             dynamic at = sht.Cells[1, NextEmptyColumn(sht)];
             // msoFalse (0) = not linked, msoTrue (-1) = saved with the workbook; -1 sizes keep the
             // picture's own size.
@@ -207,7 +200,7 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 消息框: a message box. button names the buttons ("OK", "OKCancel", "YesNo",
+        /// A message box: button names the buttons ("OK", "OKCancel", "YesNo",
         /// "YesNoCancel", "RetryCancel", "AbortRetryIgnore"), ico the icon ("Information",
         /// "Warning", "Error", "Question", ...). Returns the button pressed, e.g. "OK" or "Yes".
         /// </summary>
@@ -225,11 +218,10 @@ namespace PelnoVia
         #region 非参数检验
 
         /// <summary>
-        /// 两独立样本威尔科克逊检验 (rank-sum / Mann–Whitney U): the numbers of the two ranges are
+        /// The two-sample Wilcoxon rank-sum test (Mann–Whitney U): the numbers of the two ranges are
         /// ranked together (ties get their average rank). Rows (统计量, 值, 说明): N1, N2, R1, R2,
-        /// MeanRank1, MeanRank2, U1, U2, U, W, Z, P, P_Corrected and, without ties and with
-        /// N1+N2 ≤ 50, P_Exact. Z and P use the normal approximation with the tie correction,
-        /// P_Corrected adds the 0.5 continuity correction; every P is two-sided.
+        /// MeanRank1, MeanRank2, U1, U2, U, W, Z, P. Z and P use the normal approximation with the
+        /// tie correction; P is two-sided.
         /// </summary>
         public DataTable WilcoxonRank(string slctRngStr1, string slctRngStr2)
         {
@@ -250,7 +242,6 @@ namespace PelnoVia
             if (variance <= 0) throw new ArgumentException("两个样本的数值全部相同，无法检验");
             double sigma = Math.Sqrt(variance);
             double z = (u1 - mu) / sigma;
-            double zc = Math.Max(0, Math.Abs(u1 - mu) - 0.5) / sigma;
 
             var dt = new DataTable("WilcoxonRank");
             dt.Columns.Add("统计量", typeof(string));
@@ -268,9 +259,6 @@ namespace PelnoVia
             dt.Rows.Add("W", r1, "Wilcoxon W（样本1秩和）");
             dt.Rows.Add("Z", z, "正态近似（含结校正）");
             dt.Rows.Add("P", Erfc(Math.Abs(z) / Math.Sqrt(2)), "双侧P值（正态近似）");
-            dt.Rows.Add("P_Corrected", Erfc(zc / Math.Sqrt(2)), "双侧P值（连续性校正）");
-            if (tieSum == 0 && n <= 50)
-                dt.Rows.Add("P_Exact", ExactRankSumP(n1, n2, Math.Min(u1, u2)), "双侧精确P值");
             return dt;
         }
 
@@ -293,36 +281,6 @@ namespace PelnoVia
             return ranks;
         }
 
-        /// <summary>
-        /// Two-sided exact p of U for samples without ties: 2·P(U ≤ u), from the counts of the
-        /// arrangements of n1 and n2 ranks (count(i,j,u) = count(i−1,j,u−j) + count(i,j−1,u)).
-        /// </summary>
-        private static double ExactRankSumP(int n1, int n2, double u)
-        {
-            int max = n1 * n2;
-            // prev[j] holds the counts for i−1, cur[j] for i, each indexed by U.
-            var prev = new double[n2 + 1][];
-            for (int j = 0; j <= n2; j++) { prev[j] = new double[max + 1]; prev[j][0] = 1; }
-            for (int i = 1; i <= n1; i++)
-            {
-                var cur = new double[n2 + 1][];
-                cur[0] = new double[max + 1];
-                cur[0][0] = 1;
-                for (int j = 1; j <= n2; j++)
-                {
-                    cur[j] = new double[max + 1];
-                    for (int k = 0; k <= i * j; k++)
-                        cur[j][k] = (k >= j ? prev[j][k - j] : 0) + cur[j - 1][k];
-                }
-                prev = cur;
-            }
-            double[] counts = prev[n2];
-            double total = counts.Sum();
-            double below = 0;
-            for (int k = 0; k <= Math.Floor(u); k++) below += counts[k];
-            return Math.Min(1.0, 2 * below / total);
-        }
-
         /// <summary>Complementary error function (Numerical Recipes' erfcc, relative error &lt; 1.2e-7).</summary>
         private static double Erfc(double x)
         {
@@ -339,7 +297,7 @@ namespace PelnoVia
         #region 代码模块（工作簿的VBProject）
 
         /// <summary>
-        /// 检验工作簿中是否有指定的函数: true when a code module of the workbook (the active one when
+        /// True when a code module of the workbook (the active one when
         /// WorkbookName is null) defines procName, as a Python "def procName(" or a VBA
         /// "Sub/Function procName".
         /// </summary>
@@ -349,7 +307,7 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 添加代码: appends codeStr at the end of the module (created as a standard module when
+        /// Appends codeStr at the end of the module (created as a standard module when
         /// missing).
         /// </summary>
         public void AppendCode(string codeStr, string WorkbookName = null, string MoudleName = "pyfuncs")
@@ -369,13 +327,14 @@ namespace PelnoVia
             module.AddFromString(code);
         }
 
-        /// <summary>添加代码文件: AppendCode with the text of the file (encoding utf8, gbk or unicode).</summary>
+        /// <summary>AppendCode with the text of the file (encoding utf8, gbk or unicode).</summary>
         public void AppendFile(string filePath, string WorkbookName = null, string MoudleName = "pyfuncs", string encode = "utf8")
         {
-            AppendCode(File.ReadAllText(filePath, RunPython.GetEncoding(encode)), WorkbookName, MoudleName);
+            Encoding encoding = (encode ?? "").ToLower() switch { "utf8" => Encoding.UTF8, "gbk" => Encoding.GetEncoding("GBK"), "unicode" => Encoding.Unicode, _ => Encoding.Default };
+            AppendCode(File.ReadAllText(filePath, encoding), WorkbookName, MoudleName);
         }
 
-        /// <summary>清空模块代码: deletes every line of the module; a missing module is left alone.</summary>
+        /// <summary>Deletes every line of the module; a missing module is left alone.</summary>
         public void ClearMoudle(string WorkbookName = null, string MoudleName = "pyfuncs")
         {
             dynamic component = FindComponent(Book(WorkbookName), MoudleName);
@@ -385,7 +344,7 @@ namespace PelnoVia
             if (count > 0) module.DeleteLines(1, count);
         }
 
-        /// <summary>删除模块: removes the module from the workbook's project, if it is there.</summary>
+        /// <summary>Removes the module from the workbook's project, if it is there.</summary>
         public void DeleteMoudle(string WorkbookName = null, string MoudleName = "pyfuncs")
         {
             Excel.Workbook wb = Book(WorkbookName);
@@ -394,7 +353,7 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 新建模块: adds a module of the type "Std", "Class", "MSForm", "ActiveXDesigner" or
+        /// Adds a module of the type "Std", "Class", "MSForm", "ActiveXDesigner" or
         /// "Document"; a module of that name that exists already is kept.
         /// </summary>
         public void AddMoudle(string MoudleName = "pyfuncs", string type = "Std", string WorkbookName = null)
@@ -408,7 +367,7 @@ namespace PelnoVia
         #region Python
 
         /// <summary>
-        /// 调用Python函数: runs the code module of the active workbook that defines ProcName
+        /// Runs the code module of the active workbook that defines ProcName
         /// (see IsProcIn) and calls the function with the arguments given; the Bridge always
         /// sends 30 slots, so trailing nulls are dropped. A Python list or tuple comes back as
         /// object[].
@@ -453,33 +412,7 @@ namespace PelnoVia
         /// <summary>The range an address string names (see the class summary).</summary>
         private Excel.Range ResolveRange(string address)
         {
-            if (string.IsNullOrWhiteSpace(address)) throw new ArgumentException("区域地址为空");
-            string text = address.Trim();
-            Excel.Workbook wb = App.ActiveWorkbook;
-            string sheetName = null, cells = text;
-            Match m;
-            if ((m = Regex.Match(text, @"^\[(?<book>[^\]]+)\](?<sheet>.+)!(?<cells>[^!]+)$")).Success)
-            {
-                wb = App.Workbooks[m.Groups["book"].Value];
-                sheetName = m.Groups["sheet"].Value;
-                cells = m.Groups["cells"].Value;
-            }
-            else if ((m = Regex.Match(text, @"^\[(?<sheet>[^\]]+)\](?<cells>[^!]+)$")).Success
-                  || (m = Regex.Match(text, @"^(?<sheet>.+)!(?<cells>[^!]+)$")).Success)
-            {
-                sheetName = m.Groups["sheet"].Value;
-                cells = m.Groups["cells"].Value;
-            }
-            Excel.Worksheet sheet;
-            if (sheetName == null) sheet = (Excel.Worksheet)App.ActiveSheet;
-            else
-            {
-                if (sheetName.Length > 1 && sheetName.StartsWith("'") && sheetName.EndsWith("'"))
-                    sheetName = sheetName.Substring(1, sheetName.Length - 2).Replace("''", "'");
-                sheet = FindSheet(wb, sheetName);
-                if (sheet == null) throw new ArgumentException("找不到工作表 " + sheetName + "（" + address + "）");
-            }
-            return sheet.Range[cells.Replace("$", "")];
+            return InnPblc.SlctedRange(address) ?? throw new ArgumentException("找不到区域 " + address);
         }
 
         /// <summary>The values of the range row by row (a single cell gives one value).</summary>
@@ -558,28 +491,6 @@ namespace PelnoVia
             return null;
         }
 
-        private string SelectionAddress()
-        {
-            dynamic selection = App.Selection;
-            if (selection == null) return null;
-            try { return "[" + selection.Worksheet.Name + "]" + selection.Address[0, 0]; }
-            catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException) { return null; }
-        }
-
-        /// <summary>Excel's range picker (InputBox type 8); null when cancelled.</summary>
-        private Excel.Range PickRange(string prompt, string title, object def)
-        {
-            string shown = def as string;
-            // The picker takes Excel's own form: "[Sheet]A1" becomes "'Sheet'!A1".
-            if (shown != null)
-            {
-                Match m = Regex.Match(shown, @"^\[(?<sheet>[^\]]+)\](?<cells>[^!]+)$");
-                if (m.Success) def = "'" + m.Groups["sheet"].Value.Replace("'", "''") + "'!" + m.Groups["cells"].Value;
-            }
-            object picked = App.InputBox(prompt, title, def, Type: 8);
-            return picked as Excel.Range;
-        }
-
         private Excel.Workbook Book(string WorkbookName)
         {
             Excel.Workbook wb = string.IsNullOrEmpty(WorkbookName) ? App.ActiveWorkbook : App.Workbooks[WorkbookName];
@@ -609,25 +520,9 @@ namespace PelnoVia
                 case "document": kind = vbext_ComponentType.vbext_ct_Document; break;
                 default: throw new ArgumentException("未知的模块类型 " + type + "（Std、Class、MSForm、ActiveXDesigner、Document）");
             }
-            object components = ((dynamic)wb).VBProject.VBComponents;
-            dynamic component = ((dynamic)components).Add((dynamic)ComponentTypeFor(components, kind));
+            dynamic component = ((dynamic)wb).VBProject.VBComponents.Add(kind);
             component.Name = name;
             return component;
-        }
-
-        /// <summary>
-        /// The type argument in the form VBComponents.Add takes: Excel's COM object takes the VBE
-        /// enum, which this project declares itself (Microsoft/Vbe/Interop); a managed collection may
-        /// declare its own enum or take the number.
-        /// </summary>
-        private static object ComponentTypeFor(object components, vbext_ComponentType kind)
-        {
-            var add = components.GetType().GetMethods()
-                .FirstOrDefault(m => m.Name == "Add" && m.GetParameters().Length >= 1);
-            Type wanted = add == null ? null : add.GetParameters()[0].ParameterType;
-            if (wanted == null || wanted == typeof(vbext_ComponentType) || wanted == typeof(object)) return kind;
-            if (wanted.IsEnum) return Enum.ToObject(wanted, (int)kind);
-            return Convert.ChangeType((int)kind, wanted, CultureInfo.InvariantCulture);
         }
 
         /// <summary>The whole text of a code module ("" when empty).</summary>
@@ -635,14 +530,7 @@ namespace PelnoVia
         {
             int count = module.CountOfLines;
             if (count == 0) return "";
-            // Lines is an indexed property: Excel's object answers Lines[1, n] late-bound; a managed
-            // module may offer it as get_Lines(1, n) or, as the project's own _CodeModule
-            // declaration does, as an indexer named Lines.
-            try { return (string)module.Lines[1, count]; }
-            catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException) { }
-            try { return (string)module.get_Lines(1, count); }
-            catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException) { }
-            return (string)module[1, count];
+            return (string)module.Lines[1, count];
         }
 
         /// <summary>The component whose code defines procName (Python def or VBA Sub/Function).</summary>

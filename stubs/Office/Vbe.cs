@@ -138,7 +138,7 @@ namespace Microsoft.Vbe.Interop
         /// <summary>Lines[StartLine, Count]: Count lines from StartLine, joined with CR LF.</summary>
         public CodeModule__Lines Lines => new CodeModule__Lines(this);
 
-        public string get_Lines(int StartLine, int Count)
+        internal string get_Lines(int StartLine, int Count)
         {
             if (StartLine < 1 || Count < 0) throw BadArgument();
             if (StartLine > Text.Count) return "";
