@@ -7,7 +7,6 @@ namespace PelnoVia
 {
     partial class MoreFunc
     {
-        private static ContextMenuStrip moreMenu;
         // 选中 F1 之前选中的地址（DBOPT_SelectionChange 在菜单弹出之后才把 PblcVar.SlctAdd 改为 F1）
         private static string prevSlctAdd = "";
 
@@ -41,19 +40,7 @@ namespace PelnoVia
             AddButton(bar, "数据去重", RemoveDup, true);
             AddButton(bar, "修改字段名", RenameTBCol, true);
 
-            if (moreMenu != null)
-            {
-                moreMenu.Dispose();
-            }
-            moreMenu = new ContextMenuStrip();
-            moreMenu.Name = "MoreProductWhole";
-            foreach (CommandBarControl ctl in bar.Controls)
-            {
-                CommandBarButton btn = (CommandBarButton)ctl;
-                ToolStripItem item = moreMenu.Items.Add(btn.Caption);
-                item.Click += (s, e) => btn.Execute();
-            }
-            moreMenu.Show(Cursor.Position);
+            bar.ShowPopup();
         }
 
         private static void AddButton(CommandBar bar, string caption, _CommandBarButtonEvents_ClickEventHandler handler, bool needTable)

@@ -117,6 +117,14 @@ namespace Microsoft.Office.Core
         public bool Visible { get; set; }
         public CommandBarControls Controls { get; }
         public void Delete() => owner.Remove(this);
+
+        /// <summary>Shows the buttons as a popup menu at the mouse; choosing one runs its Click handlers.</summary>
+        public void ShowPopup()
+        {
+            var menu = new System.Windows.Forms.ContextMenuStrip();
+            foreach (CommandBarButton b in Controls) menu.Items.Add(b.Caption).Click += (s, e) => b.Execute();
+            menu.Show(System.Windows.Forms.Cursor.Position);
+        }
     }
 
     public class CommandBars : IEnumerable
