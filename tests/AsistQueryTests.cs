@@ -128,16 +128,20 @@ namespace Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void J08_PivotTableAndChartSumByGroup(bool folder)
+        public void J08_PivotTableAndChartOnTheTable(bool folder)
         {
             OpenRow(folder, dir, null);
             Host.Ui(() => Host.Ribbon.Pivot.PerformClick());
-            Assert.Equal(new[] { "Row Labels", "Sum of amount", "Beijing", "16", "Shanghai", "20", "Wuhan", "7", "Grand Total", "43" },
-                Cells("PIVOT", "A1", "C1", "A2", "C2", "A3", "C3", "A4", "C4", "A5", "C5"));
+            // The pivot table PIVOT at PIVOT!R1C1, on a cache whose recordset holds the table's rows.
+            Excel.PivotTable pivot = Host.Ui(() => Sheet("PIVOT").PivotTables("PIVOT"));
+            Assert.Equal("$A$1", Host.Ui(() => pivot.TableRange1.Address));
+            var rs = (ADODB.Recordset)Host.Ui(() => pivot.PivotCache().Recordset);
+            Assert.Equal(new[] { "id", "city", "kind", "amount" }, Host.Ui(() => rs.Fields.Cast<ADODB.Field>().Select(f => f.Name).ToArray()));
+            Assert.Equal(5, Host.Ui(() => rs.RecordCount));
             // 数据透视图: the same pivot table with a chart over it.
             Select("DBOPT", "A2");
             Host.Ui(() => Host.Ribbon.PivotGraph.PerformClick());
-            Assert.Equal("Sum of amount", Cells("PIVOT", "C1")[0]);
+            Assert.Equal("$A$1", Host.Ui(() => Sheet("PIVOT").PivotTables("PIVOT").TableRange1.Address));
             Assert.Equal("$A$1:$C$18", Host.Ui(() => Sheet("PIVOT").Shapes.Cast<Excel.Shape>().Last().Chart.HostSourceData.Address));
             Assert.Empty(Host.Messages);
         }

@@ -480,7 +480,7 @@ namespace Microsoft.Office.Interop.Excel
         internal readonly Workbook Book;
         internal readonly CellStore Store;
         internal bool Deleted;
-        internal int PivotCount;
+        internal readonly List<PivotTable> Pivots = new List<PivotTable>();
         string name;
         Range selection, activeCell;
         Shapes shapes;
@@ -521,6 +521,8 @@ namespace Microsoft.Office.Interop.Excel
         public Range Columns => new Range(this, Whole, global::Microsoft.Office.Interop.Excel.Range.Kind.Columns);
         public Worksheet__Range Range => new Worksheet__Range(this);
         public Shapes Shapes => shapes ?? (shapes = new Shapes(this));
+        /// <summary>A pivot table of the sheet by name or 1-based position.</summary>
+        public PivotTable PivotTables(object Index) => Index is string n ? Pivots.First(p => p.Name == n) : Pivots[Convert.ToInt32(Index) - 1];
         public Hyperlinks Hyperlinks => hyperlinks ?? (hyperlinks = new Hyperlinks(this));
         public bool DisplayPageBreaks { get; set; }
 

@@ -1,6 +1,6 @@
-// Stand-in for Excel/VSTO in this project: Excel's pivot caches and pivot tables (shown in the sheet as
-// rows grouped by the first text field with the sums of the numeric fields), and charts/shapes (charts and
-// pictures placed on the sheet, kept as a list with their position and size in points).
+// Stand-in for Excel/VSTO in this project: Excel's pivot caches and pivot tables (empty until fields are
+// placed, as Excel makes them), and charts/shapes (charts and pictures placed on the sheet, kept as a list
+// with their position and size in points).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,108 +36,34 @@ namespace Microsoft.Office.Interop.Excel
 
         public XlPivotTableSourceType SourceType { get; }
         public dynamic SourceData { get; set; }
-        /// <summary>An ADODB recordset (read through dynamic) or a DataTable; its rows are read when a table is made.</summary>
         public dynamic Recordset { get; set; }
         public dynamic Connection { get; set; }
         public XlCmdType CommandType { get; set; } = XlCmdType.xlCmdSql;
         public dynamic CommandText { get; set; }
-        public int RecordCount { get; private set; }
 
-        /// <summary>Makes a pivot table at TableDestination (a Range or an address such as "PIVOT!R1C1").
-        /// A cache fed only by Connection/CommandText (ODBC) has no rows here: the table is left empty.</summary>
+        /// <summary>Makes a pivot table on this cache at TableDestination (a Range or an address such as "PIVOT!R1C1").
+        /// As in Excel it stays empty until fields are placed, so nothing is written to the sheet.</summary>
         public PivotTable CreatePivotTable(object TableDestination, object TableName = null, object ReadData = null, object DefaultVersion = null)
         {
             Range dest = TableDestination as Range;
             if (dest == null)
                 dest = book.ResolveReference(Convert.ToString(TableDestination, CultureInfo.InvariantCulture), (Worksheet)book.ActiveSheet);
-            string name = CellValue.IsMissing(TableName) ? "PivotTable" + (dest.Sheet.PivotCount + 1) : Convert.ToString(TableName, CultureInfo.InvariantCulture);
-            var table = ReadSource();
-            RecordCount = table?.Rows.Count ?? 0;
-            var pt = new PivotTable(this, name, dest.ItemAt(1, 1), table);
-            dest.Sheet.PivotCount++;
-            pt.RefreshTable();
+            string name = CellValue.IsMissing(TableName) ? "PivotTable" + (dest.Sheet.Pivots.Count + 1) : Convert.ToString(TableName, CultureInfo.InvariantCulture);
+            var pt = new PivotTable(this, name, dest.ItemAt(1, 1));
+            dest.Sheet.Pivots.Add(pt);
             return pt;
-        }
-
-        RecordTable ReadSource()
-        {
-            object rs = Recordset;
-            if (rs != null) return RecordsetReader.Read(rs, int.MaxValue, true);
-            if (SourceData is Range src)
-            {
-                var f = src.First; var t = new RecordTable();
-                t.Names = Enumerable.Range(f.C1, f.Cols).Select(c => CellValue.Text(src.Store.Get(f.R1, c))).ToArray();
-                for (int r = f.R1 + 1; r <= f.R2; r++)
-                    t.Rows.Add(Enumerable.Range(f.C1, f.Cols).Select(c => src.Store.Get(r, c)).ToArray());
-                return t;
-            }
-            return null;
         }
     }
 
     public class PivotTable
     {
         readonly PivotCache cache;
-        readonly Range dest;
-        readonly RecordTable data;
-
-        internal PivotTable(PivotCache c, string name, Range destination, RecordTable table) { cache = c; Name = name; dest = destination; data = table; }
+        internal PivotTable(PivotCache c, string name, Range destination) { cache = c; Name = name; TableRange1 = destination; }
 
         public string Name { get; set; }
-        public Range TableRange1 { get; private set; }
+        /// <summary>The table's cells: the destination cell while no field is placed.</summary>
+        public Range TableRange1 { get; }
         public PivotCache PivotCache() => cache;
-        /// <summary>The field grouped in rows, and the fields summed (filled in by RefreshTable).</summary>
-        public string RowField { get; private set; }
-        public string[] DataFields { get; private set; } = new string[0];
-
-        static bool IsNumber(object v) => v is double || v is float || v is decimal || v is int || v is long || v is short || v is byte;
-
-        /// <summary>Writes the table: a header row ("Row Labels", "Sum of X" ...), one row per distinct value of
-        /// the row field (sorted, numbers first), and a "Grand Total" row.</summary>
-        public bool RefreshTable()
-        {
-            var ws = dest.Sheet; int r0 = dest.Row, c0 = dest.Column;
-            if (TableRange1 != null) TableRange1.ClearContents();
-            if (data == null || data.Names.Length == 0) { TableRange1 = dest; return true; }
-            int n = data.Names.Length;
-            Func<int, bool> numeric = i => data.Rows.Any(r => r[i] != null && !(r[i] is DBNull)) && data.Rows.All(r => r[i] == null || r[i] is DBNull || IsNumber(r[i]));
-            int rowField = Enumerable.Range(0, n).FirstOrDefault(i => !numeric(i));
-            var sums = Enumerable.Range(0, n).Where(i => i != rowField && numeric(i)).ToList();
-            bool count = sums.Count == 0;
-            if (count) sums = new List<int> { n > 1 ? (rowField == 0 ? 1 : 0) : rowField };
-            RowField = data.Names[rowField];
-            DataFields = sums.Select(i => (count ? "Count of " : "Sum of ") + data.Names[i]).ToArray();
-
-            var groups = new Dictionary<object, double[]>();
-            var total = new double[sums.Count];
-            foreach (var row in data.Rows)
-            {
-                object key = row[rowField] == null || row[rowField] is DBNull ? "(blank)" : CellValue.Normalize(row[rowField], false);
-                if (!groups.TryGetValue(key, out var acc)) groups[key] = acc = new double[sums.Count];
-                for (int j = 0; j < sums.Count; j++)
-                {
-                    object v = row[sums[j]];
-                    double x = count ? (v == null || v is DBNull ? 0 : 1) : (v == null || v is DBNull ? 0 : Convert.ToDouble(v, CultureInfo.InvariantCulture));
-                    acc[j] += x; total[j] += x;
-                }
-            }
-            var keys = groups.Keys.OrderBy(k => k is double ? 0 : k is string s && s == "(blank)" ? 2 : 1)
-                                  .ThenBy(k => k is double d ? d : 0).ThenBy(k => CellValue.Text(k), StringComparer.CurrentCulture).ToList();
-            ws.WriteCell(r0, c0, "Row Labels", false);
-            for (int j = 0; j < sums.Count; j++) ws.WriteCell(r0, c0 + 1 + j, DataFields[j], false);
-            int r = r0 + 1;
-            foreach (var k in keys)
-            {
-                ws.WriteCell(r, c0, k, false);
-                for (int j = 0; j < sums.Count; j++) ws.WriteCell(r, c0 + 1 + j, groups[k][j], false);
-                r++;
-            }
-            ws.WriteCell(r, c0, "Grand Total", false);
-            for (int j = 0; j < sums.Count; j++) ws.WriteCell(r, c0 + 1 + j, total[j], false);
-            TableRange1 = new Range(ws, new Rect(r0, c0, r, c0 + sums.Count));
-            ws.Changed();
-            return true;
-        }
     }
 
     public class Shapes : IEnumerable

@@ -287,7 +287,7 @@ namespace Microsoft.Office.Interop.Excel
         {
             int maxRows = CellValue.IsMissing(MaxRows) ? int.MaxValue : ToInt(MaxRows);
             int maxCols = CellValue.IsMissing(MaxColumns) ? int.MaxValue : ToInt(MaxColumns);
-            var table = RecordsetReader.Read(Data, maxRows, false);
+            var table = RecordsetReader.Read(Data, maxRows);
             int r = First.R1, n = 0;
             foreach (var row in table.Rows)
             {

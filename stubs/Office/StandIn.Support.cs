@@ -143,7 +143,7 @@ namespace OfficeStandIn
 
     internal static class RecordsetReader
     {
-        public static RecordTable Read(object data, int maxRows, bool fromStart)
+        public static RecordTable Read(object data, int maxRows)
         {
             var t = new RecordTable();
             switch (data)
@@ -158,7 +158,6 @@ namespace OfficeStandIn
                     return t;
             }
             dynamic rs = data;
-            if (fromStart) { try { rs.MoveFirst(); } catch (Exception) { } }
             dynamic fields = rs.Fields;
             int n = (int)fields.Count;
             t.Names = new string[n];
