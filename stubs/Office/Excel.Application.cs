@@ -22,7 +22,6 @@ namespace Microsoft.Office.Interop.Excel
         readonly Workbooks workbooks;
         internal Workbook activeWorkbook;
         internal Clip Clipboard;
-        readonly Dictionary<string, Func<object[], object>> macros = new Dictionary<string, Func<object[], object>>(StringComparer.OrdinalIgnoreCase);
         bool screenUpdating = true;
 
         /// <summary>A new Excel with no workbook open (call Workbooks.Add() for the usual Book1).</summary>
@@ -118,7 +117,7 @@ namespace Microsoft.Office.Interop.Excel
             return list;
         }
 
-        /// <summary>Runs a macro registered by the host (HostRegisterMacro); Excel's error when there is none.</summary>
+        /// <summary>No VBA runs here, so every macro is missing: Excel's error for a missing macro.</summary>
         public dynamic Run(object Macro = null, object Arg1 = null, object Arg2 = null, object Arg3 = null, object Arg4 = null, object Arg5 = null,
             object Arg6 = null, object Arg7 = null, object Arg8 = null, object Arg9 = null, object Arg10 = null, object Arg11 = null,
             object Arg12 = null, object Arg13 = null, object Arg14 = null, object Arg15 = null, object Arg16 = null, object Arg17 = null,
@@ -126,15 +125,7 @@ namespace Microsoft.Office.Interop.Excel
             object Arg24 = null, object Arg25 = null, object Arg26 = null, object Arg27 = null, object Arg28 = null, object Arg29 = null,
             object Arg30 = null)
         {
-            string name = Convert.ToString(Macro, CultureInfo.InvariantCulture) ?? "";
-            var args = new List<object> { Arg1, Arg2, Arg3, Arg4, Arg5, Arg6, Arg7, Arg8, Arg9, Arg10, Arg11, Arg12, Arg13, Arg14, Arg15,
-                Arg16, Arg17, Arg18, Arg19, Arg20, Arg21, Arg22, Arg23, Arg24, Arg25, Arg26, Arg27, Arg28, Arg29, Arg30 };
-            while (args.Count > 0 && CellValue.IsMissing(args[args.Count - 1])) args.RemoveAt(args.Count - 1);
-            string shortName = name.Substring(name.LastIndexOf('!') + 1);
-            shortName = shortName.Substring(shortName.LastIndexOf('.') + 1);
-            if (macros.TryGetValue(name, out var body) || macros.TryGetValue(shortName, out body))
-                return body(args.Select(a => a is System.Reflection.Missing ? null : a).ToArray());
-            throw Errors.Com("Cannot run the macro '" + name + "'. The macro may not be available in this workbook or all macros may be disabled.");
+            throw Errors.Com("Cannot run the macro '" + Macro + "'. The macro may not be available in this workbook or all macros may be disabled.");
         }
 
         /// <summary>Answers queued by the host or a test (Type 8: a Range or an address string; Type 2: text;
@@ -169,28 +160,16 @@ namespace Microsoft.Office.Interop.Excel
             target.Select();
         }
 
-        public void Quit()
-        {
-            foreach (var wb in workbooks.List.ToList()) wb.Close(false);
-            HostQuitRequested?.Invoke(this, EventArgs.Empty);
-        }
-
         // ------------------------------------------------------------------ host-only
 
         /// <summary>Host-only: raised after any change of cells, sheets, selection or formats (the window refreshes).</summary>
         public event EventHandler HostModelChanged;
-
-        /// <summary>Host-only: raised by Quit().</summary>
-        public event EventHandler HostQuitRequested;
 
         /// <summary>Host-only: answers for InputBox, taken in order.</summary>
         public Queue<object> HostInputBoxAnswers { get; } = new Queue<object>();
 
         /// <summary>Host-only: asked by InputBox when no answer is queued: (prompt, title, default, type) -> answer or false.</summary>
         public Func<string, string, object, int, object> HostInputBoxHandler { get; set; }
-
-        /// <summary>Host-only: a macro for Run (there is no VBA here).</summary>
-        public void HostRegisterMacro(string name, Func<object[], object> body) => macros[name] = body;
 
         internal void NotifyChanged()
         {

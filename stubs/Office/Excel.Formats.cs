@@ -222,7 +222,7 @@ namespace Microsoft.Office.Interop.Excel
     {
         internal sealed class Rule
         {
-            public XlDVType Type; public int AlertStyle; public int Operator; public string Formula1, Formula2;
+            public XlDVType Type; public int Operator; public string Formula1;
         }
 
         readonly Range range;
@@ -241,10 +241,8 @@ namespace Microsoft.Office.Interop.Excel
             var rule = new Rule
             {
                 Type = Type,
-                AlertStyle = CellValue.IsMissing(AlertStyle) ? (int)XlDVAlertStyle.xlValidAlertStop : Convert.ToInt32(AlertStyle),
                 Operator = CellValue.IsMissing(Operator) ? (int)XlFormatConditionOperator.xlBetween : Convert.ToInt32(Operator),
                 Formula1 = CellValue.IsMissing(Formula1) ? null : Convert.ToString(Formula1, CultureInfo.InvariantCulture),
-                Formula2 = CellValue.IsMissing(Formula2) ? null : Convert.ToString(Formula2, CultureInfo.InvariantCulture),
             };
             if (Type == XlDVType.xlValidateList && string.IsNullOrEmpty(rule.Formula1)) throw Errors.Com("Application-defined or object-defined error");
             range.SetProp(Props.Validation, rule);
@@ -253,9 +251,6 @@ namespace Microsoft.Office.Interop.Excel
         public void Delete() => range.SetProp(Props.Validation, null);
 
         public int Type => (int)Need.Type;
-        public string Formula1 => Need.Formula1;
-        public string Formula2 => Need.Formula2;
-        public int AlertStyle => Need.AlertStyle;
         public int Operator => Need.Operator;
 
         /// <summary>Host-only: the choices of a list validation on the first cell ("a,b" or a range reference

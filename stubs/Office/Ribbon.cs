@@ -32,17 +32,13 @@ namespace Microsoft.Office.Tools.Ribbon
 
     public sealed class RibbonPosition
     {
-        internal RibbonPosition(string kind, string officeId) { PositionType = kind; OfficeId = officeId; }
-        public string PositionType { get; }
-        public string OfficeId { get; }
+        internal RibbonPosition() { }
     }
 
     public sealed class RibbonPositionFactory
     {
         internal RibbonPositionFactory() { }
-        public RibbonPosition Default => new RibbonPosition("Default", null);
-        public RibbonPosition AfterOfficeId(string officeId) => new RibbonPosition("After", officeId);
-        public RibbonPosition BeforeOfficeId(string officeId) => new RibbonPosition("Before", officeId);
+        public RibbonPosition AfterOfficeId(string officeId) => new RibbonPosition();
     }
 
     /// <summary>Creates the ribbon controls (the designers call Factory.CreateRibbonX()).</summary>
@@ -107,7 +103,6 @@ namespace Microsoft.Office.Tools.Ribbon
         internal RibbonButton() { }
         public Image Image { get; set; }
         public bool ShowImage { get; set; }
-        public bool ShowLabel { get; set; } = true;
         public RibbonControlSize ControlSize { get; set; } = RibbonControlSize.RibbonControlSizeRegular;
         public string Description { get; set; }
         public event RibbonControlEventHandler Click;
