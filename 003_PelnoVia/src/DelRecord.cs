@@ -283,7 +283,7 @@ namespace PelnoVia
             ComboBox cbbag = null;
             if (RightRow > 0)
             {
-                AddControls();
+                AddControls(tableLayoutPanel, ref CurrentRow, li, Fields_SelectedIndexChanged);
             }
             for (int i = 0; i <= 5; i++)
             {
@@ -363,7 +363,7 @@ namespace PelnoVia
             }
             return cfg.Trim();
         }
-        private string[] GetList()
+        internal static string[] GetList()
         {
             return new string[] {
      "等于",
@@ -382,7 +382,11 @@ namespace PelnoVia
 
         private void Fields_SelectedIndexChanged(object sender, EventArgs e)
         {
-            ComboBox cbbox = (ComboBox)sender;
+            FieldValues((ComboBox)sender, tableLayoutPanel, TBName, pb, rd, s => s);
+        }
+        // 值的下拉列表为所选字段的不重复值；q 给 SQL 中的字段名、表名加引号
+        internal static void FieldValues(ComboBox cbbox, TableLayoutPanel tableLayoutPanel, string TBName, Pblc pb, ReadData rd, Func<string, string> q)
+        {
             string cstr = cbbox.Text;
             if (cstr.Length == 0)
             {
@@ -391,7 +395,7 @@ namespace PelnoVia
             List<string> lst = new List<string>();
             if (PblcVar.ComputeType.Equals("Mysql"))
             {
-                pb.Strsql = "SELECT DISTINCT(" + cstr + ") FROM " + TBName + " LIMIT 100";
+                pb.Strsql = "SELECT DISTINCT(" + q(cstr) + ") FROM " + q(TBName) + " LIMIT 100";
                 DataTable dt1 = pb.GetData(pb.Strsql, "", "");
                 pb.rs = (ADODB.Recordset)PelnoVia.DataTableQuery.DataTableToRecordset(dt1);
                 while (!pb.rs.EOF)
@@ -402,7 +406,7 @@ namespace PelnoVia
             }
             else if (PblcVar.ComputeType.Equals("SqlServer"))
             {
-                pb.Strsql = "SELECT TOP 100 * FROM (SELECT DISTINCT(" + cstr + ") FROM " + TBName + ") AS TB";
+                pb.Strsql = "SELECT TOP 100 * FROM (SELECT DISTINCT(" + q(cstr) + ") FROM " + q(TBName) + ") AS TB";
                 DataTable dt2 = pb.GetData(pb.Strsql, "", "");
                 pb.rs = (ADODB.Recordset)PelnoVia.DataTableQuery.DataTableToRecordset(dt2);
                 while (!pb.rs.EOF)
@@ -413,7 +417,7 @@ namespace PelnoVia
             }
             else if (PblcVar.ComputeType.Equals("Oracle"))
             {
-                pb.Strsql = "SELECT * FROM (SELECT DISTINCT(" + cstr + ") FROM " + TBName + ") TB WHERE ROWNUM <= 100";
+                pb.Strsql = "SELECT * FROM (SELECT DISTINCT(" + q(cstr) + ") FROM " + q(TBName) + ") TB WHERE ROWNUM <= 100";
                 DataTable dt3 = pb.GetData(pb.Strsql, "", "");
                 pb.rs = (ADODB.Recordset)PelnoVia.DataTableQuery.DataTableToRecordset(dt3);
                 while (!pb.rs.EOF)
@@ -449,9 +453,9 @@ namespace PelnoVia
 
         private void AddRule_Click(object sender, EventArgs e)
         {
-            AddControls();
+            AddControls(tableLayoutPanel, ref CurrentRow, li, Fields_SelectedIndexChanged);
         }
-        private void AddControls()
+        internal static void AddControls(TableLayoutPanel tableLayoutPanel, ref int CurrentRow, List<string> li, EventHandler Fields_SelectedIndexChanged)
         {
             CheckBox boxleft = new CheckBox();
             CheckBox boxright = new CheckBox();
@@ -517,6 +521,10 @@ namespace PelnoVia
         }
         private void DelRule_Click(object sender, EventArgs e)
         {
+            DelLastRule(tableLayoutPanel, ref CurrentRow);
+        }
+        internal static void DelLastRule(TableLayoutPanel tableLayoutPanel, ref int CurrentRow)
+        {
             if (CurrentRow > 0)
             {
                 for (int i = tableLayoutPanel.ColumnCount - 1; i >= 0; i--)
@@ -541,13 +549,13 @@ namespace PelnoVia
 
         private void BeginDel_Click(object sender, EventArgs e)
         {
-            if (!TestRegular())
+            if (!TestRegular(tableLayoutPanel, CurrentRow))
             {
                 return;
             }
             Process.Text = "正在根据条件删除记录 ... ";
             Application.DoEvents();
-            int num = GetLastRow();
+            int num = GetLastRow(tableLayoutPanel, CurrentRow);
             string str = "";
             for (int i = 0; i < num; i++)
             {
@@ -993,7 +1001,7 @@ namespace PelnoVia
         {
             return Regex.IsMatch(TextStr.Trim(), @"^[+-]?(([0-9]+)|([0-9]+\.[0-9]*)|(\.[0-9]+))\z");
         }
-        private int GetLastRow()
+        internal static int GetLastRow(TableLayoutPanel tableLayoutPanel, int CurrentRow)
         {
             for (int i = CurrentRow - 1; i >= 0; i--)
             {
@@ -1037,9 +1045,9 @@ namespace PelnoVia
             }
             return 0;
         }
-        private bool TestRegular()
+        internal static bool TestRegular(TableLayoutPanel tableLayoutPanel, int CurrentRow)
         {
-            int num = GetLastRow();
+            int num = GetLastRow(tableLayoutPanel, CurrentRow);
             //包含的括号相同
             bool chk = false;
             for (int i = 0; i < num; i++)

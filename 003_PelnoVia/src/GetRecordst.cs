@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Globalization;
-using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace PelnoVia
@@ -74,26 +71,9 @@ namespace PelnoVia
             this.Left = CenterWidth - this.Width / 2;
 
             this.Text = "选取记录-" + TBName;
-            Condition.Items.AddRange(GetList());
+            Condition.Items.AddRange(DelRecord.GetList());
             Combination.Items.AddRange(new string[] { "AND", "OR", "" });
             Fields.Items.AddRange(li.ToArray());
-        }
-
-        private string[] GetList()
-        {
-            return new string[] {
-     "等于",
-     "不等于",
-     "大于",
-     "大于或等于",
-     "小于",
-     "小于或等于",
-     "开头是",
-     "开头不是",
-     "结尾是",
-     "结尾不是",
-     "包含",
-     "不包含",""};
         }
 
         //选择字段后，值的下拉列表为该字段的不重复值
@@ -169,7 +149,7 @@ namespace PelnoVia
             value.Dock = DockStyle.Fill;
             condit.Dock = DockStyle.Fill;
             comb.Dock = DockStyle.Fill;
-            condit.Items.AddRange(GetList());
+            condit.Items.AddRange(DelRecord.GetList());
             condit.DropDownStyle = ComboBoxStyle.DropDownList;
             comb.Items.AddRange(new string[] { "AND", "OR", "" });
             comb.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -238,7 +218,9 @@ namespace PelnoVia
                 string l = ((CheckBox)rule[0]).Checked ? "(" : "";
                 string r = ((CheckBox)rule[4]).Checked ? ")" : "";
                 string a = i == num - 1 ? "" : rule[5].Text;
-                str = str + l + GetWhereStr(rule[2].Text, rule[1].Text, rule[3].Text, pars) + r + " " + a + " ";
+                Type t;
+                object val = fldTypes.TryGetValue(rule[1].Text, out t) && IsNumericType(t) ? ReviseRecord.ParamValue("", rule[3].Text, false) : rule[3].Text;
+                str = str + l + GetWhereStr(rule[2].Text, rule[1].Text, rule[3].Text, val, pars) + r + " " + a + " ";
             }
             str = str.Trim();
             string where = str.Length > 0 ? " WHERE " + str : "";
@@ -289,13 +271,13 @@ namespace PelnoVia
                 string c = rule[2].Text;
                 string v = rule[3].Text;
                 bool numb = false;
-                if ((c.Contains("大于") || c.Contains("小于")) && IsNumericLiteral(v))
+                if ((c.Contains("大于") || c.Contains("小于")) && DelRecord.IsNumericLiteral(v))
                 {
                     numb = true;
                     DataTable dv = rd.CSVTODatatable5(PblcVar.Folder + TBName, f, 1000, pb.CsvEncoding());
                     for (int k = 0; k < dv.Rows.Count; k++)
                     {
-                        if (!IsNumericLiteral(dv.Rows[k][0].ToString()))
+                        if (!DelRecord.IsNumericLiteral(dv.Rows[k][0].ToString()))
                         {
                             numb = false;
                             break;
@@ -309,51 +291,23 @@ namespace PelnoVia
                 string l = ((CheckBox)rule[0]).Checked ? "(" : "";
                 string r = ((CheckBox)rule[4]).Checked ? ")" : "";
                 string a = i == num - 1 ? "" : rule[5].Text;
-                str = str + l + GetWhereStr_FolderPath(c, f, v, numb) + r + " " + a + " ";
+                str = str + l + DelRecord.GetWhereStr_FolderPath(c, f, v, TBName, rd, pb) + r + " " + a + " ";
             }
             str = str.Trim();
 
-            string path = PblcVar.Folder + TBName;
-            int trecs = Math.Max(1, rd.CountTB(path));
-            string ps = this.Text;
-            int per = 0;
-            int got = 0;
-            bool first = true;
-            DataTable dt = rd.CSVTODatatable3(path, 0, pb.CsvEncoding());
-            int lines = pb.GetBatchDt(dt);
             try
             {
-                dt = ReadBatch.CSVBatchTODT(path, lines, pb.CsvEncoding(), true);
-                while (true)
+                PblcDBOPT.RewriteCsvTable(TBName, tbName, dt =>
                 {
-                    DataTable work = dt;
-                    foreach (string f in numFlds)
+                    HashSet<DataRow> hits = new HashSet<DataRow>(ReviseRecord.SelectRows(dt, str, numFlds));
+                    foreach (DataRow dr in dt.Select())
                     {
-                        work = DataTableQuery.DtColTypeChange(work, f, "_temp_" + f);
+                        if (!hits.Contains(dr))
+                        {
+                            dt.Rows.Remove(dr);
+                        }
                     }
-                    DataRow[] drs = str.Length == 0 ? work.Select() : work.Select(str);
-                    DataTable outTb = dt.Clone();
-                    foreach (DataRow dr in drs)
-                    {
-                        outTb.Rows.Add(dt.Columns.Cast<DataColumn>().Select(col => dr[col.ColumnName]).ToArray());
-                    }
-                    DataTrans.SaveDataTable(outTb, TBName, tbName, first);
-                    first = false;
-                    got += outTb.Rows.Count;
-                    per += 1;
-                    decimal prog = Convert.ToDecimal(per * lines * ReadBatch.BatchMultiplier);
-                    if (prog > trecs)
-                    {
-                        prog = trecs;
-                    }
-                    this.Text = ps + "-" + (prog / trecs).ToString("0.00%");
-                    Application.DoEvents();
-                    dt = ReadBatch.CSVBatchTODT(path, lines, pb.CsvEncoding(), false);
-                    if (dt.Rows.Count == 0)
-                    {
-                        break;
-                    }
-                }
+                }, this);
             }
             catch (Exception ex)
             {
@@ -361,23 +315,16 @@ namespace PelnoVia
                 MessageBox.Show(ex.Message, "执行出错", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            finally
-            {
-                ReadBatch.CloseRead();
-            }
             PblcDBOPT.GetTables(" AND TABLE_NAME ='" + tbName + "'");
             this.Close();
         }
 
-        // 数据库条件：字段加引号，值作为参数（名称, 值 成对加入 pars）
-        private string GetWhereStr(string ChooseStr, string FieldStr, string TextStr, List<object> pars)
+        // 数据库条件：字段加引号，值作为参数（名称, 值 成对加入 pars）；比较的值为 val，LIKE 类为 TextStr 加通配符
+        internal static string GetWhereStr(string ChooseStr, string FieldStr, string TextStr, object val, List<object> pars)
         {
             string col = PblcDBOPT.QuoteName(FieldStr);
             string name = "p" + (pars.Count / 2);
             string p = PblcDBOPT.ParamMark(name);
-            Type t;
-            bool numb = fldTypes.TryGetValue(FieldStr, out t) && IsNumericType(t) && IsNumericLiteral(TextStr);
-            object val = numb ? (object)decimal.Parse(TextStr.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture) : TextStr;
             string filter = "";
             switch (ChooseStr)
             {
@@ -431,53 +378,10 @@ namespace PelnoVia
             return filter;
         }
 
-        // 文件夹条件：DataTable 的筛选表达式，数字比较用 DtColTypeChange 生成的 _temp_ 列
-        private string GetWhereStr_FolderPath(string ChooseStr, string FieldStr, string TextStr, bool numb)
-        {
-            string col = "[" + (numb ? "_temp_" + FieldStr : FieldStr).Replace("\\", "\\\\").Replace("]", "\\]") + "]";
-            string val = numb ? TextStr.Trim() : "'" + TextStr.Replace("'", "''") + "'";
-            // LIKE 中的通配符按原字符匹配
-            string like = Regex.Replace(TextStr, @"[\[\]\*%]", m => "[" + m.Value + "]").Replace("'", "''");
-            switch (ChooseStr)
-            {
-                case ("等于"):
-                    return col + " = " + val;
-                case ("不等于"):
-                    return col + " <> " + val;
-                case ("大于"):
-                    return col + " > " + val;
-                case ("大于或等于"):
-                    return col + " >= " + val;
-                case ("小于"):
-                    return col + " < " + val;
-                case ("小于或等于"):
-                    return col + " <= " + val;
-                case ("开头是"):
-                    return col + " LIKE '" + like + "%'";
-                case ("开头不是"):
-                    return "(NOT " + col + " LIKE '" + like + "%')";
-                case ("结尾是"):
-                    return col + " LIKE '%" + like + "'";
-                case ("结尾不是"):
-                    return "(NOT " + col + " LIKE '%" + like + "')";
-                case ("包含"):
-                    return col + " LIKE '%" + like + "%'";
-                case ("不包含"):
-                    return "(NOT " + col + " LIKE '%" + like + "%')";
-                default:
-                    return "";
-            }
-        }
-
         private static bool IsNumericType(Type t)
         {
             return t == typeof(byte) || t == typeof(sbyte) || t == typeof(short) || t == typeof(ushort) || t == typeof(int) || t == typeof(uint)
                 || t == typeof(long) || t == typeof(ulong) || t == typeof(float) || t == typeof(double) || t == typeof(decimal);
-        }
-
-        private static bool IsNumericLiteral(string TextStr)
-        {
-            return Regex.IsMatch(TextStr.Trim(), @"^[+-]?(([0-9]+)|([0-9]+\.[0-9]*)|(\.[0-9]+))\z");
         }
 
         // 最后一个填写了内容的条件行数

@@ -74,182 +74,25 @@ namespace PelnoVia
             this.Left = CenterWidth - this.Width / 2;
 
             this.Text = "修改记录-" + TBName;
-            Condition.Items.AddRange(GetList());
+            Condition.Items.AddRange(DelRecord.GetList());
             Combination.Items.AddRange(new string[] {
      "AND",
      "OR",
      ""});
             Fields.Items.AddRange(li.ToArray());
         }
-        private string[] GetList()
-        {
-            return new string[] {
-     "等于",
-     "不等于",
-     "大于",
-     "大于或等于",
-     "小于",
-     "小于或等于",
-     "开头是",
-     "开头不是",
-     "结尾是",
-     "结尾不是",
-     "包含",
-     "不包含",""};
-        }
-
         private void Fields_SelectedIndexChanged(object sender, EventArgs e)
         {
-            ComboBox cbbox = (ComboBox)sender;
-            string cstr = cbbox.Text;
-            if (cstr.Length == 0)
-            {
-                return;
-            }
-            List<string> lst = new List<string>();
-            if (PblcVar.ComputeType.Equals("Mysql"))
-            {
-                pb.Strsql = "SELECT DISTINCT(" + PblcDBOPT.QuoteName(cstr) + ") FROM " + PblcDBOPT.QuoteName(TBName) + " LIMIT 100";
-                DataTable dt1 = pb.GetData(pb.Strsql, "", "");
-                pb.rs = (ADODB.Recordset)PelnoVia.DataTableQuery.DataTableToRecordset(dt1);
-                while (!pb.rs.EOF)
-                {
-                    lst.Add(Convert.ToString(pb.rs.Fields[0].Value));
-                    pb.rs.MoveNext();
-                }
-            }
-            else if (PblcVar.ComputeType.Equals("SqlServer"))
-            {
-                pb.Strsql = "SELECT TOP 100 * FROM (SELECT DISTINCT(" + PblcDBOPT.QuoteName(cstr) + ") FROM " + PblcDBOPT.QuoteName(TBName) + ") AS TB";
-                DataTable dt2 = pb.GetData(pb.Strsql, "", "");
-                pb.rs = (ADODB.Recordset)PelnoVia.DataTableQuery.DataTableToRecordset(dt2);
-                while (!pb.rs.EOF)
-                {
-                    lst.Add(Convert.ToString(pb.rs.Fields[0].Value));
-                    pb.rs.MoveNext();
-                }
-            }
-            else if (PblcVar.ComputeType.Equals("Oracle"))
-            {
-                pb.Strsql = "SELECT * FROM (SELECT DISTINCT(" + PblcDBOPT.QuoteName(cstr) + ") FROM " + PblcDBOPT.QuoteName(TBName) + ") TB WHERE ROWNUM <= 100";
-                DataTable dt3 = pb.GetData(pb.Strsql, "", "");
-                pb.rs = (ADODB.Recordset)PelnoVia.DataTableQuery.DataTableToRecordset(dt3);
-                while (!pb.rs.EOF)
-                {
-                    lst.Add(Convert.ToString(pb.rs.Fields[0].Value));
-                    pb.rs.MoveNext();
-                }
-            }
-            else if (PblcVar.ComputeType.Equals("FolderPath"))
-            {
-                DataTable dt4 = rd.CSVTODatatable5(PblcVar.Folder + TBName, cstr, 500, pb.CsvEncoding());
-                for (int i = 0; i < dt4.Rows.Count; i++)
-                {
-                    lst.Add(dt4.Rows[i][0].ToString());
-                }
-            }
-            pb.CloseOdbc();
-            ComboBox cbbo = null;
-            int crow = (int)tableLayoutPanel.GetRow(cbbox);
-            for (int i = 0; i <= 5; i++)
-            {
-                Control ctl = tableLayoutPanel.Controls[crow * 6 + i];
-                if ((int)tableLayoutPanel.GetColumn(ctl) == 3)
-                {
-                    cbbo = (ComboBox)ctl;
-                    break;
-                }
-            }
-
-            cbbo.Items.Clear();
-            cbbo.Items.AddRange(lst.ToArray());
+            DelRecord.FieldValues((ComboBox)sender, tableLayoutPanel, TBName, pb, rd, PblcDBOPT.QuoteName);
         }
 
         private void AddRule_Click(object sender, EventArgs e)
         {
-            AddControls();
-        }
-        private void AddControls()
-        {
-            CheckBox boxleft = new CheckBox();
-            CheckBox boxright = new CheckBox();
-            ComboBox field = new ComboBox();
-            ComboBox value = new ComboBox();
-            ComboBox condit = new ComboBox();
-            ComboBox comb = new ComboBox();
-            //单元格操作
-            boxleft.Text = "(";
-            boxright.Text = ")";
-            boxleft.Anchor = AnchorStyles.Top;
-            boxright.Anchor = AnchorStyles.Top; ;
-
-            boxleft.Dock = DockStyle.Fill;
-            boxright.Dock = DockStyle.Fill;
-            field.Dock = DockStyle.Fill;
-            value.Dock = DockStyle.Fill;
-            condit.Dock = DockStyle.Fill;
-            comb.Dock = DockStyle.Fill;
-            condit.Items.AddRange(GetList());
-            condit.DropDownStyle = ComboBoxStyle.DropDownList;
-            comb.Items.AddRange(new string[] {
-     "AND",
-     "OR",
-     ""});
-            comb.DropDownStyle = ComboBoxStyle.DropDownList;
-            field.Items.AddRange(li.ToArray());
-            field.DropDownStyle = ComboBoxStyle.DropDownList;
-            field.SelectedIndexChanged += new EventHandler(Fields_SelectedIndexChanged);
-
-            //默认增加一行
-            if (CurrentRow > 5)
-            {
-                tableLayoutPanel.RowCount = CurrentRow;
-                tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, 25));
-            }
-            //控价添加
-            tableLayoutPanel.Controls.Add(boxleft);
-            tableLayoutPanel.SetRow(boxleft, CurrentRow);
-            tableLayoutPanel.SetColumn(boxleft, 0);
-
-            tableLayoutPanel.Controls.Add(field);
-            tableLayoutPanel.SetRow(field, CurrentRow);
-            tableLayoutPanel.SetColumn(field, 1);
-
-            tableLayoutPanel.Controls.Add(condit);
-            tableLayoutPanel.SetRow(condit, CurrentRow);
-            tableLayoutPanel.SetColumn(condit, 2);
-
-            tableLayoutPanel.Controls.Add(value);
-            tableLayoutPanel.SetRow(value, CurrentRow);
-            tableLayoutPanel.SetColumn(value, 3);
-
-            tableLayoutPanel.Controls.Add(boxright);
-            tableLayoutPanel.SetRow(boxright, CurrentRow);
-            tableLayoutPanel.SetColumn(boxright, 4);
-
-            tableLayoutPanel.Controls.Add(comb);
-            tableLayoutPanel.SetRow(comb, CurrentRow);
-            tableLayoutPanel.SetColumn(comb, 5);
-            //增加行
-            CurrentRow += 1;
+            DelRecord.AddControls(tableLayoutPanel, ref CurrentRow, li, Fields_SelectedIndexChanged);
         }
         private void DelRule_Click(object sender, EventArgs e)
         {
-            if (CurrentRow > 0)
-            {
-                for (int i = tableLayoutPanel.ColumnCount - 1; i >= 0; i--)
-                {
-                    tableLayoutPanel.Controls.RemoveAt(6 * (CurrentRow - 1) + i);
-                }
-                if (CurrentRow > 6)
-                {
-                    tableLayoutPanel.RowStyles.RemoveAt(CurrentRow - 1);
-                    tableLayoutPanel.RowCount = CurrentRow - 1;
-                    tableLayoutPanel.RowStyles[tableLayoutPanel.RowCount - 1].SizeType = SizeType.Absolute;
-                    tableLayoutPanel.RowStyles[tableLayoutPanel.RowCount - 1].Height = 25;
-                }
-                CurrentRow -= 1;
-            }
+            DelRecord.DelLastRule(tableLayoutPanel, ref CurrentRow);
         }
 
         private void ExitMe_Click(object sender, EventArgs e)
@@ -265,14 +108,14 @@ namespace PelnoVia
                 MessageBox.Show("请选择待修改的字段", "选择字段", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
-            if (!TestRegular())
+            if (!DelRecord.TestRegular(tableLayoutPanel, CurrentRow))
             {
                 return;
             }
             string nv = NewValue.Text;
             Process.Text = "正在根据条件修改记录 ... ";
             Application.DoEvents();
-            int num = GetLastRow();
+            int num = DelRecord.GetLastRow(tableLayoutPanel, CurrentRow);
             string str = "";
             List<object> ps = new List<object>();
             for (int i = 0; i < num; i++)
@@ -334,7 +177,7 @@ namespace PelnoVia
                 }
                 else
                 {
-                    str = str + l + GetWhereParam(c, f, v, ps) + r + " " + a + " ";
+                    str = str + l + GetRecordst.GetWhereStr(c, f, v, ParamValue(colTypes.ContainsKey(f) ? colTypes[f] : "", v, false), ps) + r + " " + a + " ";
                 }
             }
             str = str.Trim();
@@ -361,33 +204,7 @@ namespace PelnoVia
                 string FilePath = PblcVar.Folder;
                 PblcDBOPT.RewriteCsvTable(TBName, art, dt =>
                 {
-                    DataRow[] drs;
-                    if (str.Length == 0)
-                    {
-                        drs = dt.Select();
-                    }
-                    else
-                    {
-                        // 比较大小的条件按数值比较：用数值副本列筛选，原列的文本不变
-                        DataTable work = dt.Copy();
-                        foreach (string cf in NumberFields(num))
-                        {
-                            work = DataTableQuery.DtColTypeChange(work, cf, "_temp_" + cf);
-                            work.Columns.Remove(work.Columns[cf]);
-                            work.Columns["_temp_" + cf].ColumnName = cf;
-                        }
-                        work.Columns.Add("_row_", typeof(int));
-                        for (int k = 0; k < work.Rows.Count; k++)
-                        {
-                            work.Rows[k]["_row_"] = k;
-                        }
-                        DataRow[] hits = work.Select(str);
-                        drs = new DataRow[hits.Length];
-                        for (int k = 0; k < hits.Length; k++)
-                        {
-                            drs[k] = dt.Rows[(int)hits[k]["_row_"]];
-                        }
-                    }
+                    DataRow[] drs = SelectRows(dt, str, NumberFields(num));
                     foreach (DataRow row in drs)
                     {
                         row[fld] = nv;
@@ -411,18 +228,13 @@ namespace PelnoVia
             else
             {
                 string type = colTypes.ContainsKey(fld) ? colTypes[fld] : "";
-                string mark = PblcDBOPT.ParamMark("p" + ps.Count);
+                string mark = PblcDBOPT.ParamMark("p" + ps.Count / 2);
+                ps.Add(mark.TrimStart(':'));
                 ps.Add(ParamValue(type, nv, true));
                 pb.Strsql = "UPDATE " + PblcDBOPT.QuoteName(TBName) + " SET " + PblcDBOPT.QuoteName(fld) + " = " + mark + (str.Length > 0 ? " WHERE " + str : "");
-                object[] nameValues = new object[ps.Count * 2];
-                for (int i = 0; i < ps.Count; i++)
-                {
-                    nameValues[2 * i] = PblcDBOPT.ParamMark("p" + i).TrimStart(':');
-                    nameValues[2 * i + 1] = ps[i];
-                }
                 try
                 {
-                    dre = PblcDBOPT.ExecParams(pb.Strsql, nameValues);
+                    dre = PblcDBOPT.ExecParams(pb.Strsql, ps.ToArray());
                 }
                 catch (Exception ex)
                 {
@@ -469,7 +281,7 @@ namespace PelnoVia
         /// 参数值：字符类型的字段或非数字的文本按文本传入，数字按数值传入；
         /// nullIfEmpty 时非字符类型字段的空值为 NULL。
         /// </summary>
-        private static object ParamValue(string type, string text, bool nullIfEmpty)
+        internal static object ParamValue(string type, string text, bool nullIfEmpty)
         {
             if (!type.Contains("CHAR") && !type.Contains("TEXT") && !type.Contains("CLOB"))
             {
@@ -485,240 +297,34 @@ namespace PelnoVia
             return text;
         }
 
-        /// <summary>一个条件（条件词 字段名 检索词）：检索词作为参数加入 ps，返回带参数标记的条件。</summary>
-        private string GetWhereParam(string ChooseStr, string FieldStr, string TextStr, List<object> ps)
+        /// <summary>
+        /// dt 中符合筛选条件 str（DataTable 的筛选表达式，"" 为全部）的行；numFlds 中的字段按数值比较：用数值副本列筛选，原列的文本不变。
+        /// </summary>
+        internal static DataRow[] SelectRows(DataTable dt, string str, IEnumerable<string> numFlds)
         {
-            string type = colTypes.ContainsKey(FieldStr) ? colTypes[FieldStr] : "";
-            string f = PblcDBOPT.QuoteName(FieldStr);
-            string m = PblcDBOPT.ParamMark("p" + ps.Count);
-            string filter = "";
-            switch (ChooseStr)
+            if (str.Length == 0)
             {
-                case ("等于"):
-                    filter = f + " = " + m;
-                    ps.Add(ParamValue(type, TextStr, false));
-                    break;
-                case ("不等于"):
-                    filter = f + " <> " + m;
-                    ps.Add(ParamValue(type, TextStr, false));
-                    break;
-                case ("大于"):
-                    filter = f + " > " + m;
-                    ps.Add(ParamValue(type, TextStr, false));
-                    break;
-                case ("大于或等于"):
-                    filter = f + " >= " + m;
-                    ps.Add(ParamValue(type, TextStr, false));
-                    break;
-                case ("小于"):
-                    filter = f + " < " + m;
-                    ps.Add(ParamValue(type, TextStr, false));
-                    break;
-                case ("小于或等于"):
-                    filter = f + " <= " + m;
-                    ps.Add(ParamValue(type, TextStr, false));
-                    break;
-                case ("开头是"):
-                    filter = f + " LIKE " + m;
-                    ps.Add(TextStr + "%");
-                    break;
-                case ("开头不是"):
-                    filter = "(NOT " + f + " LIKE " + m + ")";
-                    ps.Add(TextStr + "%");
-                    break;
-                case ("结尾是"):
-                    filter = f + " LIKE " + m;
-                    ps.Add("%" + TextStr);
-                    break;
-                case ("结尾不是"):
-                    filter = "(NOT " + f + " LIKE " + m + ")";
-                    ps.Add("%" + TextStr);
-                    break;
-                case ("包含"):
-                    filter = f + " LIKE " + m;
-                    ps.Add("%" + TextStr + "%");
-                    break;
-                case ("不包含"):
-                    filter = "(NOT " + f + " LIKE " + m + ")";
-                    ps.Add("%" + TextStr + "%");
-                    break;
-                default:
-                    break;
+                return dt.Select();
             }
-            return filter;
-        }
-        private int GetLastRow()
-        {
-            for (int i = CurrentRow - 1; i >= 0; i--)
+            DataTable work = dt.Copy();
+            foreach (string cf in numFlds)
             {
-                CheckBox boxleft = null;
-                ComboBox field = null;
-                ComboBox condit = null;
-                ComboBox value = null;
-                CheckBox boxright = null;
-                ComboBox comb = null;
-                for (int j = 0; j <= 5; j++)
-                {
-                    Control ctl = tableLayoutPanel.Controls[i * 6 + j];
-                    switch (tableLayoutPanel.GetColumn(ctl))
-                    {
-                        case (0):
-                            boxleft = (CheckBox)ctl;
-                            break;
-                        case (1):
-                            field = (ComboBox)ctl;
-                            break;
-                        case (2):
-                            condit = (ComboBox)ctl;
-                            break;
-                        case (3):
-                            value = (ComboBox)ctl;
-                            break;
-                        case (4):
-                            boxright = (CheckBox)ctl;
-                            break;
-                        case (5):
-                            comb = (ComboBox)ctl;
-                            break;
-                        default:
-                            break;
-                    }
-                }
-                if (boxleft.Checked || field.Text.Length > 0 || condit.Text.Length > 0 || value.Text.Length > 0 || boxright.Checked || comb.Text.Length > 0)
-                {
-                    return i + 1;
-                }
+                work = DataTableQuery.DtColTypeChange(work, cf, "_temp_" + cf);
+                work.Columns.Remove(work.Columns[cf]);
+                work.Columns["_temp_" + cf].ColumnName = cf;
             }
-            return 0;
-        }
-        private bool TestRegular()
-        {
-            int num = GetLastRow();
-            //包含的括号相同
-            bool chk = false;
-            for (int i = 0; i < num; i++)
+            work.Columns.Add("_row_", typeof(int));
+            for (int k = 0; k < work.Rows.Count; k++)
             {
-                CheckBox boxleft = null;
-                CheckBox boxright = null;
-                for (int j = 0; j <= 5; j++)
-                {
-                    Control ctl = tableLayoutPanel.Controls[i * 6 + j];
-                    switch (tableLayoutPanel.GetColumn(ctl))
-                    {
-                        case (0):
-                            boxleft = (CheckBox)ctl;
-                            break;
-                        case (4):
-                            boxright = (CheckBox)ctl;
-                            break;
-                        default:
-                            break;
-                    }
-                }
-                CheckBox c = new CheckBox();
-                if (boxleft.Checked)
-                {
-                    c = boxleft;
-                }
-                else if (boxright.Checked)
-                {
-                    c = boxright;
-                }
-                if (c == boxright)
-                {
-                    MessageBox.Show("括号不对称", "括号对称", MessageBoxButtons.OK);
-                    return false;
-                }
-                else if (c == boxleft)
-                {
-                    for (int k = i; k < num; k++)
-                    {
-                        for (int j = 0; j <= 5; j++)
-                        {
-                            Control ctl = tableLayoutPanel.Controls[k * 6 + j];
-                            switch (tableLayoutPanel.GetColumn(ctl))
-                            {
-                                case (0):
-                                    boxleft = (CheckBox)ctl;
-                                    break;
-                                case (4):
-                                    boxright = (CheckBox)ctl;
-                                    break;
-                                default:
-                                    break;
-                            }
-                        }
-                        if (boxleft.Checked && k > i)
-                        {
-                            MessageBox.Show("括号不对称", "括号对称", MessageBoxButtons.OK);
-                            return false;
-                        }
-                        else if (boxright.Checked)
-                        {
-                            i = k;
-                            chk = true;
-                            break;
-                        }
-                    }
-                    if (!chk)
-                    {
-                        MessageBox.Show("括号不对称", "括号对称", MessageBoxButtons.OK);
-                        return false;
-                    }
-                    chk = false;
-                }
+                work.Rows[k]["_row_"] = k;
             }
-
-            //删除条件信息完整
-            for (int i = 0; i < num; i++)
+            DataRow[] hits = work.Select(str);
+            DataRow[] drs = new DataRow[hits.Length];
+            for (int k = 0; k < hits.Length; k++)
             {
-                ComboBox field = null;
-                ComboBox condit = null;
-                ComboBox value = null;
-                ComboBox comb = null;
-                for (int j = 0; j <= 5; j++)
-                {
-                    Control ctl = tableLayoutPanel.Controls[i * 6 + j];
-                    switch (tableLayoutPanel.GetColumn(ctl))
-                    {
-                        case (1):
-                            field = (ComboBox)ctl;
-                            break;
-                        case (2):
-                            condit = (ComboBox)ctl;
-                            break;
-                        case (3):
-                            value = (ComboBox)ctl;
-                            break;
-                        case (5):
-                            comb = (ComboBox)ctl;
-                            break;
-                        default:
-                            break;
-                    }
-                }
-                if (field.Text.Length == 0)
-                {
-                    MessageBox.Show("条件填写不完整", "条件完整", MessageBoxButtons.OK);
-                    return false;
-                }
-                if (condit.Text.Length == 0)
-                {
-                    MessageBox.Show("条件填写不完整", "条件完整", MessageBoxButtons.OK);
-                    return false;
-                }
-                if (!condit.Text.Contains("等于") && value.Text.Length == 0)
-                {
-                    MessageBox.Show("条件填写不完整", "条件完整", MessageBoxButtons.OK);
-                    return false;
-                }
-                if (i < num - 1 && comb.Text.Length == 0)
-                {
-                    MessageBox.Show("条件填写不完整", "条件完整", MessageBoxButtons.OK);
-                    return false;
-                }
+                drs[k] = dt.Rows[(int)hits[k]["_row_"]];
             }
-            return true;
+            return drs;
         }
 
         private void ReviseRecord_Resize(object sender, EventArgs e)
