@@ -125,38 +125,13 @@ namespace PelnoVia
                 art = art.Substring(0, art.Length - 4) + "_" + pb.RandomStr(3) + ".txt";
             }
             string FilePath = PblcVar.Folder;
-            int trecs = rd.CountTB(FilePath + tbname);
-            int per = 0;
-            string ps = this.Text;
-            bool hc = true;
-            DataTable dt = rd.CSVTODatatable3(FilePath + tbname, 0, pb.CsvEncoding());
-            int lines = pb.GetBatchDt(dt);
-            dt = ReadBatch.CSVBatchTODT(FilePath + tbname, lines, pb.CsvEncoding(), true);
-            while (true)
+            PblcDBOPT.RewriteCsvTable(tbname, art, dt =>
             {
                 foreach (string f in dels)
                 {
                     if (dt.Columns.Contains(f)) dt.Columns.Remove(f);
                 }
-                // 第一批（即使没有记录）建新文件并写字段名行，其余批次追加
-                if (hc)
-                {
-                    DataTrans.SaveDataTable(dt, tbname, art, true);
-                    hc = false;
-                }
-                else
-                {
-                    DataTrans.SaveDataTable(dt, tbname, art, false);
-                }
-                if (dt.Rows.Count == 0) break;
-                per += 1;
-                decimal prog = Convert.ToDecimal(per * lines * ReadBatch.BatchMultiplier);
-                if (prog > trecs) prog = trecs;
-                if (trecs > 0) this.Text = ps + "-" + (prog / trecs).ToString("0.00%");
-                Application.DoEvents();
-                dt = ReadBatch.CSVBatchTODT(FilePath + tbname, lines, pb.CsvEncoding(), false);
-            }
-            ReadBatch.CloseRead();
+            }, this);
             if (MessageBox.Show("已经将修改后的数据存于表" + art + "中，是否替换原表？", "为尊重原数据友情提醒", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 if (File.Exists(FilePath + tbname))

@@ -185,15 +185,7 @@ namespace PelnoVia
             {
                 tbName = tbName.Substring(0, tbName.Length - 4) + "_" + pb.RandomStr(3) + ".txt";
             }
-            int total = rd.CountTB(PblcVar.Folder + TBName);
-            int ix = 0;
-            string t = "复制字段-";
-            bool step1 = true;
-            DataTable dt = rd.CSVTODatatable3(PblcVar.Folder + TBName, 0, pb.CsvEncoding());
-            int batchsize = pb.GetBatchDt(dt);
-            DataTable head = dt;
-            dt = ReadBatch.CSVBatchTODT(PblcVar.Folder + TBName, batchsize, pb.CsvEncoding(), true);
-            while (dt.Rows.Count > 0)
+            PblcDBOPT.RewriteCsvTable(TBName, tbName, dt =>
             {
                 DataColumn dc = new DataColumn(FieldNames, typeof(System.String));
                 dt.Columns.Add(dc);
@@ -201,25 +193,7 @@ namespace PelnoVia
                 {
                     dt.Rows[i][dc] = dt.Rows[i][srcField].ToString();
                 }
-                DataTrans.SaveDataTable(dt, TBName, tbName, step1);
-                step1 = false;
-                ix++;
-                decimal jdt = Convert.ToDecimal(ix * batchsize * ReadBatch.BatchMultiplier);
-                if (jdt > total)
-                {
-                    jdt = total;
-                }
-                this.Text = t + (jdt / (decimal)Math.Max(total, 1)).ToString("0.00%") + "-" + TBName;
-                System.Windows.Forms.Application.DoEvents();
-                dt = ReadBatch.CSVBatchTODT(PblcVar.Folder + TBName, batchsize, pb.CsvEncoding(), false);
-            }
-            ReadBatch.CloseRead();
-            if (step1)
-            {
-                // 空表：只写字段名行
-                head.Columns.Add(new DataColumn(FieldNames, typeof(System.String)));
-                DataTrans.SaveDataTable(head, TBName, tbName, true);
-            }
+            }, this);
             Close();
             if (MessageBox.Show("已复制了字段" + srcField + "为" + FieldNames + "并将数据保存在表" + tbName + "中，是否替换原表？",
                 "为尊重原数据友情提醒", MessageBoxButtons.YesNo) == DialogResult.Yes)

@@ -324,14 +324,7 @@ namespace PelnoVia
             {
                 rsltname = rsltname.Substring(0, rsltname.Length - 4) + "_" + pb.RandomStr(3) + ".txt";
             }
-            int count = Math.Max(rd.CountTB(PblcVar.Folder + tbname), 1);
-            int rpc = 0;
-            string tit = this.Text;
-            bool ksln = true;
-            DataTable head = rd.CSVTODatatable3(PblcVar.Folder + tbname, 0, pb.CsvEncoding());
-            int btrdt = pb.GetBatchDt(head);
-            DataTable dtb = ReadBatch.CSVBatchTODT(PblcVar.Folder + tbname, btrdt, pb.CsvEncoding(), true);
-            while (dtb.Rows.Count > 0)
+            PblcDBOPT.RewriteCsvTable(tbname, rsltname, dtb =>
             {
                 DataColumn dc = new DataColumn(newfld, typeof(System.String));
                 dtb.Columns.Add(dc);
@@ -339,25 +332,7 @@ namespace PelnoVia
                 {
                     dtb.Rows[i][dc] = CmptValue(dtb.Rows[i]);
                 }
-                DataTrans.SaveDataTable(dtb, tbname, rsltname, ksln);
-                ksln = false;
-                rpc++;
-                decimal r = Convert.ToDecimal(rpc * btrdt * ReadBatch.BatchMultiplier);
-                if (r > count)
-                {
-                    r = (Decimal)count;
-                }
-                this.Text = tit + "-" + (r / count).ToString("0.00%");
-                Application.DoEvents();
-                dtb = ReadBatch.CSVBatchTODT(PblcVar.Folder + tbname, btrdt, pb.CsvEncoding(), false);
-            }
-            ReadBatch.CloseRead();
-            if (ksln)
-            {
-                // 空表：只写字段名行
-                head.Columns.Add(new DataColumn(newfld, typeof(System.String)));
-                DataTrans.SaveDataTable(head, tbname, rsltname, true);
-            }
+            }, this);
             Close();
             if (MessageBox.Show("已经将计算后的数据存于表" + rsltname + "中，是否替换原表？", "为尊重原数据友情提醒", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {

@@ -221,16 +221,8 @@ namespace PelnoVia
             else
                 strNewFile = strNewFile.Substring(0, strNewFile.Length - 4) + "_" + pb.RandomStr(3) + ".txt";
 
-            int Rows = Math.Max(rd.CountTB(strFile), 1);
-            int intRows = 0;
-            string tname = "字段合并-";
-            bool blnFirst = true;
             string joiner = Joiner.Text;
-
-            DataTable head = rd.CSVTODatatable3(strFile, 0, pb.CsvEncoding());   /*读取第一行以获取列名*/
-            int BatchSize = pb.GetBatchDt(head);
-            DataTable dt = ReadBatch.CSVBatchTODT(strFile, BatchSize, pb.CsvEncoding(), true);
-            while (dt.Rows.Count > 0)
+            PblcDBOPT.RewriteCsvTable(strTBL, strNewFile, dt =>
             {
                 DataColumn dcNew = new DataColumn(newfld, typeof(System.String));
                 dt.Columns.Add(dcNew);
@@ -246,22 +238,7 @@ namespace PelnoVia
                     }
                     dt.Rows[i][dcNew] = sb.ToString();
                 }
-                DataTrans.SaveDataTable(dt, strTBL, strNewFile, blnFirst, null);
-                blnFirst = false;
-                intRows++;
-                decimal value = Convert.ToDecimal(intRows * BatchSize * ReadBatch.BatchMultiplier);
-                if (value > Rows) value = Rows;
-                Text = tname + "-" + (value / Rows).ToString("0.00%");
-                Application.DoEvents();
-                dt = ReadBatch.CSVBatchTODT(strFile, BatchSize, pb.CsvEncoding(), false);
-            }
-            ReadBatch.CloseRead();
-            if (blnFirst)
-            {
-                // 空表：只写字段名行
-                head.Columns.Add(new DataColumn(newfld, typeof(System.String)));
-                DataTrans.SaveDataTable(head, strTBL, strNewFile, true, null);
-            }
+            }, this);
             this.Close();
             if (MessageBox.Show("已经将合并后的数据存于表" + strNewFile + "中，是否替换原表？",
                     "为尊重原数据友情提醒", MessageBoxButtons.YesNo) == DialogResult.Yes)

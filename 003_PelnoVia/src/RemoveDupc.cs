@@ -161,49 +161,20 @@ namespace PelnoVia
                 art = art.Substring(0, art.Length - 4) + "_" + pb.RandomStr(3) + ".txt";
             }
             string FilePath = PblcVar.Folder;
-            int trecs = rd.CountTB(FilePath + tbname);
-            int per = 0;
             int dre = 0;
-            string ps = this.Text;
-            bool hc = true;
             HashSet<string> seen = new HashSet<string>();
-            DataTable dt = rd.CSVTODatatable3(FilePath + tbname, 0, pb.CsvEncoding());
-            int lines = pb.GetBatchDt(dt);
-            dt = ReadBatch.CSVBatchTODT(FilePath + tbname, lines, pb.CsvEncoding(), true);
-            while (true)
+            PblcDBOPT.RewriteCsvTable(tbname, art, dt =>
             {
-                DataTable woek = dt.Clone();
-                foreach (DataRow dr in dt.Rows)
+                foreach (DataRow dr in dt.Rows.Cast<DataRow>().ToArray())
                 {
                     string key = string.Join("\u0001", keys.Select(f => Convert.ToString(dr[f])));
-                    if (seen.Add(key))
+                    if (!seen.Add(key))
                     {
-                        woek.ImportRow(dr);
-                    }
-                    else
-                    {
+                        dt.Rows.Remove(dr);
                         dre++;
                     }
                 }
-                // 第一批（即使没有记录）建新文件并写字段名行，其余批次追加
-                if (hc)
-                {
-                    DataTrans.SaveDataTable(woek, tbname, art, true);
-                    hc = false;
-                }
-                else
-                {
-                    DataTrans.SaveDataTable(woek, tbname, art, false);
-                }
-                if (dt.Rows.Count == 0) break;
-                per += 1;
-                decimal prog = Convert.ToDecimal(per * lines * ReadBatch.BatchMultiplier);
-                if (prog > trecs) prog = trecs;
-                if (trecs > 0) this.Text = ps + "-" + (prog / trecs).ToString("0.00%");
-                Application.DoEvents();
-                dt = ReadBatch.CSVBatchTODT(FilePath + tbname, lines, pb.CsvEncoding(), false);
-            }
-            ReadBatch.CloseRead();
+            }, this);
             if (MessageBox.Show("已经将修改后的数据存于表" + art + "中，是否替换原表？", "为尊重原数据友情提醒", MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 if (File.Exists(FilePath + tbname))
