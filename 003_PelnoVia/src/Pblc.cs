@@ -245,7 +245,7 @@ namespace PelnoVia
             return t;
         }
 
-        private static DbConnection NewConnection(string typ, string cnn)
+        internal static DbConnection NewConnection(string typ, string cnn)
         {
             switch (typ)
             {

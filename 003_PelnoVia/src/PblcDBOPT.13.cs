@@ -1,12 +1,9 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using System.Data.SqlClient;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using MySql.Data.MySqlClient;
-using Oracle.ManagedDataAccess.Client;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace PelnoVia
@@ -179,23 +176,10 @@ namespace PelnoVia
             return RunParams(sql, nameValues, cmd => cmd.ExecuteNonQuery());
         }
 
-        // 当前连接（Mysql、SqlServer，其余按 Oracle）上打开连接，建好带参数的命令交给 run
+        // 在当前连接上打开连接，建好带参数的命令交给 run
         private static T RunParams<T>(string sql, object[] nameValues, Func<DbCommand, T> run)
         {
-            DbConnection c;
-            if (PblcVar.ComputeType.Equals("Mysql"))
-            {
-                c = new MySqlConnection(Pblc.MysqlCnnStr(""));
-            }
-            else if (PblcVar.ComputeType.Equals("SqlServer"))
-            {
-                c = new SqlConnection(Pblc.SqlCnnStr(""));
-            }
-            else
-            {
-                c = new OracleConnection(Pblc.OracleCnnStr(""));
-            }
-            using (c)
+            using (DbConnection c = Pblc.NewConnection(PblcVar.ComputeType, ""))
             {
                 c.Open();
                 using (DbCommand cmd = Pblc.NewCommand(c, sql, nameValues))

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using MySql.Data.MySqlClient;
-using Oracle.ManagedDataAccess.Client;
 
 namespace PelnoVia
 {
@@ -27,21 +24,6 @@ namespace PelnoVia
                 f += Path.DirectorySeparatorChar;
             }
             return f;
-        }
-
-        /// <summary>某类型某连接上的连接对象（未打开）。</summary>
-        public static DbConnection Connect(string typ, string cnn)
-        {
-            switch (typ)
-            {
-                case "Mysql":
-                    return new MySqlConnection(Pblc.MysqlCnnStr(cnn));
-                case "SqlServer":
-                    return new SqlConnection(Pblc.SqlCnnStr(cnn));
-                case "Oracle":
-                    return new OracleConnection(Pblc.OracleCnnStr(cnn));
-            }
-            throw new InvalidOperationException("请先设置数据库连接！");
         }
 
         /// <summary>连接中的表名（按名称排序）；文件夹为其中的 CSV/TXT 文件名。</summary>
@@ -97,7 +79,7 @@ namespace PelnoVia
         /// <summary>表 tb 中字段 field 在 typ 中的字段类型（按该字段的 .NET 类型、长度与精度）。</summary>
         public static string FieldType(string typ, string cnn, string tb, string field)
         {
-            using (DbConnection c = Connect(typ, cnn))
+            using (DbConnection c = Pblc.NewConnection(typ, cnn))
             {
                 c.Open();
                 using (DbCommand cmd = c.CreateCommand())
@@ -220,7 +202,7 @@ namespace PelnoVia
                 }
                 return n;
             }
-            using (DbConnection c = Connect(srcTyp, srcCnn))
+            using (DbConnection c = Pblc.NewConnection(srcTyp, srcCnn))
             {
                 c.Open();
                 using (DbCommand cmd = c.CreateCommand())
