@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Data;
-using System.IO;
 
 namespace PelnoVia
 {
@@ -47,19 +46,7 @@ namespace PelnoVia
         private void FolderPath_Load()
         {
             //文件夹中的CSV、TXT文件即表
-            ArrayList lst = new ArrayList();
-            if (Directory.Exists(PblcVar.Folder))
-            {
-                foreach (string f in Directory.GetFiles(PblcVar.Folder))
-                {
-                    string ext = Path.GetExtension(f).ToUpper();
-                    if (ext.Equals(".CSV") || ext.Equals(".TXT"))
-                    {
-                        lst.Add(Path.GetFileName(f));
-                    }
-                }
-            }
-            lst.Sort(StringComparer.OrdinalIgnoreCase);
+            ArrayList lst = new ArrayList(TableCopy.TableNames("FolderPath", ""));
             TBToClea.Items.AddRange(lst.ToArray());
             TBToClea.Text = "";
             ////获取表名称

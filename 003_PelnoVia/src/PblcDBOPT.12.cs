@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -53,16 +52,9 @@ namespace PelnoVia
             {
                 DataTable files = new DataTable();
                 files.Columns.Add("TABLE_NAME", typeof(string));
-                if (Directory.Exists(PblcVar.Folder))
+                foreach (string f in TableCopy.TableNames("FolderPath", ""))
                 {
-                    foreach (string f in Directory.GetFiles(PblcVar.Folder))
-                    {
-                        string ext = Path.GetExtension(f).ToUpper();
-                        if (ext.Equals(".CSV") || ext.Equals(".TXT"))
-                        {
-                            files.Rows.Add(Path.GetFileName(f));
-                        }
-                    }
+                    files.Rows.Add(f);
                 }
                 // 条件尾按 DataTable 的筛选表达式解释（TABLE_NAME ='x' 等），文件名不区分大小写
                 string rowFilter = Regex.Replace(filter, @"^\s*AND\s+", "", RegexOptions.IgnoreCase);
