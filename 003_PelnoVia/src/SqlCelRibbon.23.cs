@@ -16,13 +16,7 @@ namespace PelnoVia
         private void CreateTableWebCrawler()
         {
             Excel.Workbook book = Globals.ThisAddIn.Application.ActiveWorkbook;
-            if (!PblcDBOPT.IsWorksheetIn("WebCrawl"))
-            {
-                PblcDBOPT.AddATable("WebCrawl");
-                Excel.Worksheet sht = book.Worksheets["WebCrawl"];
-                sht.Range["A1:C1"].Value = new string[] { "节点内容", "标签", "选取" };
-                sht.Range["A1:C1"].Interior.Color = 0x66FFCC;
-            }
+            AddWebCrawlSheet();
             Excel.Worksheet sheet = book.Worksheets["WebCrawl"];
             if (webCrawlSheet != sheet)
             {
@@ -36,6 +30,22 @@ namespace PelnoVia
                 webCrawlSheet.Deactivate += new Excel.DocEvents_DeactivateEventHandler(WebScrawl_Deactivate);
             }
             sheet.Activate();
+        }
+
+        /// <summary>
+        /// 爬虫表 WebCrawl 没有时添加在最后（A1:C1 为“节点内容”“标签”“选取”）；返回是否新添加了它。
+        /// </summary>
+        internal static bool AddWebCrawlSheet()
+        {
+            if (PblcDBOPT.IsWorksheetIn("WebCrawl"))
+            {
+                return false;
+            }
+            PblcDBOPT.AddATable("WebCrawl");
+            Excel.Worksheet sht = Globals.ThisAddIn.Application.ActiveWorkbook.Worksheets["WebCrawl"];
+            sht.Range["A1:C1"].Value = new string[] { "节点内容", "标签", "选取" };
+            sht.Range["A1:C1"].Interior.Color = 0x66FFCC;
+            return true;
         }
     }
 }

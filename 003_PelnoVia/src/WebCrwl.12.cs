@@ -114,16 +114,13 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 爬虫表 WebCrawl：没有时添加在最后（A1:C1 为“节点内容”“标签”“选取”），激活它时显示任务窗格，离开时隐藏
+        /// 爬虫表 WebCrawl：没有时添加（SqlCelRibbon.AddWebCrawlSheet），激活它时显示任务窗格，离开时隐藏
         /// </summary>
         private void CreateTableWebCrawler()
         {
-            if (!PblcDBOPT.IsWorksheetIn("WebCrawl"))
+            if (SqlCelRibbon.AddWebCrawlSheet())
             {
-                PblcDBOPT.AddATable("WebCrawl");
                 Excel.Worksheet sht = app.ActiveWorkbook.Worksheets["WebCrawl"];
-                sht.Range["A1:C1"].Value = new string[] { "节点内容", "标签", "选取" };
-                sht.Range["A1:C1"].Interior.Color = 0x66FFCC;
                 ((Excel.DocEvents_Event)sht).Activate += new Excel.DocEvents_ActivateEventHandler(WebScrawl_ActivateEvent);
                 sht.Deactivate += new Excel.DocEvents_DeactivateEventHandler(WebScrawl_Deactivate);
                 // 新表添加时已成为活动表，那时还没有接上激活事件
