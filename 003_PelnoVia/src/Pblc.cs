@@ -896,7 +896,7 @@ namespace PelnoVia
 
         #region Excel 文件（OLE DB）
 
-        private static string ExcelCnnStr(string xlsPath)
+        internal static string ExcelCnnStr(string xlsPath)
         {
             return "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + xlsPath + ";Extended Properties='Excel 12.0;HDR=YES;IMEX=1';";
         }

@@ -12,17 +12,12 @@ namespace PelnoVia
     /// </summary>
     public class SqlF
     {
-        private static string ExcelCnnStr(string xlsPath)
-        {
-            return "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + xlsPath + ";Extended Properties='Excel 12.0;HDR=YES;IMEX=1';";
-        }
-
         /// <summary>Runs sql over the sheets of the Excel file at path; the result table.</summary>
         public DataTable QueryExcelFromAnotherDB(string sql, string path)
         {
             if (string.IsNullOrWhiteSpace(sql)) throw new ArgumentException("SQL语句为空");
             if (string.IsNullOrWhiteSpace(path)) throw new ArgumentException("没有指定Excel文件");
-            using (OleDbConnection c = new OleDbConnection(ExcelCnnStr(path.Trim())))
+            using (OleDbConnection c = new OleDbConnection(Pblc.ExcelCnnStr(path.Trim())))
             using (OleDbCommand cmd = new OleDbCommand(sql, c) { CommandTimeout = PblcVar.commandTimeout })
             using (OleDbDataAdapter da = new OleDbDataAdapter(cmd))
             {
