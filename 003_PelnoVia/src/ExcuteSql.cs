@@ -155,7 +155,8 @@ namespace PelnoVia
             // 
             // State
             // 
-            this.State.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.State.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.State.AutoSize = true;
             this.State.Location = new System.Drawing.Point(8, 241);
             this.State.Name = "State";
             this.State.Size = new System.Drawing.Size(300, 12);
