@@ -295,7 +295,8 @@ namespace OfficeStandIn
             Run(() =>
             {
                 rng.Select();
-                if (cur != null && rng.First.Contains(cur.RowIndex + 1, cur.ColumnIndex + 1)) ws.Cells[cur.RowIndex + 1, cur.ColumnIndex + 1].Activate();
+                // A SelectionChange handler may have activated another sheet; the click's cell then stays as it is.
+                if (cur != null && Sheet == ws && rng.First.Contains(cur.RowIndex + 1, cur.ColumnIndex + 1)) ws.Cells[cur.RowIndex + 1, cur.ColumnIndex + 1].Activate();
             });
         }
 
