@@ -87,7 +87,7 @@ namespace PelnoVia
         /// </summary>
         private void ExportAsXLSX()
         {
-            ExportByBatch(ExportExcel);
+            ExportByBatch(FirstOrFilled(ExportExcel));
         }
 
         /// <summary>
@@ -95,7 +95,24 @@ namespace PelnoVia
         /// </summary>
         private void ExportAsJSON()
         {
-            ExportByBatch(ExportJson);
+            ExportByBatch(FirstOrFilled(ExportJson));
+        }
+
+        /// <summary>
+        /// 写xml：每批一个文件，命名同 XLSX
+        /// </summary>
+        private void ExportAsXML()
+        {
+            ExportByBatch(ExportXML);
+        }
+
+        /// <summary>
+        /// XLSX 与 JSON 第一批以后没有记录的批次不再写文件
+        /// </summary>
+        private Action<DataTable, String> FirstOrFilled(Action<DataTable, String> write)
+        {
+            String first = NewName.Text.Trim();
+            return (td, name) => { if (name == first || td.Rows.Count > 0) write(td, name); };
         }
 
         /// <summary>
@@ -110,130 +127,6 @@ namespace PelnoVia
             using (XmlWriter writer = XmlWriter.Create(ExportFileName(fileName, ".xml"), settings))
             {
                 table.WriteXml(writer, XmlWriteMode.IgnoreSchema);
-            }
-        }
-
-        /// <summary>
-        /// 与 ExportAsXML 相同的分批读取：每批交给 write(批数据, 文件名)，第一批的文件名为 NewName，
-        /// 其后为 NewName1、NewName2……；第一批以后没有记录的批次不再写文件。
-        /// </summary>
-        private void ExportByBatch(Action<DataTable, String> write)
-        {
-            Int32 Num = 0;
-            Int32 Cnt = 0;
-            String NewName = this.NewName.Text.Trim();
-            String Text = this.Text;
-            if (PblcVar.ComputeType.Equals("Mysql"))
-            {
-                pb.Strsql = "SELECT COUNT(1) FROM " + TBName;
-                DataTable td = pb.DBToTB(pb.Strsql);
-                Cnt = Convert.ToInt32(td.Rows[0][0]);
-                Int32 Num2 = (Cnt / Batch) + 1;
-                while ((Num * Batch) <= Cnt)
-                {
-                    pb.Strsql = "SELECT * FROM " + TBName + " LIMIT " + Num * Batch + "," + Batch;
-                    td = pb.DBToTB(pb.Strsql);
-                    if (Num == 0)
-                    {
-                        write(td, NewName);
-                    }
-                    else if (td.Rows.Count > 0)
-                    {
-                        write(td, NewName + Num);
-                    }
-                    Num = Num + 1;
-                    this.Text = Text + "_" + ((double)Num / Num2).ToString("0.00%");
-                    Application.DoEvents();
-                }
-            }
-            else if (PblcVar.ComputeType.Equals("SqlServer"))
-            {
-                pb.Strsql = "SELECT B.ROWS FROM SYSOBJECTS A INNER JOIN SYSINDEXES B ON A.ID = B.ID WHERE A.TYPE = 'u' AND B.INDID IN (0,1) AND A.NAME='" + (TBName ?? "").Replace("'", "''") + "'";
-                DataTable td = pb.SqlDBToTB(pb.Strsql);
-                Cnt = Convert.ToInt32(td.Rows[0][0]);
-                if (Cnt > Batch)
-                {
-                    String Tp = "Tp_" + pb.RandomStr(12);
-                    String Id = "id_" + pb.RandomStr(5);
-                    String S = pb.GetSqlIdent(TBName, "");
-                    if (S.Length == 0)
-                    {
-                        pb.Strsql = "SELECT " + Id + "= IDENTITY(INT,1,1) ,* INTO " + Tp + " FROM " + TBName;
-                        pb.UpdateSql(pb.Strsql);
-                    }
-                    else
-                    {
-                        Tp = TBName;
-                        Id = S;
-                    }
-                    String Fields = "";
-                    pb.Strsql = "SELECT * FROM " + TBName + " WHERE 1=0";
-                    td = pb.SqlDBToTB(pb.Strsql);
-                    for (Int32 i = 0; i < td.Columns.Count; i++)
-                        Fields += td.Columns[i].ColumnName + ",";
-                    if (Fields.Length > 0) Fields = Fields.Substring(0, Fields.Length - 1);
-                    Int32 Num2 = (Cnt / Batch) + 1;
-                    while ((Num * Batch) <= Cnt)
-                    {
-                        pb.Strsql = String.Concat(new object[] { "SELECT ", Fields, " FROM ", Tp, " WHERE ", Id, " BETWEEN ", (Num * Batch) + 1, " AND ", (Num + 1) * Batch });
-                        td = pb.SqlDBToTB(pb.Strsql);
-                        if (Num == 0)
-                        {
-                            write(td, NewName);
-                        }
-                        else if (td.Rows.Count > 0)
-                        {
-                            write(td, NewName + Num);
-                        }
-                        Num = Num + 1;
-                        this.Text = Text + "_" + ((double)Num / Num2).ToString("0.00%");
-                        Application.DoEvents();
-                    }
-                    if (!TBName.Equals(Tp)) pb.DropTable(Tp);
-                    return;
-                }
-                pb.Strsql = "SELECT * FROM " + TBName;
-                write(pb.SqlDBToTB(pb.Strsql), NewName);
-            }
-            else if (PblcVar.ComputeType.Equals("Oracle"))
-            {
-                pb.Strsql = "SELECT COUNT(ROWNUM) FROM " + TBName;
-                DataTable td = pb.OrclDBToTB(pb.Strsql);
-                Cnt = Convert.ToInt32(td.Rows[0][0]);
-                if (Cnt > Batch)
-                {
-                    String Tp = "TP_" + pb.RandomStr(12).ToUpper();
-                    String Id = "ID_" + pb.RandomStr(5).ToUpper();
-                    String Fields = "";
-                    pb.Strsql = "SELECT * FROM " + TBName + " WHERE 1 =0";
-                    td = pb.OrclDBToTB(pb.Strsql);
-                    for (Int32 i = 0; i < td.Columns.Count; i++)
-                        Fields += td.Columns[i].ColumnName + ",";
-                    if (Fields.Length > 0) Fields = Fields.Substring(0, Fields.Length - 1);
-                    pb.Strsql = "CREATE TABLE " + Tp + " AS SELECT " + Fields + ", ROWNUM " + Id + " FROM " + TBName;
-                    pb.UpdateOracle(pb.Strsql);
-                    Int32 Num2 = (Cnt / Batch) + 1;
-                    while ((Num * Batch) <= Cnt)
-                    {
-                        pb.Strsql = String.Concat(new object[] { "SELECT ", Fields, " FROM ", Tp, " WHERE ", Id, " BETWEEN ", (Num * Batch) + 1, " AND ", (Num + 1) * Batch });
-                        td = pb.OrclDBToTB(pb.Strsql);
-                        if (Num == 0)
-                        {
-                            write(td, NewName);
-                        }
-                        else if (td.Rows.Count > 0)
-                        {
-                            write(td, NewName + Num);
-                        }
-                        Num = Num + 1;
-                        this.Text = Text + "_" + ((double)Num / Num2).ToString("0.00%");
-                        Application.DoEvents();
-                    }
-                    if (!TBName.Equals(Tp)) pb.DropTable(Tp);
-                    return;
-                }
-                pb.Strsql = "SELECT * FROM " + TBName;
-                write(pb.OrclDBToTB(pb.Strsql), NewName);
             }
         }
     }

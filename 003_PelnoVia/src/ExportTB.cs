@@ -322,11 +322,11 @@ namespace PelnoVia
         }
 
         /// <summary>
-        /// 写xml文件
+        /// 分批读取表，每批交给 write(批数据, 文件名)
         /// </summary>
-        private void ExportAsXML()
+        private void ExportByBatch(Action<DataTable, String> write)
         {
-            // Each batch goes to its own XML file. The first is NewName, then NewName1, NewName2
+            // Each batch goes to its own file. The first is NewName, then NewName1, NewName2
             // and so on, with the batch index appended.
             Int32 Num = 0;
             Int32 Cnt = 0;
@@ -344,11 +344,11 @@ namespace PelnoVia
                     td = pb.DBToTB(pb.Strsql);
                     if (Num == 0)
                     {
-                        ExportXML(td, NewName);
+                        write(td, NewName);
                     }
                     else
                     {
-                        ExportXML(td, NewName + Num);
+                        write(td, NewName + Num);
                     }
                     Num = Num + 1;
                     this.Text = Text + "_" + ((double)Num / Num2).ToString("0.00%");
@@ -389,11 +389,11 @@ namespace PelnoVia
                         td = pb.SqlDBToTB(pb.Strsql);
                         if (Num == 0)
                         {
-                            ExportXML(td, NewName);
+                            write(td, NewName);
                         }
                         else
                         {
-                            ExportXML(td, NewName + Num);
+                            write(td, NewName + Num);
                         }
                         Num = Num + 1;
                         this.Text = Text + "_" + ((double)Num / Num2).ToString("0.00%");
@@ -404,7 +404,7 @@ namespace PelnoVia
                 }
                 pb.Strsql = "SELECT * FROM " + TBName;
                 td = pb.SqlDBToTB(pb.Strsql);
-                ExportXML(td, NewName);
+                write(td, NewName);
             }
             else if (PblcVar.ComputeType.Equals("Oracle"))
             {
@@ -430,11 +430,11 @@ namespace PelnoVia
                         td = pb.OrclDBToTB(pb.Strsql);
                         if (Num == 0)
                         {
-                            ExportXML(td, NewName);
+                            write(td, NewName);
                         }
                         else
                         {
-                            ExportXML(td, NewName + Num);
+                            write(td, NewName + Num);
                         }
                         Num = Num + 1;
                         this.Text = Text + "_" + ((double)Num / Num2).ToString("0.00%");
@@ -445,7 +445,7 @@ namespace PelnoVia
                 }
                 pb.Strsql = "SELECT * FROM " + TBName;
                 td = pb.OrclDBToTB(pb.Strsql);
-                ExportXML(td, NewName);
+                write(td, NewName);
             }
         }
 
