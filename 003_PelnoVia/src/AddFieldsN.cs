@@ -170,7 +170,16 @@ namespace PelnoVia
                 {
                     pb.CloseOdbc();
                     pb.Strsql = "DROP SEQUENCE " + TBName + "_SEQUENCE";
-                    pb.UpdateOracle(pb.Strsql, "");
+                    try
+                    {
+                        pb.UpdateOracle(pb.Strsql, "");
+                    }
+                    catch (Exception exp)
+                    {
+                        pb.CloseOdbc();
+                        MessageBox.Show(exp.Message);
+                        return;
+                    }
                 }
                 pb.CloseOdbc();
                 try
@@ -186,20 +195,29 @@ namespace PelnoVia
                     MessageBox.Show(err + add);
                     return;
                 }
-                pb.Strsql = "ALTER TABLE " + TBName + " ADD (" + FieldNames + " NUMBER NULL)";
-                pb.UpdateOracle(pb.Strsql, "");
-                pb.Strsql = "SELECT * FROM user_triggers WHERE TRIGGER_NAME='" + TBName + "_rai'";
-                dt = pb.GetData(pb.Strsql, "", "");
-                pb.rs = DataTableQuery.DataTableToRecordset(dt);
-                if ((bool)pb.rs.EOF == false)
+                try
                 {
-                    pb.CloseOdbc();
-                    pb.Strsql = "DROP TRIGGER " + TBName + "_rai";
+                    pb.Strsql = "ALTER TABLE " + TBName + " ADD (" + FieldNames + " NUMBER NULL)";
                     pb.UpdateOracle(pb.Strsql, "");
+                    pb.Strsql = "SELECT * FROM user_triggers WHERE TRIGGER_NAME='" + TBName + "_rai'";
+                    dt = pb.GetData(pb.Strsql, "", "");
+                    pb.rs = DataTableQuery.DataTableToRecordset(dt);
+                    if ((bool)pb.rs.EOF == false)
+                    {
+                        pb.CloseOdbc();
+                        pb.Strsql = "DROP TRIGGER " + TBName + "_rai";
+                        pb.UpdateOracle(pb.Strsql, "");
+                    }
+                    else
+                    {
+                        pb.CloseOdbc();
+                    }
                 }
-                else
+                catch (Exception exp)
                 {
                     pb.CloseOdbc();
+                    MessageBox.Show(exp.Message);
+                    return;
                 }
                 pb.Strsql = "CREATE OR REPLACE TRIGGER " + TBName + "_rai " +
                      "\r\nBEFORE INSERT ON " + TBName + " FOR EACH ROW " +
