@@ -79,6 +79,7 @@ namespace PelnoVia
             }
 
             element = new DBConnElement();
+            element.KeyName = dataSource + cnnname;
             element.DataSource = dataSource;
             element.ConnName = cnnname;
             element.ConnStr = connStr;
