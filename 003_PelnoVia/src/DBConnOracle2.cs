@@ -69,18 +69,19 @@ namespace PelnoVia
                         section.ElementCollection.Remove("Oracle" + item);
                     }
                 }
+                // This reads the stored string before the possible reset below.
+                string appsetting = ConfigMethod.GetAppsetting("OracleConnStr");
+                bool isActive = ConfigMethod.GetAppsetting("OracleConnName").Equals(item);
                 // Deleting the active saved connection also clears the stored active name and
                 // connection string.
-                if (ConfigMethod.GetAppsetting("OracleConnName").Equals(item))
+                if (isActive)
                 {
                     ConfigMethod.ReviseAppsetting("OracleConnName", "", true);
                     ConfigMethod.ReviseAppsetting("OracleConnStr", "", true);
                 }
-                // This reads the stored string after the possible reset above.
-                string appsetting = ConfigMethod.GetAppsetting("OracleConnStr");
-                // Oracle's active source settings are cleared only when they hold the same user,
-                // password and data source as the stored string.
-                if (ConfigMethod.GetAppsetting("DataSource").Equals("Oracle") && ConfigMethod.GetAppsetting("UID").Equals(this.parse.GetUidOra(appsetting)) && ConfigMethod.GetAppsetting("PWD").Equals(this.parse.GetPwdOra(appsetting)) && ConfigMethod.GetAppsetting("DataBase").Equals(this.parse.GetDSNOra(appsetting)))
+                // Oracle's active source settings are cleared only when the deleted connection was
+                // active and they hold the same user, password and data source as its string.
+                if (isActive && ConfigMethod.GetAppsetting("DataSource").Equals("Oracle") && ConfigMethod.GetAppsetting("UID").Equals(this.parse.GetUidOra(appsetting)) && ConfigMethod.GetAppsetting("PWD").Equals(this.parse.GetPwdOra(appsetting)) && ConfigMethod.GetAppsetting("DataBase").Equals(this.parse.GetDSNOra(appsetting)))
                 {
                     ConfigMethod.ReviseAppsetting("DataSource", "", true);
                     ConfigMethod.ReviseAppsetting("Server", "", true);
@@ -99,6 +100,10 @@ namespace PelnoVia
 
         private void ConnNames_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (this.ConnNames.SelectedItem == null)
+            {
+                return;
+            }
             string item = this.ConnNames.SelectedItem.ToString();
             string pattern = "UID=.*?(;)";
             string str3 = "PWD=.*?(;)";
