@@ -80,6 +80,8 @@ namespace PelnoVia
           System.EventArgs e
         )
         {
+            if (this.ConnNames.SelectedItem == null)
+                return;
             string key = this.ConnNames.SelectedItem.ToString();
             string ConnStr = this.d[key];
             // An entry with an empty string leaves the fields showing whatever they held before.
@@ -216,6 +218,8 @@ namespace PelnoVia
           System.EventArgs e
         )
         {
+            if (this.ConnNames.SelectedItem == null)
+                return;
             if (System.Windows.Forms.MessageBox.Show("是否删除连接  " + this.ConnNames.SelectedItem.ToString(), "删除连接", System.Windows.Forms.MessageBoxButtons.YesNo) != System.Windows.Forms.DialogResult.Yes)
                 return;
             System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
@@ -242,9 +246,9 @@ namespace PelnoVia
                 ConfigMethod.ReviseAppsetting("OracleConnName", "", true);
                 ConfigMethod.ReviseAppsetting("OracleConnStr", "", true);
             }
-            string appsetting = ConfigMethod.GetAppsetting("OracleConnStr");
+            string appsetting = this.d[str];
             ParseTNSNAMES parseTnsnames = new ParseTNSNAMES();
-            // Reads the string after the possible clear above, then compares the stored Server and
+            // Takes the deleted connection's string, then compares the stored Server and
             // UID against it.
             if (ConfigMethod.GetAppsetting("DataSource").Equals("Oracle") && ConfigMethod.GetAppsetting("Server").Equals(parseTnsnames.GetServer(appsetting)) && ConfigMethod.GetAppsetting("UID").Equals(parseTnsnames.GetUid(appsetting)))
             {
