@@ -31,7 +31,7 @@ namespace PelnoVia
         {
             Excel.Worksheet sht = WB.ActiveSheet;
             // Multi-cell selections skip all button handling but still record the address below.
-            if (app.Selection.Cells.Count == 1)
+            if (Convert.ToInt64(app.Selection.Cells.CountLarge) == 1)
             {
                 if (Application.OpenForms.Count > 0)
                 {

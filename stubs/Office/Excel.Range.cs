@@ -39,15 +39,17 @@ namespace Microsoft.Office.Interop.Excel
         public int Row => First.R1;
         public int Column => First.C1;
 
-        public int Count
+        public int Count => checked((int)(long)CountLarge);
+
+        public object CountLarge
         {
             get
             {
                 switch (kind)
                 {
-                    case Kind.Rows: return First.Rows;
-                    case Kind.Columns: return First.Cols;
-                    default: long n = 0; foreach (var a in Areas) n += a.Count; return checked((int)n);
+                    case Kind.Rows: return (long)First.Rows;
+                    case Kind.Columns: return (long)First.Cols;
+                    default: long n = 0; foreach (var a in Areas) n += a.Count; return n;
                 }
             }
         }
