@@ -75,7 +75,7 @@ namespace PelnoVia
                            
     
                         }
-                        else if ((s + 1) * MaxRow > Column && s*MaxRow <= Column)
+                        else if ((s + 1) * MaxRow > Column && s*MaxRow < Column)
                         {
                             rowNumber = Column - (s*MaxRow);
 
@@ -123,19 +123,15 @@ namespace PelnoVia
               
                     if (Isnew)
                     {
-                        // The first page goes at rn. Later pages are placed relative to what is
-                        // already on the sheet.
+                        // The first page goes at rn. Later pages follow directly below it.
                         rn.Resize[rowNumber, Row].Value = strArr;
                         Isnew = false;
                     }
                     else
                     {
-                        // The next page starts one row below the lowest used cell in the first
-                        // three columns from rn. With narrower data, other columns are not
-                        // checked.
-                        int rns = (int)Math.Max(Ass.Cells[1048576, rn.Column].End[XlDirection.xlUp].Row, Ass.Cells[1048576, (rn.Column + 1)].End[XlDirection.xlUp].Row);
-
-                        rns = (int)Math.Max(rns, Ass.Cells[1048576, (rn.Column + 2)].End[XlDirection.xlUp].Row);
+                        // The next page starts directly below the rows written by the previous
+                        // pages, counted from rn.
+                        int rns = rn.Row + (s * MaxRow) - 1;
                         
                         rns += 1;
                         Ass.Cells[rns, rn.Column].Resize[rowNumber, Row].Value = strArr; //这里竖着
