@@ -72,12 +72,21 @@ namespace PelnoVia
                 // convert.
                 if (Row > 1)
                 {
-                    // A multi-cell Range.Value comes back as a 1-based two-dimensional array,
-                    // hence the (i, 1) indexing.
-                    System.Array ky = wst.Range[rn.Offset[1, 0], wst.Cells[Row, rn.Column]].Value;
-                    for (int i = 1; i <= ky.GetUpperBound(0); i++)
-                        ky.SetValue(Convert.ToDouble(ky.GetValue(i, 1)), i, 1);
-                    wst.Range[rn.Offset[1, 0], wst.Cells[Row, rn.Column]].Value = ky; 
+                    // With a single data cell, Value is a scalar rather than an array, so that cell is
+                    // converted on its own.
+                    if (Row == rn.Offset[1, 0].Row)
+                    {
+                        rn.Offset[1, 0].Value = Convert.ToDouble((object)rn.Offset[1, 0].Value);
+                    }
+                    else
+                    {
+                        // A multi-cell Range.Value comes back as a 1-based two-dimensional array,
+                        // hence the (i, 1) indexing.
+                        System.Array ky = wst.Range[rn.Offset[1, 0], wst.Cells[Row, rn.Column]].Value;
+                        for (int i = 1; i <= ky.GetUpperBound(0); i++)
+                            ky.SetValue(Convert.ToDouble(ky.GetValue(i, 1)), i, 1);
+                        wst.Range[rn.Offset[1, 0], wst.Cells[Row, rn.Column]].Value = ky; 
+                    }
                 }
             }
         }
