@@ -285,12 +285,12 @@ namespace PelnoVia
         /// </summary>
         public static DataTable RegulateFields(DataTable rttb, string cmtype, string sm, string t1, string t2, string t3, string t4, string t5, string t6, string t7, string t8, string t9, string t10)
         {
-            // The columns are looked up by the literal names "sm" and "t1" to "t10", not by the
-            // argument values. For example, cmtype "Sum" with sm "Price" renames column "sm" to
+            // The columns are looked up by the literal names "m" and "t1" to "t10", not by the
+            // argument values. For example, cmtype "Sum" with sm "Price" renames column "m" to
             // "Sum_Price". The indexer returns null for a name the table lacks, so a non-empty
             // argument without its matching column throws NullReferenceException. A null argument
             // throws on Length.
-            if (sm.Length > 0) { rttb.Columns["sm"].ColumnName = cmtype + "_" + sm; }
+            if (sm.Length > 0) { rttb.Columns["m"].ColumnName = cmtype + "_" + sm; }
             // Renames run in order from t1 to t10 on the same table. A new name that is already in
             // use, such as t1 renamed to "t2" while column "t2" still exists, throws
             // DuplicateNameException. DataTable column names also match case-insensitively, so
