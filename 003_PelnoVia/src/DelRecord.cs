@@ -205,7 +205,7 @@ namespace PelnoVia
             {
                 return "小于或等于";
             }
-            else if (cfg.Equals("!="))
+            else if (cfg.Equals("!=") || cfg.Equals("<>"))
             {
                 return "不等于";
             }
