@@ -175,6 +175,8 @@ namespace PelnoVia
                     {
                         Tp = TBName;
                         Id = S;
+                        pb.Strsql = "SELECT MAX(" + Id + ") FROM " + TBName;
+                        Cnt = Convert.ToInt32(pb.SqlDBToTB(pb.Strsql).Rows[0][0]);
                     }
                     String Fields = "";
                     // WHERE 1=0 returns the schema with no rows. The field list then leaves out
@@ -193,12 +195,12 @@ namespace PelnoVia
                         td = pb.SqlDBToTB(pb.Strsql);
                         if (first)
                         {
-                            DataTrans.SaveDataTable(td, FileName, FileName, true);
+                            DataTrans.SaveDataTable(td, FileName, FileName, true, Encode());
                             first = false;
                         }
                         else
                         {
-                            DataTrans.SaveDataTable(td, FileName, FileName, false);
+                            DataTrans.SaveDataTable(td, FileName, FileName, false, Encode());
                         }
                         Num = Num + 1;
                         this.Text = Text + "_" + ((double)Num / Num2).ToString("0.00%");
@@ -239,12 +241,12 @@ namespace PelnoVia
                         td = pb.OrclDBToTB(pb.Strsql);
                         if (first)
                         {
-                            DataTrans.SaveDataTable(td, FileName, FileName, true);
+                            DataTrans.SaveDataTable(td, FileName, FileName, true, Encode());
                             first = false;
                         }
                         else
                         {
-                            DataTrans.SaveDataTable(td, FileName, FileName, false);
+                            DataTrans.SaveDataTable(td, FileName, FileName, false, Encode());
                         }
                         Num = Num + 1;
                         this.Text = Text + "_" + ((double)Num / Num2).ToString("0.00%");
@@ -485,7 +487,7 @@ namespace PelnoVia
                         // Strips the array's outer brackets so chunks can be written between the
                         // single "[" and "]" written around them.
                         if (StrJson.Length > 2) StrJson = StrJson.Substring(1, StrJson.Length - 2);
-                        File.AppendAllText(path, StrJson + "\r\n", Encode());
+                        File.AppendAllText(path, (i > TargetNum ? ",\r\n" : "") + StrJson + "\r\n", Encode());
                         // Empties the buffer but keeps its columns for the next chunk.
                         NewDT.Rows.Clear();
                     }
@@ -495,7 +497,7 @@ namespace PelnoVia
                     StrJson = JsonConvert.SerializeObject(NewDT);
                     StrJson = StrJson.Replace("},{", "},\r\n{");
                     if (StrJson.Length > 2) StrJson = StrJson.Substring(1, StrJson.Length - 2);
-                    File.AppendAllText(path, StrJson + "]", Encode());
+                    File.AppendAllText(path, (dt.Rows.Count > NewDT.Rows.Count ? ",\r\n" : "") + StrJson + "]", Encode());
                 }
                 else
                 {
