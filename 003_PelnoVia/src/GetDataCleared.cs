@@ -72,7 +72,7 @@ namespace PelnoVia
             ////获取表名称
             Microsoft.Office.Interop.Excel.Range rg = (Microsoft.Office.Interop.Excel.Range)app.ActiveCell;
             string tlb = "";
-            if (rg.get_Address(0, 0, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing).Equals("F1")) return;
+            if (rg.get_Address(0, 0, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing).Equals("F1") || rg.Column == 1) return;
             tlb = PblcDBOPT.GetString(rg.get_Offset(0, -1));
             TBToClea.Text = tlb;
             if (tlb.Length == 0) return;
@@ -454,13 +454,13 @@ namespace PelnoVia
                     DataRow row = null;//新建待修改行对象
                     for (int j = 0; j < dataTable.Columns.Count; j++)//遍历整个表格取出含有指定字段的列对象
                     {
-                        if (selectField.Contains(dataTable.Columns[j].ColumnName+","))//判断是否含有指定字段数据
+                        if (("," + selectField).Contains("," + dataTable.Columns[j].ColumnName+","))//判断是否含有指定字段数据
                         {
                             colDelte = dataTable.Columns[j];//取出指定字段列对象
                             for (int i = 0; i < dataTable.Rows.Count; i++)//逐一便遍历行，修改指定的值
                             {
                                 row = dataTable.Rows[i];//取出单个行对象
-                                row[colDelte] = row[colDelte].ToString().Replace(wbz, WBZNew);
+                                if (wbz.Length > 0) row[colDelte] = row[colDelte].ToString().Replace(wbz, WBZNew);
                             }
                         }
                     }
