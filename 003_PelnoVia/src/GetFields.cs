@@ -196,7 +196,7 @@ namespace PelnoVia
         //判断表名和字段是否符合要求
         private bool TestRegular()
         {
-            if (this.CurrentRow == 0)
+            if (this.CurrentRow == 0 || GetLastRow() == 0)
             {
                 MessageBox.Show("请至少输入一个字段", "输入字段", MessageBoxButtons.OK);
                 return false;
