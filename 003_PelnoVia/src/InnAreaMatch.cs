@@ -61,6 +61,10 @@ namespace PelnoVia
                 // Only row 1, columns A to H, is searched for the header given in slct.
                 Range allData = sht.Range["a1:h1"].EntireRow;
                 Range tar = allData.Find(slct.Text);
+                if (tar == null)
+                {
+                    return;
+                }
                 match = sht.get_Range(error1.Matched(tar.Address[false, false, XlReferenceStyle.xlA1, false, Type.Missing], "省市区对应高级检查!$K$1:$K$65535", "省市区对应高级检查!$K$1:$K$65535"), Type.Missing).EntireColumn;
                 tbarray = "省市区对应高级检查!$L$1:$R$65535";
             }
