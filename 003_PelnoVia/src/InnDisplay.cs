@@ -72,13 +72,13 @@ namespace PelnoVia
         private void displayObjects_CheckedChanged(object sender, EventArgs e)
         {
             if (this.displayObjects.Checked == true)
-                app.ActiveWindow.DisplayVerticalScrollBar = false;
+                app.ActiveWorkbook.DisplayDrawingObjects = Excel.XlDisplayDrawingObjects.xlDisplayShapes;
         }
         private void hideObjects_CheckedChanged(object sender, EventArgs e)
         {
             if (this.hideObjects.Checked == true)
             {
-                app.ActiveWindow.DisplayVerticalScrollBar = false;
+                app.ActiveWorkbook.DisplayDrawingObjects = Excel.XlDisplayDrawingObjects.xlHide;
             }
         }
         private void displayErrs_CheckedChanged(object sender, EventArgs e)

@@ -311,6 +311,7 @@ namespace Microsoft.Office.Interop.Excel
         public string FullName => Path.Length == 0 ? Name : System.IO.Path.Combine(Path, Name);
         public XlFileFormat FileFormat { get; internal set; } = XlFileFormat.xlOpenXMLWorkbook;
         public bool Saved { get; set; } = true;
+        public XlDisplayDrawingObjects DisplayDrawingObjects { get; set; } = XlDisplayDrawingObjects.xlDisplayShapes;
         public Sheets Worksheets => sheets;
         public Sheets Sheets => sheets;
         public dynamic ActiveSheet => active;

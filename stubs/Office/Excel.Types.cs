@@ -94,6 +94,8 @@ namespace Microsoft.Office.Interop.Excel
 
     public enum XlCommentDisplayMode { xlNoIndicator = 0, xlCommentIndicatorOnly = -1, xlCommentAndIndicator = 1 }
 
+    public enum XlDisplayDrawingObjects { xlDisplayShapes = -4104, xlPlaceholders = 2, xlHide = 3 }
+
     public enum XlCutCopyMode { xlCopy = 1, xlCut = 2 }
 
     public enum XlDVAlertStyle { xlValidAlertStop = 1, xlValidAlertWarning = 2, xlValidAlertInformation = 3 }
