@@ -420,7 +420,7 @@ namespace PelnoVia
                                             // the leftmost of those columns.
                                             var colum = k;
 
-                                            while (singsht.Cells[j, colum].Text.Trim() == ignos)
+                                            while (colum >= 1 && singsht.Cells[j, colum].Text.Trim() == ignos)
                                             {
                                                 colum--;
                                             }
@@ -481,9 +481,9 @@ namespace PelnoVia
                     var columnnum = alDb.Columns.Count;
                     var rownum = alDb.Rows.Count;
                     var range = pb.GetExpandedTable(desRange, columnnum, rownum);
-                    // The header colour spans one cell fewer than the result's column count. For
-                    // example, 5 result columns colour 4 cells.
-                    range.Offset[0, 0].Resize[1, alDb.Columns.Count - 1].Interior.Color = CommonOP.ColorFromRGB(185, 234, 170);
+                    // The header colour spans one cell fewer than the result's column count, but at
+                    // least one cell. For example, 5 result columns colour 4 cells.
+                    range.Offset[0, 0].Resize[1, Math.Max(alDb.Columns.Count - 1, 1)].Interior.Color = CommonOP.ColorFromRGB(185, 234, 170);
                     alreadyTargetSht.Range[desRange].Copy();
                     Range pasteRange;
                     // With area 0, the paste range is the result's size anchored at desRange, for
@@ -849,7 +849,7 @@ namespace PelnoVia
             try
             {
                 var id = "id=YOUR_ID&password=YOUR_PASSWORD&";
-                var req = (HttpWebRequest)WebRequest.Create(url + id);
+                var req = (HttpWebRequest)WebRequest.Create(url + "&" + id);
                 req.Credentials = CredentialCache.DefaultCredentials;
                 var res = (HttpWebResponse)req.GetResponse();
                 var st = new StreamReader(res.GetResponseStream(), encode);
