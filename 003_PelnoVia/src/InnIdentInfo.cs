@@ -228,7 +228,17 @@ namespace PelnoVia
             }
             else
             {
-                if (sht.Range[rgin].Columns.Count > 1)
+                Microsoft.Office.Interop.Excel.Range rgTest;
+                try
+                {
+                    rgTest = sht.Range[rgin];
+                }
+                catch (System.Runtime.InteropServices.COMException)
+                {
+                    MessageBox.Show("请选择正确的区域", "选择区域", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return false;
+                }
+                if (rgTest.Columns.Count > 1)
                 {
                     MessageBox.Show("请选择一列", "选择一列", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return false;
