@@ -67,7 +67,7 @@ namespace PelnoVia
             {
                 // Numbers starting with "7" have their fields shifted one place right, so the year
                 // is at index 7 instead of 6.
-                return code.Substring(0, 1) == "7" ? code.Substring(7, 4) : code.Substring(6, 4);
+                return code.Length == 15 ? "19" + code.Substring(6, 2) : code.Substring(0, 1) == "7" ? code.Substring(7, 4) : code.Substring(6, 4);
             }
         }
         /// <summary>
@@ -83,8 +83,8 @@ namespace PelnoVia
         /// </summary>
         string gender { get
             {
-                // An odd 17th character gives 男 and an even one gives 女.
-                return int.Parse(code.Substring(0, 1) == "7" ? code.Substring(16, 1) : code.Substring(16, 1)) % 2 == 1 ? "男" : "女";
+                // An odd last sequence digit gives 男 and an even one gives 女.
+                return int.Parse(code.Length == 15 ? code.Substring(14, 1) : code.Substring(0, 1) == "7" ? code.Substring(17, 1) : code.Substring(16, 1)) % 2 == 1 ? "男" : "女";
             }
         }
         /// <summary>
