@@ -130,7 +130,7 @@ namespace PelnoVia
                 }
                 else // 选用已有工作表时候
                 {
-                    CatalogLocaionName = innerCellTxt.Text; // 目录放置区域为已有工作表内输入内容
+                    CatalogLocaionName = app.ActiveSheet.Name; // 目录放置区域为当前活动的已有工作表
                 }
 
                 // Alerts stay off until the end of this handler; every exit path after this point
@@ -165,7 +165,7 @@ namespace PelnoVia
                     {
                         // An unknown sheet name makes the indexer throw, so the catch doubles as
                         // the existence check.
-                        wsh = app.Worksheets[innerCellTxt.Text]; // 拿到输入框里所指定的工作表
+                        wsh = app.Worksheets[CatalogLocaionName]; // 拿到放置目录的已有工作表
                     }
                     catch
                     {
@@ -248,7 +248,7 @@ namespace PelnoVia
         /// <param name="rows">dts行数</param>
         private void CtExsSheet(System.Data.DataTable dts, int rows)
         {
-            Worksheet ws = app.Worksheets[innerCellTxt.Text]; // 拿到输入框里所指定的工作表
+            Worksheet ws = app.ActiveSheet; // 拿到当前活动的已有工作表
 
             if (InsertTopRow.Checked == true)
             {
