@@ -279,9 +279,9 @@ namespace PelnoVia
             }
             else
             {
-                // Value2 of a single cell is its value. For a multi-cell range it is a 2-D array,
-                // and that array becomes the where value.
-                value = rangeLvalue.Value2;
+                // Value2 of a single cell is its value. For a multi-cell range the top-left
+                // cell's value becomes the where value.
+                value = ((Excel.Range)rangeLvalue.Cells[1, 1]).Value2;
             }
             //将第一项（左上角单元格）的值作为比较值
             //产生查询条件，并查询（即，已知查询条件的值（rangeLvalue.Value），查询与该值相等的所有结果（索引））
