@@ -56,6 +56,8 @@ namespace PelnoVia
                 // Cleared on each click so MatchWords rebuilds the pattern from the current
                 // options on the first non-empty cell and reuses it for the rest.
                 Pattern = "";
+                try
+                {
                 foreach (Excel.Range ob in rng.Rows)
                 {
                     foreach (Excel.Range cell in ob.Cells)
@@ -75,6 +77,12 @@ namespace PelnoVia
                     str = "";
                     ++row;
                 }
+                }
+                catch (ArgumentException ex)
+                {
+                    Pattern = "";
+                    MessageBox.Show(ex.Message);
+                }
             }
         }
 
@@ -92,7 +100,7 @@ namespace PelnoVia
                     if (words)
                     {
                         // Each option only adds to one bracket class. The addtxt text goes in
-                        // unescaped, so characters such as ], \, ^ or - act as class syntax.
+                        // with ], \, -, ^ and [ escaped, so they are matched literally.
                         regexp += @"\u4e00-\u9fa5";
                     }
                     if (english)
@@ -117,9 +125,9 @@ namespace PelnoVia
                     }
                     if (addition.Length > 0)
                     {
-                        regexp += addition;
+                        regexp += addition.Replace(@"\", @"\\").Replace("]", @"\]").Replace("-", @"\-").Replace("^", @"\^").Replace("[", @"\[");
                     }
-                    Pattern = @"[" + regexp + @"]";
+                    Pattern = regexp.Length > 0 ? @"[" + regexp + @"]" : @"(?!)";
                 }
             }
             if (!regchk)
