@@ -15,7 +15,17 @@ namespace PelnoVia
         private void place_Click(object sender, EventArgs e)
         {
             Excel.Range rng;
-            string Regrex = MatchWords (ThisAddIn.CelString,words.Checked,english.Checked,numbers.Checked,space.Checked,underline.Checked,simbles.Checked,addtxt.Text,regexp.Checked);
+            string Regrex;
+            try
+            {
+                Regrex = MatchWords (ThisAddIn.CelString,words.Checked,english.Checked,numbers.Checked,space.Checked,underline.Checked,simbles.Checked,addtxt.Text,regexp.Checked);
+            }
+            catch (ArgumentException ex)
+            {
+                Pattern = "";
+                MessageBox.Show(ex.Message);
+                return;
+            }
             // The shared string keeps the full result; only the value written to the cell is
             // shortened.
             ThisAddIn.CelString = Regrex;
@@ -58,9 +68,9 @@ namespace PelnoVia
                     if (underline) selected += @"_";
                     // \p{P} is the Unicode punctuation category.
                     if (simbles) selected += @"\p{P}";
-                    // The extra text goes inside the brackets as is, so characters such as ], \ or
-                    // - keep their regex meaning.
-                    if (addition.Length > 0) selected += addition;
+                    // The extra text goes inside the brackets with ], \, -, ^ and [ escaped, so they
+                    // are matched literally.
+                    if (addition.Length > 0) selected += addition.Replace(@"\", @"\\").Replace("]", @"\]").Replace("-", @"\-").Replace("^", @"\^").Replace("[", @"\[");
 
                     Pattern = "[" + selected + "]";
                 }
