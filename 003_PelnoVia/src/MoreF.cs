@@ -543,6 +543,7 @@ namespace PelnoVia
             this.tabControl1.Size = new System.Drawing.Size(196, 94);
             this.tabControl1.TabIndex = 0;
             this.tabControl1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.tabControl1_MouseMove);
+            this.tabControl1.MouseLeave += new System.EventHandler(this.MoreF_MouseLeave);
             // 
             // qry
             // 
