@@ -112,6 +112,11 @@ namespace PelnoVia
                 try
                 {
                     string createSql = GetCreateSql(beforeName);
+                    int tableEnd = createSql.IndexOf("\n)");
+                    if (tableEnd >= 0)
+                    {
+                        createSql = createSql.Substring(0, tableEnd + 2);
+                    }
                     createSql = createSql.Remove(13, createSql.IndexOf("(") - 13);
                     createSql = createSql.Insert(13, afterName);
                     pb.UpdateDirectly(createSql,"","");
