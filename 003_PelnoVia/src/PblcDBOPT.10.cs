@@ -31,9 +31,13 @@ namespace PelnoVia
             Workbook activeWorkbook = app.ActiveWorkbook;
             int i = 1;
             string str = TBName;
+            if (TBName.Length > 0x1f)
+            {
+                TBName = TBName.Substring(0, 0x1f);
+            }
             while (IsWorksheetIn(TBName))
             {
-                TBName = str + i;
+                TBName = str.Substring(0, Math.Min(str.Length, 0x1f - i.ToString().Length)) + i;
                 i++;
             }
             Worksheet after = (Worksheet) activeWorkbook.Worksheets.Add(After: activeWorkbook.Worksheets[activeWorkbook.Worksheets.Count]);
