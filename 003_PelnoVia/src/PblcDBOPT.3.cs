@@ -185,14 +185,14 @@ namespace PelnoVia
                             if (isFirst)
                             {
                                 string _line1 = sr.ReadLine();
-                                fs.Position = pb.CsvEncoding().GetBytes(_line1).Length;
+                                fs.Position = BomLength(fs, sr.CurrentEncoding) + pb.CsvEncoding().GetBytes(_line1).Length;
                                 foldPathComb.Write(pb.CsvEncoding().GetBytes(_line1), 0, pb.CsvEncoding().GetBytes(_line1).Length);
                                 isFirst = false;
                             }
                             if (isFirstFila && fs.Position == 0 && fs.Length > 0)
                             {
                                 string _line2 = sr.ReadLine();
-                                fs.Position = pb.CsvEncoding().GetBytes(_line2).Length;
+                                fs.Position = BomLength(fs, sr.CurrentEncoding) + pb.CsvEncoding().GetBytes(_line2).Length;
                                 isFirstFila = false;
                             }
                             while (fs.Position < fs.Length)
@@ -215,6 +215,19 @@ namespace PelnoVia
             dboptWst.Range[dboptWst.Cells[2, 1], dboptWst.Cells[dboptWst.Rows.Count, 7]].Clear();
             dboptWst.Cells[2,1].Value=combnedTblName;
             DrawTb();
+        }
+
+        //文件开头字节顺序标记的长度，无则为0
+        private static int BomLength(FileStream fs, Encoding enc)
+        {
+            byte[] bom = enc.GetPreamble();
+            if (bom.Length == 0 || fs.Length < bom.Length) return 0;
+            long pos = fs.Position;
+            fs.Position = 0;
+            byte[] head = new byte[bom.Length];
+            int n = fs.Read(head, 0, head.Length);
+            fs.Position = pos;
+            return n == bom.Length && head.SequenceEqual(bom) ? bom.Length : 0;
         }
     }
 }
