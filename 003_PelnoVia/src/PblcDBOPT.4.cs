@@ -8,13 +8,14 @@ namespace PelnoVia
     {
         static public void CSVTableStructure()
         {
-            // Every return must restore ScreenUpdating; the early exit below leaves it off.
+            // Every return must restore ScreenUpdating, including the early exit below.
             app.ScreenUpdating = false;
             Microsoft.Office.Interop.Excel.Worksheet sheet = app.ActiveSheet;
             string sTable = GetString(sheet.Cells[app.ActiveCell.Row, 1]);
             if (!pb.IsTablein(sTable, "", ""))
             {
                 MessageBox.Show("表 " + sTable + " 不存在！", "表不存在", MessageBoxButtons.OK);
+                app.ScreenUpdating = true;
                 return;
             }
             DataTable rSource = pb.GetCsvInf(sTable);
