@@ -23,8 +23,8 @@ namespace PelnoVia
         public static double BatchMultiplier = 1;
         /// <summary>
         /// Maps a column index in the file to a column index in the output table. It is filled only
-        /// from the header by the chosen-field readers, is never cleared here, and is shared
-        /// between them, so keys left over from an earlier file stay in it.
+        /// from the header by the chosen-field readers, which clear it first, and is shared
+        /// between them.
         /// </summary>
         public static Dictionary<int, int> fldpos = new Dictionary<int, int>();
         /// <summary>
@@ -66,10 +66,11 @@ namespace PelnoVia
             string findt = new string(PblcVar.delimiter) + "\"";
             bool conspdelimiter = PblcVar.Containsplt;
             // A .csv name always splits on commas and ignores the configured delimiter. The quote
-            // check in findt still uses the configured delimiter.
+            // check in findt uses the comma as well.
             if (fileName.Trim().ToUpper().EndsWith(".CSV"))
             {
                 splt = ",".ToCharArray();
+                findt = ",\"";
             }
             while ((strLine = sr.ReadLine()) != null)
             {
@@ -116,9 +117,8 @@ namespace PelnoVia
                         }
                         else
                         {
-                            // The row is held back until enough fields arrive. If the batch ends
-                            // first, the part row is lost, because pr and rowst do not last past
-                            // this call.
+                            // The row is held back until enough fields arrive. The batch does not
+                            // end while a row is held back.
                             rowst = true;
                         }
                     }
@@ -133,10 +133,11 @@ namespace PelnoVia
                                 pr[precols + j] = strArray[j];
                             }
                         }
+                        precols += strArray.Length;
                         // For example, with 5 columns, a line of 3 fields and then a line of 2
                         // fields make one row. A blank line adds one field, so it also counts
                         // toward the total.
-                        if ((precols + strArray.Length) >= iNumber)
+                        if (precols >= iNumber)
 
                         {
                             rowst = false;
@@ -148,7 +149,7 @@ namespace PelnoVia
 
                 // Counts physical lines, the header included, not finished rows, so a batch can
                 // return fewer rows than Batch.
-                if (iRow >= Batch)
+                if (iRow >= Batch && !rowst)
                 {
                     break;
                 }
@@ -191,16 +192,16 @@ namespace PelnoVia
             int iRow = 1;
             string[] strArray;
             DataRow pr = null;
-            string findt = splt + "\"";
+            string findt = Regex.Unescape(splt) + "\"";
             bool conspdelimiter = PblcVar.Containsplt;
             while ((strLine = sr.ReadLine()) != null)
             {
                 if (conspdelimiter)
                 {
-                    // The quote-aware path takes every character of splt as a separate delimiter,
+                    // The quote-aware path takes every character of the unescaped splt as a separate delimiter,
                     // while the plain path splits on the whole pattern. A delimiter of more than
                     // one character is therefore treated differently on the two paths.
-                    strArray = strLine.Contains(findt) ? ReadData.StrtoAry(strLine, splt.ToCharArray()) : System.Text.RegularExpressions.Regex.Split(strLine, splt);
+                    strArray = strLine.Contains(findt) ? ReadData.StrtoAry(strLine, Regex.Unescape(splt).ToCharArray()) : System.Text.RegularExpressions.Regex.Split(strLine, splt);
                 }
                 else
                 {
@@ -249,7 +250,8 @@ namespace PelnoVia
                                 pr[precols + j] = strArray[j];
                             }
                         }
-                        if ((precols + strArray.Length) >= iNumber)
+                        precols += strArray.Length;
+                        if (precols >= iNumber)
 
                         {
                             rowst = false;
@@ -263,7 +265,7 @@ namespace PelnoVia
 
 
 
-                if (iRow >= Batch)
+                if (iRow >= Batch && !rowst)
                 {
                     break;
                 }
@@ -311,6 +313,7 @@ namespace PelnoVia
             if (fileName.Trim().ToUpper().EndsWith(".CSV"))
             {
                 splt = ",".ToCharArray();
+                findt = ",\"";
             }
             while ((strLine = sr.ReadLine()) != null)
             {
@@ -328,6 +331,7 @@ namespace PelnoVia
                     disp0 = false;
                     iNumber = strArray.Length;
                     fldi = 0;
+                    fldpos.Clear();
                     for (int j = 0; j < iNumber; j++)
                     {
                         if (fields.Contains(strArray[j]))
@@ -381,7 +385,8 @@ namespace PelnoVia
                                 pr[fldpos[precols + j]] = strArray[j];
                             }
                         }
-                        if ((precols + strArray.Length) >= iNumber)
+                        precols += strArray.Length;
+                        if (precols >= iNumber)
 
                         {
                             rowst = false;
@@ -390,7 +395,7 @@ namespace PelnoVia
                     }
                 }
 
-                if (iRow >= Batch)
+                if (iRow >= Batch && !rowst)
                 {
                     break;
                 }
@@ -432,13 +437,13 @@ namespace PelnoVia
 
             string[] strArray;
             DataRow pr = null;
-            string findt = splt + "\"";
+            string findt = Regex.Unescape(splt) + "\"";
             bool conspdelimiter = PblcVar.Containsplt;
             while ((strLine = sr.ReadLine()) != null)
             {
                 if (conspdelimiter)
                 {
-                    strArray = strLine.Contains(findt) ? ReadData.StrtoAry(strLine, splt.ToCharArray()) : System.Text.RegularExpressions.Regex.Split(strLine, splt);
+                    strArray = strLine.Contains(findt) ? ReadData.StrtoAry(strLine, Regex.Unescape(splt).ToCharArray()) : System.Text.RegularExpressions.Regex.Split(strLine, splt);
                 }
                 else
                 {
@@ -449,6 +454,7 @@ namespace PelnoVia
                     disp0 = false;
                     iNumber = strArray.Length;
                     fldi = 0;
+                    fldpos.Clear();
                     for (int j = 0; j < iNumber; j++)
                     {
                         if (fields.Contains(strArray[j]))
@@ -494,7 +500,8 @@ namespace PelnoVia
                                 pr[fldpos[precols + j]] = strArray[j];
                             }
                         }
-                        if ((precols + strArray.Length) >= iNumber)
+                        precols += strArray.Length;
+                        if (precols >= iNumber)
                         {
                             rowst = false;
                             dtCSV.Rows.Add(pr);
@@ -502,7 +509,7 @@ namespace PelnoVia
                     }
                 }
 
-                if (iRow >= Batch)
+                if (iRow >= Batch && !rowst)
                 {
                     break;
                 }
