@@ -22,6 +22,8 @@ namespace PelnoVia
         /// table with no columns rather than throwing.
         /// </summary>
         public static DataTable CloneTB = new DataTable();
+        private static Dictionary<int, int> FldPos = new Dictionary<int, int>();
+        private static int FldCols = 0;
         //读取参与运算的列，read txt data
         public static DataTable CSVBatchTODT(string fileName, int Batch, Encoding encode, bool first)
         {
@@ -53,6 +55,7 @@ namespace PelnoVia
             if (fileName.Trim().ToUpper().EndsWith(".CSV"))
             {
                 splt = ",".ToCharArray();
+                findt = ",\"";
             }
             while ((strLine = sr.ReadLine()) != null)
             {
@@ -114,7 +117,8 @@ namespace PelnoVia
                                 pr[precols + j] = strArray[j];
                             }
                         }
-                        if ((precols + strArray.Length) >= iNumber)
+                        precols += strArray.Length;
+                        if (precols >= iNumber)
 
                         {
                            
@@ -127,7 +131,7 @@ namespace PelnoVia
                 // Here the counter goes up before the test, so the stop comes after Batch lines,
                 // the same count as in ReadBatch. This class keeps no running total.
                 iRow += 1;
-                if (iRow > Batch)
+                if (iRow > Batch && !rowst)
                 {
                     break;
                 }
@@ -157,9 +161,13 @@ namespace PelnoVia
             int colct;
             int iRow = 1;
             int fldi = 0;
-            // A local map built anew on each call. It is filled only when the header is read, so
-            // on calls with first false it is empty and no fields are written into the rows.
-            Dictionary<int, int> fldpos = new Dictionary<int, int>();
+            // A map from file column to table column. It is filled when the header is read and
+            // kept, with the header width, for calls with first false.
+            Dictionary<int, int> fldpos = first ? new Dictionary<int, int>() : FldPos;
+            if (!first)
+            {
+                iNumber = FldCols;
+            }
             string[] strArray;
             DataRow pr = null;
             char[] splt = PblcVar.delimiter;
@@ -168,6 +176,7 @@ namespace PelnoVia
             if (fileName.Trim().ToUpper().EndsWith(".CSV"))
             {
                 splt = ",".ToCharArray();
+                findt = ",\"";
             }
             while ((strLine = sr.ReadLine()) != null)
             {
@@ -205,6 +214,8 @@ namespace PelnoVia
                         }
                     }
                     CloneTB = dtCSV.Clone();
+                    FldPos = fldpos;
+                    FldCols = iNumber;
                     
                 }
                 else
@@ -241,7 +252,8 @@ namespace PelnoVia
                                 pr[fldpos[precols + j]] = strArray[j];
                             }
                         }
-                        if ((precols + strArray.Length) >= iNumber)
+                        precols += strArray.Length;
+                        if (precols >= iNumber)
 
                         {
                             rowst = false;
@@ -253,7 +265,7 @@ namespace PelnoVia
 
                 iRow += 1;
 
-                if (iRow > Batch)
+                if (iRow > Batch && !rowst)
                 {
                     break;
                 }
