@@ -152,9 +152,9 @@ namespace PelnoVia
                 }
                 else
                 {
-                    // Later batches are placed under the last non-empty cell of column A, found by
-                    // jumping up from the sheet's bottom row.
-                    ws.Cells[1048576, 1].End[XlDirection.xlUp].Offset[1, 0].Resize[perperRun, 1].Value = arrayPre;
+                    // Later batches are placed directly under the previous batch, starting at row
+                    // i * perperRun + 1.
+                    ws.Cells[i * perperRun + 1, 1].Resize[perperRun, 1].Value = arrayPre;
                 }
                 
 
@@ -177,14 +177,14 @@ namespace PelnoVia
 
                 abc++;
             }
-            if (ifFirst)
+            if (ifFirst && arrayPre.Length > 0)
             {
                 ws.Cells[1, 1].Resize[arrayPre.Length, 1].Value = arrayPre;
                 ifFirst = false;
             }
-            else
+            else if (arrayPre.Length > 0)
             {
-                ws.Cells[1048576, 1].End[XlDirection.xlUp].Offset[1, 0].Resize[arrayPre.Length, 1].Value = arrayPre;
+                ws.Cells[perperRun * times + 1, 1].Resize[arrayPre.Length, 1].Value = arrayPre;
             }
 
             Close();
