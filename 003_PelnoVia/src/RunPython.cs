@@ -63,7 +63,7 @@ namespace PelnoVia
         /// <param name="readprint">是否读取Python脚本的输出结果，为否时直接返回null值</param>
         public string RunFile(string filePath, object parameters = null, bool WaitForExit = true, bool readprint = false)
         {
-            string cmd = "python " + filePath;
+            string cmd = "python \"" + filePath + "\"";
             if (parameters != null)
             {
                 foreach (var p in ((object[])parameters))
@@ -84,12 +84,14 @@ namespace PelnoVia
                     p.Start();                                   //启动cmd
                     p.StandardInput.WriteLine(cmd);          //运行命令
                     p.StandardInput.AutoFlush = true;
+                    p.BeginErrorReadLine();
+                    var output = p.StandardOutput.ReadToEndAsync();
 
                     if (WaitForExit) { p.WaitForExit(); } //等待命令执行完
 
                     if (readprint)
                     {
-                        str = p.StandardOutput.ReadToEnd(); //读取输出数据
+                        str = output.Result; //读取输出数据
                     }
 
                     p.Close();                                   //关闭
