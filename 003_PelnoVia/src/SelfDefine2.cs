@@ -429,8 +429,6 @@ namespace PelnoVia
             {
                 return;
             }
-            // The field name is read from the cell to the left of the active cell.
-            string FitName = PblcDBOPT.GetString(app.ActiveCell.get_Offset(0, -1));
             int ColCount = GetLastRow();
             string FinalStr = "";
             for (int i = 0; i < ColCount; i++)
@@ -461,13 +459,13 @@ namespace PelnoVia
                 {
                     Combination = "";
                 }
-                string[] FinalArray = new string[] { FinalStr, BraceStr, GetWhereStr(Condition, FitName, Value), RBraceStr, " ", Combination, " " };
+                string[] FinalArray = new string[] { FinalStr, BraceStr, GetWhereStr(Condition, "", Value), RBraceStr, " ", Combination, " " };
                 FinalStr = string.Concat(FinalArray);
             }
-            // Every occurrence of the field name is removed, so the cell stores only operators and
+            // The field name is left out of each condition, so the cell stores only operators and
             // values, in the form the Load parser reads back. The leading apostrophe makes Excel
             // keep the result as text.
-            app.ActiveCell.set_Value(Type.Missing, "'" + FinalStr.Replace(FitName, "").Trim());
+            app.ActiveCell.set_Value(Type.Missing, "'" + FinalStr.Trim());
             this.Close();
         }
 
