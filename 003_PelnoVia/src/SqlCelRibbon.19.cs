@@ -370,7 +370,7 @@ namespace PelnoVia
                 PblcDBOPT.PlayVedio("/INN字符处理/字符截取.mp4", "字符截取");
                 return;
             }
-            InnOption.TrucWd("([a-zA-Z0-9_\\-\\.]+)@([a-zA-Z0-9]+)\\.([a-zA-Z0-9]+)", true);
+            InnOption.TrucWd("([a-zA-Z0-9_\\-\\.]+)@((?:[a-zA-Z0-9\\-]+\\.)+)([a-zA-Z0-9]+)", true);
         }
 
         private void TrucPhoneNum_Click(object sender, RibbonControlEventArgs e)
