@@ -56,7 +56,7 @@ namespace PelnoVia
                         else
                         {
                             int cot = wt.Cells[1, 1].End(Excel.XlDirection.xlToRight).Column;
-                            while (wt.Cells[cot, 2].Value != null) { cot -= 1; }
+                            while (cot > 1 && wt.Cells[1, cot].Value == null) { cot -= 1; }
                             object[,] dd = new object[cot, 2];
                             // Column i of that sheet becomes row i-1 of dd, pairing its row 1 cell
                             // with its row 3 cell so it has the same two-column layout searched
