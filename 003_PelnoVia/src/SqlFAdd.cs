@@ -54,9 +54,9 @@ namespace PelnoVia
         }
         public void ReName(string OrgName, string NewName)
         {
-            // The rename runs inside exec(), and both names are passed to sp_rename as parameters
+            // The rename calls sp_rename directly, and both names are passed to sp_rename as parameters
             // rather than joined into the SQL text.
-            SqlFC.MutilSql("exec('exec sys.sp_rename @TableName ,@NewName')",
+            SqlFC.MutilSql("exec sys.sp_rename @TableName ,@NewName",
            (SqlParameter)Parameter("TableName", OrgName),
            (SqlParameter)Parameter("NewName", NewName));
         }
@@ -209,8 +209,9 @@ namespace PelnoVia
             HtmlDocument htmlDoc = new HtmlDocument();//添加引用HtmlAgilityPack，采用它更方便写下面的遍历函数
             // HtmlAgilityPack parses the response stream here.
             htmlDoc.Load(htmlData);
-            // Setxpath appends to the field XpathList, which is never cleared. Calling this again,
-            // or calling GetNodes, on the same instance keeps adding to the earlier entries.
+            // Setxpath appends to the field XpathList, so it is cleared first to drop entries
+            // gathered from an earlier document.
+            XpathList.Clear();
             foreach (HtmlNode node in htmlDoc.DocumentNode.ChildNodes)//全转化为xpath表达式
             {
                 Setxpath(node);
@@ -295,11 +296,12 @@ namespace PelnoVia
 
         /// <summary>
         /// The dictionary is keyed by XPath, so a repeated XPath keeps the last value. Entries come
-        /// from the shared XpathList, which includes anything gathered by earlier calls.
+        /// from the shared XpathList, which is cleared first so only this document is used.
         /// </summary>
         public Scripting.Dictionary GetNodes(object doc, bool Inner=true)
         {
             var htmlDoc = (HtmlDocument)doc;
+            XpathList.Clear();
             foreach (HtmlNode node in htmlDoc.DocumentNode.ChildNodes)//全转化为xpath表达式
             {
                 Setxpath(node);
@@ -481,9 +483,9 @@ namespace PelnoVia
                 HttpWebRequest wr = (HttpWebRequest)WebRequest.Create(URL);
                 HttpWebResponse hr = (HttpWebResponse)wr.GetResponse();
                 long max = hr.ContentLength;
-                // ContentLength is -1 when the server sends no length, and setting the maximum to
-                // that throws in the catch. The cast to int also limits sizes to about 2 GB.
-                if (progress != null) progress.Maximum = (int)max;
+                // ContentLength is -1 when the server sends no length, and then the progress bar
+                // is left unset. The cast to int also limits sizes to about 2 GB.
+                if (progress != null && max >= 0) progress.Maximum = (int)max;
                 Stream stream = hr.GetResponseStream();
                 Stream writeStream = new FileStream(FullName, FileMode.Create);
                 long index = 0L;
@@ -497,7 +499,7 @@ namespace PelnoVia
                     // UI thread.
                     System.Windows.Forms.Application.DoEvents();
                     writeStream.Write(buff, 0, c);
-                    if (progress != null) progress.Value = (int)index;
+                    if (progress != null && max >= 0) progress.Value = (int)index;
                     c = stream.Read(buff, 0, (int)buff.Length);
                     // The percentage is rounded to four decimals of the fraction before it is
                     // scaled; for example 512000 of 1024000 bytes gives 0.5, which shows as 50%.
@@ -1599,18 +1601,27 @@ namespace PelnoVia
         public void MultiThread(object Moudles, bool WaitAll = true)//匿名参数方式（无法调用EXCEL专用函数，此外还有可重入问题）
         {
             object[] mods = (object[])Moudles;
-            // The countdown starts at the number of macros. Each one is signalled right after it
-            // is queued, not when it finishes, so Wait returns once all are queued, not once they
-            // have completed.
+            // The countdown starts at the number of macros. Each one is signalled when its macro
+            // finishes, so Wait returns once all have completed.
             handler = new CountdownEvent(mods.Length);
+            CountdownEvent countdown = handler;
             for (int i = 0; i < mods.Length; i++)
             {
                 // The work items call Excel through Application.Run from pool threads.
-                ThreadPool.QueueUserWorkItem(new WaitCallback(ExcMoudle), mods[i]);
-                if (WaitAll)
+                ThreadPool.QueueUserWorkItem(new WaitCallback(o =>
                 {
-                    handler.Signal();
-                }
+                    try
+                    {
+                        ExcMoudle(o);
+                    }
+                    finally
+                    {
+                        if (WaitAll)
+                        {
+                            countdown.Signal();
+                        }
+                    }
+                }), mods[i]);
             }
             if (WaitAll)
             {
@@ -1708,8 +1719,8 @@ namespace PelnoVia
 
         private Encoding Encode(string encoding)
         {
-            // The match is case-sensitive: "utf8" in lowercase, the default value of the
-            // parameter, is not matched and falls to Encoding.Default.
+            // The match is case-sensitive, except that "utf8" in lowercase, the default value of
+            // the parameter, is also matched.
             switch (encoding)
             {
                 case ("Default"):
@@ -1719,6 +1730,7 @@ namespace PelnoVia
                 case ("GBK"):
                     return Encoding.GetEncoding(936);
                 case ("UTF8"):
+                case ("utf8"):
                     return Encoding.UTF8;
                 default:
                     return Encoding.Default;
