@@ -82,7 +82,13 @@ namespace PelnoVia
                     }
                     // Reads one block as a 1-based 2D array in a single call instead of cell by
                     // cell.
-                    Array myValues = dt.Range[rgi[(curpage - 1) * step + 1, 1], rgi[s, m_columncountR]].Value;
+                    object blockValue = dt.Range[rgi[(curpage - 1) * step + 1, 1], rgi[s, m_columncountR]].Value;
+                    Array myValues = blockValue as Array;
+                    if (myValues == null)
+                    {
+                        myValues = Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
+                        myValues.SetValue(blockValue, 1, 1);
+                    }
                     for (int i = 1; i <= myValues.GetLength(0); i++)
                     {
                         strLine = "";
