@@ -43,9 +43,9 @@ namespace PelnoVia
             sheet.Range["a:zz", Type.Missing].EntireColumn.AutoFit();
             for (int i = 0; i < num; i++)
             {
-                if (sheet.Range["a1", Type.Missing].EntireColumn.ColumnWidth > 20)
+                if (sheet.Cells[1, i + 1].EntireColumn.ColumnWidth > 20)
                 {
-                    sheet.Range["a1", Type.Missing].EntireColumn.ColumnWidth = 20;
+                    sheet.Cells[1, i + 1].EntireColumn.ColumnWidth = 20;
                 }
             }
         }
