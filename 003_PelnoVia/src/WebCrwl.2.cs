@@ -22,21 +22,24 @@ namespace PelnoVia
             c.get_Offset(0, 1).ClearFormats();
             Excel.Worksheet sh = ((Excel.Worksheet)this.app.ActiveSheet);
             string url = PblcDBOPT.GetString(c);
+            string note = NoteText(c);
             // Last used row in column C, found by jumping up from the sheet's final row (1048576);
             // column C is the only column scanned below.
             int Maxrow = (int)sh.Cells[1048576,3 ].End[Excel.XlDirection.xlUp].Row;
             for (int brow = 2; brow <= Maxrow; brow++)
             {
-                // A row matches only when both its text and its note text equal the active cell's;
-                // a row without a note throws here.
-                if (PblcDBOPT.GetString(sh.Cells[brow, 3]).Equals(url) && sh.Cells[brow, 3].Comment.Text() == c.Comment.Text())
+                // A row matches only when both its text and its note text equal the active cell's
+                // before the delete; a missing note counts as no note text.
+                if (PblcDBOPT.GetString(sh.Cells[brow, 3]).Equals(url) && NoteText((Excel.Range)sh.Cells[brow, 3]) == note)
                 {
                     sh.Cells[brow, 3].Clear();
                     if (Maxrow > brow)
                     {
-                        // Shifts the rows below up by one to close the gap; Maxrow is not reduced
-                        // afterwards, so later passes read cells emptied by the shift.
+                        // Shifts the rows below up by one to close the gap; the moved-up row is
+                        // checked again and Maxrow follows the shift.
                         sh.Range[sh.Cells[brow + 1, 3], sh.Cells[Maxrow, 3]].Cut(sh.Cells[brow, 3]);
+                        Maxrow--;
+                        brow--;
                     }
                 }
             }
@@ -51,6 +54,11 @@ namespace PelnoVia
             catch
             {
             }
+        }
+
+        private static string NoteText(Excel.Range r)
+        {
+            return r.Comment == null ? null : r.Comment.Text();
         }
 
         //view
