@@ -14,7 +14,16 @@ namespace PelnoVia
             }
 
             Microsoft.Office.Interop.Excel.Workbook workbook = app.ActiveWorkbook;
-            Microsoft.Office.Interop.Excel.Worksheet xslSheet = workbook.Worksheets["WebCrawl"];
+            Microsoft.Office.Interop.Excel.Worksheet xslSheet;
+            try
+            {
+                xslSheet = workbook.Worksheets["WebCrawl"];
+            }
+            catch (System.Runtime.InteropServices.COMException)
+            {
+                System.Windows.Forms.MessageBox.Show("请先创建表 WebCrawl", "创建表", System.Windows.Forms.MessageBoxButtons.OK);
+                return ;
+            }
 
             xslSheet.Range["E1:J1"].set_Value(System.Type.Missing, new[] { "原Url", "Url左边", "拼接地址", "Url右边", "拼接预览", "拼接结果" });
             xslSheet.Range["E1:J1"].Interior.Color = 0x66FFCC;
@@ -28,9 +37,19 @@ namespace PelnoVia
             }
             for (int ni = 2; ni <= nlast; ++ni)
             {
-                // Each data row must carry a note containing a comma.
-                string text = xslSheet.Cells[ni, 3].Comment.Text();
-                xslSheet.Cells[ni, 5].Value = text.Substring(0, text.IndexOf(","));
+                // Rows without a note, or whose note has no comma, are skipped.
+                var comment = xslSheet.Cells[ni, 3].Comment;
+                if (comment == null)
+                {
+                    continue;
+                }
+                string text = comment.Text();
+                int comma = text.IndexOf(",");
+                if (comma < 0)
+                {
+                    continue;
+                }
+                xslSheet.Cells[ni, 5].Value = text.Substring(0, comma);
             }
         }
     }
