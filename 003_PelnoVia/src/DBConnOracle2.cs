@@ -67,6 +67,7 @@ namespace PelnoVia
                         // Elements in the "Oracle" section are keyed by "Oracle" plus the
                         // connection name.
                         section.ElementCollection.Remove("Oracle" + item);
+                        break;
                     }
                 }
                 // This reads the stored string before the possible reset below.

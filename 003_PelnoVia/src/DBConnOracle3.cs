@@ -239,7 +239,10 @@ namespace PelnoVia
             foreach (DBConnElement element in section.ElementCollection)
             {
                 if (element.ConnName.Equals(str))
+                {
                     section.ElementCollection.Remove("Oracle" + str);
+                    break;
+                }
             }
             if (ConfigMethod.GetAppsetting("OracleConnName").Equals(str))
             {
