@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using PelnoVia;
 using Xunit;
@@ -58,6 +59,20 @@ namespace Tests
             });
             Assert.Equal("Oracle", PblcVar.ComputeType);
             Assert.Contains("T1", PanelTables());
+
+            // A double click deletes the saved connection; it was the active one, so its source settings go too.
+            Host.Reply = DialogResult.Yes;
+            Host.Ui(() =>
+            {
+                Host.Ribbon.Oracle2.PerformClick();
+                var form = Application.OpenForms["DBConnOracle3"];
+                var names = (ListBox)form.Controls.Find("ConnNames", true)[0];
+                names.SelectedItem = "pv_ora";
+                typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(names, new object[] { System.EventArgs.Empty });
+                form.Dispose();
+            });
+            Host.Reply = DialogResult.OK;
+            Assert.Equal(new[] { "", "" }, Host.Ui(() => new[] { ConfigMethod.GetAppsetting("OracleConnName"), ConfigMethod.GetAppsetting("DataSource") }));
         }
 
         [Fact]
