@@ -125,6 +125,24 @@ namespace Tests
                 form.Close();
             });
             Assert.Equal(new[] { "a,b", "2,y" }, Read(folder, "pv_delrec", "t"));
+
+            // The form opens with the last delete's condition, 不等于 as well (the folder saves it as <>).
+            string restored = Host.Ui(() =>
+            {
+                Host.Ribbon.DltRecord.PerformClick();
+                var form = Host.Forms<DelRecord>().Single();
+                Db.Set(form, "Condition", "不等于");
+                Db.Set(form, "Values", "y");
+                Db.Click(form, "BeginDel");
+                form.Close();
+                Host.Ribbon.DltRecord.PerformClick();
+                form = Host.Forms<DelRecord>().Single();
+                string condition = form.Controls.Find("Condition", true)[0].Text;
+                form.Close();
+                return condition;
+            });
+            Assert.Equal("不等于", restored);
+            Assert.Equal(new[] { "a,b", "2,y" }, Read(folder, "pv_delrec", "t"));
         }
 
         [Theory, InlineData(false), InlineData(true)]
@@ -216,6 +234,15 @@ namespace Tests
             }));
             Host.Ui(() => Host.Forms<ExportTB>().Single().Close());
             Assert.Contains("导出表: 已导出表t", Host.Messages);
+
+            // JSON is written in chunks of 10000 rows; with more rows they still make one array.
+            Db.Exec("pv_exp", "CREATE TABLE big (n INT)", "INSERT INTO big SELECT seq FROM seq_1_to_10002");
+            Host.Ui(() => Host.Ribbon.MainPanel.PerformClick());
+            Select("big");
+            Host.Ui(() => Host.Ribbon.ExportTB.PerformClick());
+            Export("JSON");
+            Host.Ui(() => Host.Forms<ExportTB>().Single().Close());
+            Assert.Equal(10002, Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllText(F("big.txt"))).Count);
 
             // The one-query path of the Oracle stand-in writes the same delimiter.
             Host.Ui(() =>
