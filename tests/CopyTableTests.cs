@@ -167,11 +167,12 @@ namespace Tests
             Assert.Equal("1,a|2,b|3,c", Col(DB, "SELECT * FROM " + merged + " ORDER BY id"));
             Db.Exec(DB, "DROP TABLE " + merged);
 
-            string dir = Folder("t33a.csv", "id,name\r\n1,a\r\n", "t33b.csv", "id,name\r\n3,c\r\n");
-            Select("t33a.csv", "t33b.csv");
+            // t33c.csv starts with a UTF-8 byte-order mark, which is not copied with its header.
+            string dir = Folder("t33a.csv", "id,name\r\n1,a\r\n", "t33b.csv", "id,name\r\n3,c\r\n", "t33c.csv", "\uFEFFid,name\r\n4,d\r\n");
+            Select("t33a.csv", "t33c.csv");
             Run(Host.Ribbon.TableMerge, "");
             merged = Host.Ui(() => A(2));
-            Assert.Equal(new[] { "id,name", "1,a", "3,c" }, Lines(dir + merged));
+            Assert.Equal(new[] { "id,name", "1,a", "3,c", "4,d" }, Lines(dir + merged));
         }
 
         [Fact]
