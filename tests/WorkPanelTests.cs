@@ -90,6 +90,10 @@ namespace Tests
             Select("A3");
             Assert.Equal("更多…", Cell("DBOPT", "B3"));
             Assert.Equal("查看前1000行", Cell("DBOPT", "C3"));
+
+            // Selecting the whole sheet (more cells than an int holds) is a multi-cell selection too.
+            Select("A:XFD");
+            Assert.Equal("更多…", Cell("DBOPT", "B3"));
         }
 
         [Fact]
