@@ -119,6 +119,14 @@ namespace Tests
                 Db.Click(form, "ReadNow");
                 var s = Sheet("app");
                 Assert.Equal(new[] { "2024-01-01 start", "a,b c", "end", "" }, Enumerable.Range(1, 4).Select(r => Cell(s, r, 1)).ToArray());
+
+                // An empty file gives an empty sheet.
+                File.WriteAllText(Path.Combine(dir, "empty.log"), "");
+                Host.Ribbon.ReadOrigin.PerformClick();
+                form = Host.Forms<ReadRawData>().Single();
+                Db.Set(form, "FilePath", Path.Combine(dir, "empty.log"));
+                Db.Click(form, "ReadNow");
+                Assert.Equal("", Cell(Sheet("empty"), 1, 1));
             });
         }
 
