@@ -151,14 +151,15 @@ namespace Tests
             Click(f, "BeginToClear");
             Assert.Equal("1,138;2,139", Rows("SELECT * FROM rc_t ORDER BY id"));
 
-            string dir = NewFolder("c.csv", "id,tel\r\n1,13-8\r\n2,13-9\r\n");
+            // Only the chosen column changes, not el, whose name ends tel's.
+            string dir = NewFolder("c.csv", "id,tel,el\r\n1,13-8,a-b\r\n2,13-9,c-d\r\n");
             Db.ConnectFolder(dir);
             SelectTable("c.csv");
             f = Open<GetDataCleared>(() => Host.Ribbon.ReplaceChars.PerformClick());
             Host.Ui(() => { ((ListBox)Find(f, "FieldsToClear")).SetSelected(1, true); Find(f, "SelfDefine").Text = "-"; });
             Host.Reply = DialogResult.Yes;
             try { Click(f, "BeginToClear"); } finally { Host.Reply = DialogResult.OK; }
-            Assert.Equal("id,tel\r\n1,138\r\n2,139\r\n", File.ReadAllText(Path.Combine(dir, "c.csv")));
+            Assert.Equal("id,tel,el\r\n1,138,a-b\r\n2,139,c-d\r\n", File.ReadAllText(Path.Combine(dir, "c.csv")));
         }
 
         [Fact]
