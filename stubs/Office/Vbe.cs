@@ -1,7 +1,7 @@
 // Stand-in for Excel/VSTO in this project: the VBA project of a workbook (Microsoft.Vbe.Interop, reached as
 // Workbook.VBProject): VBProject.VBComponents with VBComponent and CodeModule. A code module is a plain in-memory
 // list of text lines; nothing here runs VBA. The project declares _CodeModule and vbext_ComponentType itself
-// (003_PelnoVia/src/Microsoft/Vbe/Interop), so component types are taken and given as their numbers
+// (PelnoVia/src/Microsoft/Vbe/Interop), so component types are taken and given as their numbers
 // (1 standard module, 2 class module, 3 form, 11 ActiveX designer, 100 document).
 using System;
 using System.Collections;
