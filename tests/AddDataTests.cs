@@ -7,7 +7,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Tests
 {
-    // J22–J28, 向表增加数据: each job from its ribbon button with the table's row selected on DBOPT, on MariaDB and on a
+    // 向表增加数据: each job from its ribbon button with the table's row selected on DBOPT, on MariaDB and on a
     // folder of CSV files (the folder forms write a new file and ask whether it replaces the table: answered Yes).
     public class AddDataTests : IDisposable
     {
@@ -82,7 +82,7 @@ namespace Tests
         static void Run(Action click, string form, params string[] steps) => Run(click, form, DialogResult.Yes, steps);
 
         [Fact]
-        public void AddField_J22()
+        public void AddField()
         {
             Mysql("t22", "CREATE TABLE t22 (id INT)", "INSERT INTO t22 VALUES (1)");
             Run(Host.Ribbon.AddField2.PerformClick, "AddFieldsN", "FieldName", "memo", "DataTypet", "varchar(30)", "!button1", "");
@@ -94,7 +94,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DupField_J23()
+        public void DupField()
         {
             Mysql("t23", "CREATE TABLE t23 (id INT, name VARCHAR(20))", "INSERT INTO t23 VALUES (1,'a'),(2,'b')");
             Run(Host.Ribbon.DupFld.PerformClick, "DupField", "SlctField", "name", "FieldName", "name2", "DataTypet", "varchar(30)", "isNullabled", "False", "!button1", "");
@@ -108,7 +108,7 @@ namespace Tests
 
         // 字段分列 on the DBOPT row's table; Chinese text splits by characters; on a folder the table chosen in the form is split.
         [Fact]
-        public void SplitField_J24()
+        public void SplitField()
         {
             Mysql("t24", "CREATE TABLE t24 (id INT, names VARCHAR(9), name VARCHAR(20))", "INSERT INTO t24 VALUES (1,'u','北京/上海'),(2,'v','c/d')");
             Run(Host.Ribbon.SplitField.PerformClick, "FieldSplit", "SlctField", "name", "Spliter", "/", "!GetSplit", "");
@@ -121,7 +121,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CombineField_J25()
+        public void CombineField()
         {
             Mysql("t25", "CREATE TABLE t25 (id INT, a VARCHAR(9), b VARCHAR(9))", "INSERT INTO t25 VALUES (1,'x','y'),(2,'p',NULL)");
             Run(Host.Ribbon.FolderPath.PerformClick, "FieldCombine", "+SlctFields", "b", "+SlctFields", "a", "Joiner", "-", "NewField", "ba", "!GetCombine", "");
@@ -141,7 +141,7 @@ namespace Tests
         });
 
         [Fact]
-        public void InsertRecords_J26()
+        public void InsertRecords()
         {
             Mysql("t26", "CREATE TABLE t26 (id INT, name VARCHAR(20))", "INSERT INTO t26 VALUES (1,'a')");
             Run(Host.Ribbon.InsertDt.PerformClick, "", DialogResult.OK);
@@ -158,7 +158,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ComputeField_J27()
+        public void ComputeField()
         {
             Mysql("t27", "CREATE TABLE t27 (id INT, q INT, p DOUBLE)", "INSERT INTO t27 VALUES (1,2,1.5),(2,4,0)");
             Run(Host.Ribbon.FieldCompute.PerformClick, "FieldCmpt", "CmptType", "字段与字段", "CmpFld", "q", "Oprt", "/", "Operand", "p", "NewField", "r", "!StartCmpt", "");
@@ -172,7 +172,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TruncateField_J28()
+        public void TruncateField()
         {
             Mysql("t28", "CREATE TABLE t28 (id INT, name VARCHAR(20))", "INSERT INTO t28 VALUES (1,'abcdef')");
             Run(Host.Ribbon.FieldTruc.PerformClick, "FieldTrucate", "CmptType", "Left", "CmpFld", "name", "TrucPosit", "3", "NewField", "l3", "!StartTruc", "");

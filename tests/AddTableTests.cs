@@ -8,7 +8,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Tests
 {
-    // 向库增加表 group (J17–J21): 创建新表, 选取字段, 选取记录, 复制表结构, 导入数据.
+    // 向库增加表 group: 创建新表, 选取字段, 选取记录, 复制表结构, 导入数据.
     public class AddTableTests
     {
         const string D = "pv_addtb";

@@ -9,7 +9,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Tests
 {
-    // J07 自助查询 and J08 数据透视表 on the MariaDB table pv_sales (database pv_asist) and on the folder table sales.csv.
+    // 自助查询 and 数据透视表 on the MariaDB table pv_sales (database pv_asist) and on the folder table sales.csv.
     public class AsistQueryTests : IDisposable
     {
         const string Base = "pv_asist";
@@ -81,7 +81,7 @@ namespace Tests
         static void FilterKindA() => Filter("B5", new[] { "A", "B" }, 1);
 
         [Fact]
-        public void J07_Mysql_QuerySheetGroupsFiltersAndGivesDetail()
+        public void Mysql_QuerySheetGroupsFiltersAndGivesDetail()
         {
             OpenRow(false, dir, "D");
             Assert.Equal(new[] { "pv_sales", "字段", "id", "city", "kind", "amount", "插入" }, Cells("AsistQuery", "A1", "A2", "A3", "A4", "A5", "A6", "E1"));
@@ -109,7 +109,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J07_Folder_BothEnginesFillTheResult()
+        public void Folder_BothEnginesFillTheResult()
         {
             OpenRow(true, dir, "D");
             Host.Ui(() => Db.Click(Host.Forms<AsistQueryChoice>().Single(), "InnQuery"));
@@ -131,7 +131,7 @@ namespace Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void J08_PivotTableAndChartOnTheTable(bool folder)
+        public void PivotTableAndChartOnTheTable(bool folder)
         {
             OpenRow(folder, dir, null);
             Host.Ui(() => Host.Ribbon.Pivot.PerformClick());

@@ -11,7 +11,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Tests
 {
-    // J51: another program calls the add-in through Bridge.AddInFuncs. The add-in is the one Host starts
+    // Another program calls the add-in through Bridge.AddInFuncs. The add-in is the one Host starts
     // as example/ starts it; the Bridge, which would find Excel through COM, gets that Application in
     // its private field instead of running its constructor. Calls run on Excel's thread (Host.Ui), where
     // COM would deliver them, in a workbook of their own that is closed afterwards.

@@ -8,7 +8,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Tests
 {
-    // J29–J34, 复制表 and 跨表操作: each job from its ribbon button on MariaDB (pv_copy, with pv_copy2 as the other
+    // 复制表 and 跨表操作: each job from its ribbon button on MariaDB (pv_copy, with pv_copy2 as the other
     // database and pv_copy_ora behind the Oracle stand-in) and on a folder of CSV files.
     public class CopyTableTests
     {
@@ -82,7 +82,7 @@ namespace Tests
         });
 
         [Fact]
-        public void DupInDb_J29()
+        public void DupInDb()
         {
             Mysql("t29", "CREATE TABLE t29 (id INT PRIMARY KEY, name VARCHAR(9))", "INSERT INTO t29 VALUES (1,'a'),(2,'b')");
             Run(Host.Ribbon.DupINDB, "");
@@ -102,7 +102,7 @@ namespace Tests
         }
 
         [Fact]
-        public void BetweenDbAndServers_J30()
+        public void BetweenDbAndServers()
         {
             Db.Exec(DB2, "DROP TABLE IF EXISTS t30", "DROP TABLE IF EXISTS t30s");
             Db.ConnectMysql(DB2);   // saves the connection pv_copy2 for 跨服务器
@@ -123,7 +123,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CrossDataSource_J31()
+        public void CrossDataSource()
         {
             Db.Exec(ORA, "DROP TABLE IF EXISTS T31");
             ConnectOracle(ORA);
@@ -139,7 +139,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FieldMatch_J32()
+        public void FieldMatch()
         {
             Db.Exec(DB, "DROP TABLE IF EXISTS c32", "CREATE TABLE c32 (cid INT, city VARCHAR(9))", "INSERT INTO c32 VALUES (1,'京'),(2,'沪')");
             Mysql("p32", "CREATE TABLE p32 (id INT, cid INT)", "INSERT INTO p32 VALUES (1,2),(2,1),(3,9)");
@@ -156,7 +156,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TableMerge_J33()
+        public void TableMerge()
         {
             Db.Exec(DB, "DROP TABLE IF EXISTS t33b", "CREATE TABLE t33b (id INT, name VARCHAR(9))", "INSERT INTO t33b VALUES (3,'c')");
             Mysql("t33a", "CREATE TABLE t33a (id INT, name VARCHAR(9))", "INSERT INTO t33a VALUES (1,'a'),(2,'b')");
@@ -176,7 +176,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TableJoin_J34()
+        public void TableJoin()
         {
             Db.Exec(DB, "DROP TABLE IF EXISTS s34", "DROP TABLE IF EXISTS j34", "CREATE TABLE s34 (id INT, score INT)", "INSERT INTO s34 VALUES (1,90),(1,80),(3,70)");
             Mysql("t34", "CREATE TABLE t34 (id INT, name VARCHAR(9))", "INSERT INTO t34 VALUES (1,'a'),(2,'b')");

@@ -8,7 +8,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Tests
 {
-    // J02, J03: 配置 ▸ Mysql / Oracle / Folder connect, and the tables are then listed on the work panel.
+    // 配置 ▸ Mysql / Oracle / Folder connect, and the tables are then listed on the work panel.
     public class DataSourceTests
     {
         static string[] PanelTables()
@@ -22,7 +22,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J02_Mysql_WrongPasswordIsReportedAndNotSaved_ThenConnects()
+        public void Mysql_WrongPasswordIsReportedAndNotSaved_ThenConnects()
         {
             Db.Exec("pv_src", "DROP TABLE IF EXISTS ta", "DROP TABLE IF EXISTS tb", "CREATE TABLE ta (id INT)", "CREATE TABLE tb (id INT)");
             Db.ConnectMysql("pv_src", "wrong");
@@ -42,7 +42,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J02_Oracle_ConnectsToTheStandIn()
+        public void Oracle_ConnectsToTheStandIn()
         {
             Db.Exec("pv_ora", "DROP TABLE IF EXISTS T1", "CREATE TABLE T1 (ID INT)");
             Host.Ui(() =>
@@ -76,7 +76,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J03_Folder_FilesAreTheTables()
+        public void Folder_FilesAreTheTables()
         {
             var dir = Path.Combine(Path.GetTempPath(), "pv_src_folder");
             if (Directory.Exists(dir)) Directory.Delete(dir, true);

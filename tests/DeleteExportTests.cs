@@ -10,7 +10,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Tests
 {
-    // J35–J40: the 删除数据 and 导出 groups, from the ribbon with the table's row selected on DBOPT.
+    // The 删除数据 and 导出 groups, from the ribbon with the table's row selected on DBOPT.
     // Each job runs on MariaDB and, where the code has that branch, on a folder of CSV files.
     public class DeleteExportTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J52: the downloader window fetches the runtime installer from RuntimeUrl (App.config: 127.0.0.1:18052).
+    // The downloader window fetches the runtime installer from RuntimeUrl (App.config: 127.0.0.1:18052).
     public class DownloadRuntimeTests
     {
         [Fact]

@@ -12,7 +12,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Tests
 {
-    // J41–J44: the 外部数据 group (数据转换, 拆分文件, 读入文本, 网页爬虫), from the ribbon with the work panel open
+    // The 外部数据 group (数据转换, 拆分文件, 读入文本, 网页爬虫), from the ribbon with the work panel open
     // on a folder; the crawler fetches a page served here and mails to a receiver here (both on 127.0.0.1).
     public class ExternalDataTests
     {

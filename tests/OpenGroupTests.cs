@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J45–J50: the ribbon's 打开 group. Outside programs and pages are observed through Process.Start itself:
+    // The ribbon's 打开 group. Outside programs and pages are observed through Process.Start itself:
     // a program name is looked up on PATH and, under Mono, a URL is first tried as a path relative to the
     // current directory ("https://www.baidu.com" → ./https:/www.baidu.com). The test puts small scripts
     // there that write the name they were started as into a log; nothing outside is started.
@@ -57,7 +57,7 @@ namespace Tests
         static T Open<T>() where T : Form => Host.Forms<T>().Single();
 
         [Fact]
-        public void J45_PrivilegeWindowShowsTheFallbackPricesAndOpensTheStore()
+        public void PrivilegeWindowShowsTheFallbackPricesAndOpensTheStore()
         {
             Host.Ui(() => Host.Ribbon.GetPrivilege.PerformClick());
             var win = Open<WinPrivilege>();
@@ -76,7 +76,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J46_J47_HelpAndOutsideProgramsReachProcessStart()
+        public void HelpAndOutsideProgramsReachProcessStart()
         {
             foreach (var name in new[] { "OUTLOOK.exe", "Winword.exe", "powerpnt.exe", "notepad.exe",
                                          "http:/www.quavimex.example", "https:/www.baidu.com", "http:/www.excelbbx.net" })
@@ -94,7 +94,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J48_ShowAtStartSurvivesARestart()
+        public void ShowAtStartSurvivesARestart()
         {
             // Unchecked, as SqlCel_Load leaves it for StartOnly "T" (StartTests); the click checks it.
             Host.Ui(() =>
@@ -110,7 +110,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J49_UpdateFindsANewerVersionAndDownloadsIt()
+        public void UpdateFindsANewerVersionAndDownloadsIt()
         {
             var data = new byte[200000];
             new Random(49).NextBytes(data);
@@ -152,7 +152,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J50_ContactTheAuthorFillsTheMail()
+        public void ContactTheAuthorFillsTheMail()
         {
             Host.Ui(() => Host.Ribbon.ConnectAuth.PerformClick());
             var form = Open<ConnectAuth>();

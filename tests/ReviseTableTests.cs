@@ -8,7 +8,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Tests
 {
-    // J11–J16, the 修改表 group: each test connects, lists the tables on DBOPT (工作面板), selects the table's row,
+    // The 修改表 group: each test connects, lists the tables on DBOPT (工作面板), selects the table's row,
     // clicks the ribbon button, fills the form that opens and checks the database or the CSV file.
     public class ReviseTableTests
     {

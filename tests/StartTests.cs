@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J01: the add-in loads in the host as example/ loads it, and its ribbon's Load (SqlCel_Load) runs.
+    // The add-in loads in the host as example/ loads it, and its ribbon's Load (SqlCel_Load) runs.
     public class StartTests
     {
         [Fact]

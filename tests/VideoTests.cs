@@ -9,7 +9,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Tests
 {
-    // J10: Ctrl+click on ribbon buttons and a double-click on the DBOPT toolbar play a tutorial instead of the job.
+    // Ctrl+click on ribbon buttons and a double-click on the DBOPT toolbar play a tutorial instead of the job.
     // The videos are (empty) files in a folder named by the VedioPath setting.
     public class VideoTests : IDisposable
     {
@@ -69,7 +69,7 @@ namespace Tests
         });
 
         [Fact]
-        public void J10_CtrlClickAndToolbarDoubleClickPlayTheTutorial()
+        public void CtrlClickAndToolbarDoubleClickPlayTheTutorial()
         {
             int panes = Host.Ui(() => Host.AddIn.CustomTaskPanes.Count);
             CtrlClick(() => Host.Ribbon.Pivot.PerformClick());

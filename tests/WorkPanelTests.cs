@@ -34,7 +34,7 @@ namespace Tests
         }
     }
 
-    // J04, J05, J06, J09: the work panel DBOPT, its toolbar, the "more" menu and the record filter, through the
+    // The work panel DBOPT, its toolbar, the "more" menu and the record filter, through the
     // ribbon clicks and cell selections a user makes after connecting (配置 ▸ Mysql) to pv_panel.
     public class WorkPanelTests : IClassFixture<PanelDb>, IDisposable
     {
@@ -80,7 +80,7 @@ namespace Tests
         static T Open<T>() where T : Form => Host.Forms<T>().Single();
 
         [Fact]
-        public void J04_MainPanelListsTheTables()
+        public void MainPanelListsTheTables()
         {
             Assert.Equal("DBOPT", ActiveSheetName());
             Assert.True(Host.Ui(() => DBOPTEvents.TestDBOPT(Sheet("DBOPT"))));
@@ -97,7 +97,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J05_C1FiltersTheTableList()
+        public void C1FiltersTheTableList()
         {
             Select("C1");
             var filter = Open<TableFilter>();
@@ -116,7 +116,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J05_E1RunsAStatement()
+        public void E1RunsAStatement()
         {
             Select("E1");
             var editor = Open<ExcuteSql>();
@@ -148,7 +148,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J06_ViewTop1000RowsShowsTheRows()
+        public void ViewTop1000RowsShowsTheRows()
         {
             Select("A3");
             Select("C3");
@@ -160,7 +160,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J06_MoreOpensMoreFAndItsButtonsWork()
+        public void MoreOpensMoreFAndItsButtonsWork()
         {
             Select("A3");
             Select("B3");
@@ -192,7 +192,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J09_FilterKeepsOnlyMatchingRecords()
+        public void FilterKeepsOnlyMatchingRecords()
         {
             Select("A3");
             Host.Ui(() => Host.Ribbon.Filter.PerformClick());
