@@ -86,7 +86,9 @@ namespace Tests
             Assert.True(Host.Ui(() => DBOPTEvents.TestDBOPT(Sheet("DBOPT"))));
             Assert.Equal(new[] { "pv_cities", "pv_people", "" }, ColumnA("DBOPT", 2, 4));
 
-            // The panel's events are attached: selecting a table row writes its options.
+            // The panel's events are attached: selecting a table row writes its options (from another cell, as
+            // selecting the cell already selected is no change).
+            Select("H2");
             Select("A3");
             Assert.Equal("更多…", Cell("DBOPT", "B3"));
             Assert.Equal("查看前1000行", Cell("DBOPT", "C3"));
