@@ -160,7 +160,7 @@ namespace PelnoVia
             }
         }
 
-        /// <summary>同上；第一个参数是调用方的类型（PblcDBOPT.6.cs 这样调用），不使用。</summary>
+        /// <summary>同上；第一个参数是调用方的类型（PblcDBOPT.ViewAllRows.cs 这样调用），不使用。</summary>
         public static void DTToExcel(Type callSite, System.Data.DataTable dt, Worksheet sh, Range topLeft)
         {
             DTToExcel(dt, sh, topLeft);

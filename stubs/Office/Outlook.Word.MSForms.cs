@@ -63,7 +63,7 @@ namespace Microsoft.Office.Interop.Word
 
 namespace Microsoft.Office.Interop.MSForms
 {
-    /// <summary>Only imported by the code (SqlCelRibbon.11.2.cs); an unusual name so nothing clashes with WinForms.</summary>
+    /// <summary>Only imported by the code (SqlCelRibbon.WebCrawlPane.cs); an unusual name so nothing clashes with WinForms.</summary>
     public static class MSFormsStandInMarker
     {
     }

@@ -1,6 +1,6 @@
 //------------------------------------------------------------------------------
 // The project's resources. The images of the first commit are missing: each name that the ribbon
-// (SqlCelRibbon.3.Designer.cs) reads is a blank placeholder image.
+// (SqlCelRibbon.Designer.cs) reads is a blank placeholder image.
 //------------------------------------------------------------------------------
 
 namespace PelnoVia.Properties

@@ -7,7 +7,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace PelnoVia
 {
     /// <summary>
-    /// The handlers that SqlCelRibbon.3.Designer.cs wires and the first commit does not hold. They
+    /// The handlers that SqlCelRibbon.Designer.cs wires and the first commit does not hold. They
     /// follow their built neighbours (DeleteField_Click, GetFields_Click, DupFld_Click) and the
     /// sibling buttons of the "more" menu (MoreF): Ctrl+click plays the tutorial; otherwise the
     /// DBOPT sheet must be active with one cell selected on a table row (row > 1, column A not

@@ -10,7 +10,7 @@ namespace PelnoVia
 {
     /// <summary>
     /// Private helpers of SqlFAdd.cs (the SQL Server calls and the web-page functions). The members for the Bridge
-    /// are in SqlFAdd.2.cs.
+    /// are in SqlFAdd.Bridge.cs.
     /// </summary>
     partial class SqlFAdd
     {
