@@ -62,10 +62,9 @@ namespace PelnoVia
         public static void PlayVedio(string innPath, string tlt)
         {
             string vedioPath = PblcDBOPT.vedioPath;
-            string str2 = vedioPath;
             // An empty video path means the training videos are not installed, so the user is
             // offered a download instead.
-            if (str2.Length != 0)
+            if (vedioPath.Length != 0)
             {
                 if (File.Exists(vedioPath + innPath))
                 {
@@ -82,11 +81,9 @@ namespace PelnoVia
             }
             else
             {
-                DialogResult result;
-                if ((result = MessageBox.Show("您没有安装SqlCel培训视频，是否立刻下载安装？", "安装视频", MessageBoxButtons.YesNo, MessageBoxIcon.Question)) == DialogResult.Yes)
+                if (MessageBox.Show("您没有安装SqlCel培训视频，是否立刻下载安装？", "安装视频", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    string[] encoding = new string[] { "http://training.example/app/vedioUrl.action" };
-                    HttpWebRequest request = (HttpWebRequest) WebRequest.Create(encoding[0]);
+                    HttpWebRequest request = (HttpWebRequest) WebRequest.Create("http://training.example/app/vedioUrl.action");
                     request.Method = "GET";
                     StreamReader reader = new StreamReader(((HttpWebResponse) request.GetResponse()).GetResponseStream(), Encoding.UTF8);
                     string strA = reader.ReadToEnd();

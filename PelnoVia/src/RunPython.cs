@@ -100,11 +100,7 @@ namespace PelnoVia
                 if (str == null) { return null; }
                 else if (str.Contains("&exit\r\n"))
                 {
-                    var cc = str;
-                    var dd = cc;
-                    var fg = "&exit\r\n";
-                    var ssss = dd.IndexOf(fg);
-                    str = cc.Substring(ssss)
+                    str = str.Substring(str.IndexOf("&exit\r\n"))
                     .Replace("&exit\r\n", "");
                     if (str.EndsWith("\r\n")) { str = str.Substring(0, str.Length - 2); }
                     return str;
