@@ -166,7 +166,7 @@ namespace PelnoVia
                 pb.Strsql = "SELECT * FROM USER_SEQUENCES WHERE SEQUENCE_NAME='" + TBName + "_SEQUENCE'";
                 System.Data.DataTable dt = pb.GetData(pb.Strsql, "", "");
                 pb.rs = DataTableQuery.DataTableToRecordset(dt);
-                if ((bool)pb.rs.EOF == false)
+                if (pb.rs.EOF == false)
                 {
                     pb.CloseOdbc();
                     pb.Strsql = "DROP SEQUENCE " + TBName + "_SEQUENCE";
@@ -202,7 +202,7 @@ namespace PelnoVia
                     pb.Strsql = "SELECT * FROM user_triggers WHERE TRIGGER_NAME='" + TBName + "_rai'";
                     dt = pb.GetData(pb.Strsql, "", "");
                     pb.rs = DataTableQuery.DataTableToRecordset(dt);
-                    if ((bool)pb.rs.EOF == false)
+                    if (pb.rs.EOF == false)
                     {
                         pb.CloseOdbc();
                         pb.Strsql = "DROP TRIGGER " + TBName + "_rai";

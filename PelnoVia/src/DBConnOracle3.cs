@@ -55,7 +55,7 @@ namespace PelnoVia
             if (this.d.Count > 0)
             {
                 System.Windows.Forms.ListBox.ObjectCollection items1 = this.ConnNames.Items;
-                object[] items2 = System.Linq.Enumerable.ToArray<string>((System.Collections.Generic.IEnumerable<string>)this.d.Keys);
+                object[] items2 = System.Linq.Enumerable.ToArray<string>(this.d.Keys);
                 items1.AddRange(items2);
                 // SetSelected raises SelectedIndexChanged, which fills the fields from the first
                 // entry, overwriting the default port.

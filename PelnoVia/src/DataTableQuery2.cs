@@ -1064,7 +1064,7 @@ namespace PelnoVia
                     // The schema is taken from the runtime type of the first element and reused
                     // for every later row. If the first element is null, GetType throws
                     // NullReferenceException.
-                    oProps = ((System.Type)rec.GetType()).GetProperties();
+                    oProps = rec.GetType().GetProperties();
                     foreach (PropertyInfo pi in oProps)
                     {
                         System.Type colType = pi.PropertyType;

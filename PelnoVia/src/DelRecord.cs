@@ -397,7 +397,7 @@ namespace PelnoVia
             {
                 pb.Strsql = "SELECT DISTINCT(" + q(cstr) + ") FROM " + q(TBName) + " LIMIT 100";
                 DataTable dt1 = pb.GetData(pb.Strsql, "", "");
-                pb.rs = (ADODB.Recordset)PelnoVia.DataTableQuery.DataTableToRecordset(dt1);
+                pb.rs = PelnoVia.DataTableQuery.DataTableToRecordset(dt1);
                 while (!pb.rs.EOF)
                 {
                     lst.Add(Convert.ToString(pb.rs.Fields[0].Value));
@@ -408,7 +408,7 @@ namespace PelnoVia
             {
                 pb.Strsql = "SELECT TOP 100 * FROM (SELECT DISTINCT(" + q(cstr) + ") FROM " + q(TBName) + ") AS TB";
                 DataTable dt2 = pb.GetData(pb.Strsql, "", "");
-                pb.rs = (ADODB.Recordset)PelnoVia.DataTableQuery.DataTableToRecordset(dt2);
+                pb.rs = PelnoVia.DataTableQuery.DataTableToRecordset(dt2);
                 while (!pb.rs.EOF)
                 {
                     lst.Add(Convert.ToString(pb.rs.Fields[0].Value));
@@ -419,7 +419,7 @@ namespace PelnoVia
             {
                 pb.Strsql = "SELECT * FROM (SELECT DISTINCT(" + q(cstr) + ") FROM " + q(TBName) + ") TB WHERE ROWNUM <= 100";
                 DataTable dt3 = pb.GetData(pb.Strsql, "", "");
-                pb.rs = (ADODB.Recordset)PelnoVia.DataTableQuery.DataTableToRecordset(dt3);
+                pb.rs = PelnoVia.DataTableQuery.DataTableToRecordset(dt3);
                 while (!pb.rs.EOF)
                 {
                     lst.Add(Convert.ToString(pb.rs.Fields[0].Value));
@@ -436,11 +436,11 @@ namespace PelnoVia
             }
             pb.CloseOdbc();
             ComboBox cbbo = null;
-            int crow = (int)tableLayoutPanel.GetRow(cbbox);
+            int crow = tableLayoutPanel.GetRow(cbbox);
             for (int i = 0; i <= 5; i++)
             {
                 Control ctl = tableLayoutPanel.Controls[crow * 6 + i];
-                if ((int)tableLayoutPanel.GetColumn(ctl) == 3)
+                if (tableLayoutPanel.GetColumn(ctl) == 3)
                 {
                     cbbo = (ComboBox)ctl;
                     break;
@@ -725,7 +725,7 @@ namespace PelnoVia
                         System.Data.DataTable woek = dt.Clone();
                         for (int i = 0; i < drs.Length; i++)
                         {
-                            woek.ImportRow((DataRow)drs[i]);
+                            woek.ImportRow(drs[i]);
                         }
                         dt = woek;
                         tint = tint - dt.Rows.Count;
@@ -882,7 +882,7 @@ namespace PelnoVia
                 pb.Strsql = "SELECT DATA_TYPE FROM user_tab_cols WHERE TABLE_NAME ='" + TBName + "' AND COLUMN_NAME = '" + FieldStr + "'";
             }
             DataTable dt = pb.GetData(pb.Strsql, "", "");
-            pb.rs = (ADODB.Recordset)PelnoVia.DataTableQuery.DataTableToRecordset(dt);
+            pb.rs = PelnoVia.DataTableQuery.DataTableToRecordset(dt);
             while (!pb.rs.EOF)
             {
                 type = (string)pb.rs.Fields[0].Value;

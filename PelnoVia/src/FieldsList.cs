@@ -29,7 +29,7 @@ namespace PelnoVia
             AllFlds.Items.AddRange(list.ToArray());
 
             // If LoadDataToDB is open, that instance is used instead of the new one.
-            Form f = (Form)Application.OpenForms["LoadDataToDB"];
+            Form f = Application.OpenForms["LoadDataToDB"];
             if (f != null)
             {
                 loadData = (LoadDataToDB)f;

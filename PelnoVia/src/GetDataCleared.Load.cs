@@ -21,7 +21,7 @@ namespace PelnoVia
             TBToClea.Items.AddRange(lst.ToArray());
             TBToClea.Text = "";
             ////获取表名称
-            Microsoft.Office.Interop.Excel.Range rg = (Microsoft.Office.Interop.Excel.Range)app.ActiveCell;
+            Microsoft.Office.Interop.Excel.Range rg = app.ActiveCell;
             string tlb = "";
             if (rg.get_Address(0, 0, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing).Equals("F1")) return;
             tlb = PblcDBOPT.GetString(rg.get_Offset(0, -1));
@@ -50,7 +50,7 @@ namespace PelnoVia
             TBToClea.Items.AddRange(lst.ToArray());
             TBToClea.Text = "";
             ////获取表名称
-            Microsoft.Office.Interop.Excel.Range rg = (Microsoft.Office.Interop.Excel.Range)app.ActiveCell;
+            Microsoft.Office.Interop.Excel.Range rg = app.ActiveCell;
             string tlb = "";
             if (rg.get_Address(0, 0, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing).Equals("F1")) return;
             tlb = PblcDBOPT.GetString(rg.get_Offset(0, -1));

@@ -122,7 +122,7 @@ namespace PelnoVia
             // the new row is written.
             sheet.Range[sheet.Cells[2, 2], sheet.Cells[1048576, 6]].Clear();
             //A2                        B      C       D       E            F
-            Excel.Range rg = (Excel.Range)sheet.Range[app.ActiveCell.Offset[0, 1], app.ActiveCell.Offset[0, 5]];
+            Excel.Range rg = sheet.Range[app.ActiveCell.Offset[0, 1], app.ActiveCell.Offset[0, 5]];
             rg.Value = new string[5]{ "更多…", "查看前1000行", "自助查询", "数据透视表", "SQL查询" };
             rg.Interior.Color = 11851260; //背景颜色
             rg.Borders.Color = PblcVar.borderColor; //边框线 淡蓝色

@@ -52,7 +52,7 @@ namespace PelnoVia
             {
                 if (xl.Selection.Cells.Count == 1)
                 {
-                    Microsoft.Office.Interop.Excel.Range rngSelected = (Microsoft.Office.Interop.Excel.Range)xl.ActiveCell;
+                    Microsoft.Office.Interop.Excel.Range rngSelected = xl.ActiveCell;
                     if (rngSelected.Row > 1)
                     {
                         if (PblcDBOPT.GetString(sheetB.Cells[rngSelected.Row, 1]).Length > 0)

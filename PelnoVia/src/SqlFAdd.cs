@@ -491,7 +491,7 @@ namespace PelnoVia
                 long index = 0L;
                 // The buffer holds about 1 MB per read.
                 byte[] buff = new byte[1024000];
-                int c = stream.Read(buff, 0, (int)buff.Length);
+                int c = stream.Read(buff, 0, buff.Length);
                 while (c > 0)
                 {
                     index = c + index;
@@ -500,7 +500,7 @@ namespace PelnoVia
                     System.Windows.Forms.Application.DoEvents();
                     writeStream.Write(buff, 0, c);
                     if (progress != null && max >= 0) progress.Value = (int)index;
-                    c = stream.Read(buff, 0, (int)buff.Length);
+                    c = stream.Read(buff, 0, buff.Length);
                     // The percentage is rounded to four decimals of the fraction before it is
                     // scaled; for example 512000 of 1024000 bytes gives 0.5, which shows as 50%.
                     x1 = (float)Math.Round((float)(index / (float)max), 4) * 100.0f;

@@ -92,10 +92,10 @@ namespace PelnoVia
                 }
                 // GetRows leaves the cursor at EOF, so MoveFirst rewinds it before
                 // CopyFromRecordset writes the rows.
-                object[,] objaryReturn = (object[,])((ADODB.Recordset)pb.rs).GetRows(-1);
-                ((ADODB.Recordset)pb.rs).MoveFirst();
-                for (int i = 0; i < ((ADODB.Recordset)pb.rs).Fields.Count; i++)
-                    wSheet.Cells[1, 7 + i].Value = ((ADODB.Recordset)pb.rs).Fields[i].Name;
+                object[,] objaryReturn = (object[,])pb.rs.GetRows(-1);
+                pb.rs.MoveFirst();
+                for (int i = 0; i < pb.rs.Fields.Count; i++)
+                    wSheet.Cells[1, 7 + i].Value = pb.rs.Fields[i].Name;
                 wSheet.Cells[2, 7].CopyFromRecordset(pb.rs);
                 // GetUpperBound gives the count minus one, so three group-by columns give colcount
                 // 2. The aggregate column then sits at 7 + colcount + 1.
@@ -111,7 +111,7 @@ namespace PelnoVia
                     wSheet.Range[wSheet.Cells[unm + 1, 7], wSheet.Cells[unm + 1, 7 + colcount]].Value = "合计";
                     wSheet.Cells[unm + 1, 7 + colcount+1].Value = app.WorksheetFunction.Sum(wSheet.Range[wSheet.Cells[2, 7 + colcount +1], wSheet.Cells[unm, 7 + colcount+1]]); ;
                 }
-                wSheet.Range[wSheet.Cells[1, 7], wSheet.Cells[1, 7 + ((ADODB.Recordset)pb.rs).Fields.Count - 1]].Interior.Color = 14470546;
+                wSheet.Range[wSheet.Cells[1, 7], wSheet.Cells[1, 7 + pb.rs.Fields.Count - 1]].Interior.Color = 14470546;
                 pb.CloseOdbc();
                 AdjustCols(1);
             }

@@ -104,7 +104,7 @@ namespace PelnoVia
                 Stream so = new FileStream(filename, FileMode.Create);
                 long totalDownloadedByte = 0;
                 byte[] by = new byte[1024 * 3000];
-                int osize = st.Read(by, 0, (int)by.Length);
+                int osize = st.Read(by, 0, by.Length);
                 while (osize > 0)
                 {
                     totalDownloadedByte = osize + totalDownloadedByte;
@@ -114,7 +114,7 @@ namespace PelnoVia
                     {
                         prog.Value = (int)totalDownloadedByte;
                     }
-                    osize = st.Read(by, 0, (int)by.Length);
+                    osize = st.Read(by, 0, by.Length);
                     percent = ((float)Math.Round(((float)totalDownloadedByte) / ((float)totalBytes), 4)) * 100;
                     label1.Text = @"下载进度" + percent + "%";
                     Application.DoEvents(); //必须加注这句代码，否则label1将因为循环执行太快而来不及显示信息

@@ -31,7 +31,7 @@ namespace PelnoVia
             // not on the template.
             this.AdjustData();
             workbook.SaveAs(this.tempFile, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, XlSaveAsAccessMode.xlNoChange, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
-            workbook.Close((object) false, Type.Missing, Type.Missing);
+            workbook.Close(false, Type.Missing, Type.Missing);
         }
 
         private void AdjustData()

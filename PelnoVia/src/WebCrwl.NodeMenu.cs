@@ -99,11 +99,11 @@ namespace PelnoVia
                 object c1 = 0;
                 int c2 = 1;
                 Excel.Range kv = fcel.get_Offset(c1, c2);
-                object k1 = (Object)0;
-                object k2 = (Object)0;
+                object k1 = 0;
+                object k2 = 0;
                 Excel.XlReferenceStyle k3 = Excel.XlReferenceStyle.xlA1;
-                object k4 = (Object)Type.Missing;
-                object k5 = (Object)Type.Missing;
+                object k4 = Type.Missing;
+                object k5 = Type.Missing;
                 string warns = kv.get_Address(k1, k2, k3, k4, k5) + "单元格的标签不是正常的标签";
                 string capt = "数据规范";
                 System.Windows.Forms.MessageBox.Show(warns, capt, System.Windows.Forms.MessageBoxButtons.OK);
