@@ -208,13 +208,7 @@ namespace PelnoVia
                     }
                     // Reading a whole range as one Value array is far faster than reading cell by
                     // cell; the array is 1-based in both dimensions.
-                    object vobj = sheet.Range[rgt.Cells[(one - 1) * subnum + 1, 1], rgt.Cells[lastpno, clc]].Value;
-                    Array varr = vobj as Array;
-                    if (varr == null)
-                    {
-                        varr = Array.CreateInstance(typeof(object), new int[] { 1, 1 }, new int[] { 1, 1 });
-                        varr.SetValue(vobj, 1, 1);
-                    }
+                    Array varr = PblcDBOPT.ValueArray(sheet.Range[rgt.Cells[(one - 1) * subnum + 1, 1], rgt.Cells[lastpno, clc]].Value);
                     for (int i = 1; i <= varr.GetLength(0); i++)
                     {
                         rwss = "";

@@ -82,6 +82,19 @@ namespace PelnoVia
                 return "";
             }
         }
+        /// <summary>
+        /// 区域的 Value 作为从 1 开始的二维数组；单个单元格的 Value 不是数组，放进 1×1 的数组
+        /// </summary>
+        public static Array ValueArray(object value)
+        {
+            Array ary = value as Array;
+            if (ary == null)
+            {
+                ary = Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
+                ary.SetValue(value, 1, 1);
+            }
+            return ary;
+        }
         public static bool IsWorksheetIn(string SheetName)
         {
             foreach (Worksheet SheetName1 in app.ActiveWorkbook.Worksheets)

@@ -82,13 +82,7 @@ namespace PelnoVia
                     }
                     // Reads one block as a 1-based 2D array in a single call instead of cell by
                     // cell.
-                    object blockValue = dt.Range[rgi[(curpage - 1) * step + 1, 1], rgi[s, m_columncountR]].Value;
-                    Array myValues = blockValue as Array;
-                    if (myValues == null)
-                    {
-                        myValues = Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
-                        myValues.SetValue(blockValue, 1, 1);
-                    }
+                    Array myValues = PblcDBOPT.ValueArray(dt.Range[rgi[(curpage - 1) * step + 1, 1], rgi[s, m_columncountR]].Value);
                     for (int i = 1; i <= myValues.GetLength(0); i++)
                     {
                         strLine = "";
