@@ -31,6 +31,8 @@ namespace PelnoVia
             Workbook activeWorkbook = app.ActiveWorkbook;
             int i = 1;
             string str = TBName;
+            // Excel sheet names are limited to 31 characters, so longer names are cut to that
+            // length, before the check for a taken name and with the counter included.
             if (TBName.Length > 0x1f)
             {
                 TBName = TBName.Substring(0, 0x1f);
@@ -41,12 +43,6 @@ namespace PelnoVia
                 i++;
             }
             Worksheet after = (Worksheet) activeWorkbook.Worksheets.Add(After: activeWorkbook.Worksheets[activeWorkbook.Worksheets.Count]);
-            // Excel sheet names are limited to 31 characters, so longer names are cut to that
-            // length.
-            if (TBName.Length > 0x1f)
-            {
-                TBName = TBName.Substring(0, 0x1f);
-            }
             after.Name = TBName;
         }
 
