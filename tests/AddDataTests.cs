@@ -113,6 +113,11 @@ namespace Tests
             Mysql("t24", "CREATE TABLE t24 (id INT, names VARCHAR(9), name VARCHAR(20))", "INSERT INTO t24 VALUES (1,'u','北京/上海'),(2,'v','c/d')");
             Run(Host.Ribbon.SplitField.PerformClick, "FieldSplit", "SlctField", "name", "Spliter", "/", "!GetSplit", "");
             Assert.Equal("u:北京/上海:北京,上海|v:c/d:c,d", Col("SELECT CONCAT_WS(':',names,name,CONCAT(name1,',',name2)) FROM t24 ORDER BY id"));
+            // A delimiter of two characters, one of them a quote, splits as a whole.
+            Mysql("t24q", "CREATE TABLE t24q (id INT, name VARCHAR(20))", "INSERT INTO t24q VALUES (1,'a'';b'';c')");
+            Run(Host.Ribbon.SplitField.PerformClick, "FieldSplit", "SlctField", "name", "Spliter", "';", "!GetSplit", "");
+            Assert.Equal("a,b,c", Col("SELECT CONCAT_WS(',',name1,name2,name3) FROM t24q"));
+            Assert.Equal("5", Col("SELECT COUNT(*) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA='" + DB + "' AND TABLE_NAME='t24q'"));
 
             string dir = Folder("t24.csv", "id,name\r\n1,a-b\r\n");
             File.WriteAllText(dir + "u24.csv", "id,name\r\n1,c-d\r\n");
@@ -185,6 +190,9 @@ namespace Tests
             Select("t28.csv");
             Run(Host.Ribbon.FieldTruc.PerformClick, "FieldTrucate", "CmptType", "Left", "CmpFld", "name", "TrucPosit", "LEN()-1", "NewField", "l", "!StartTruc", "");
             Assert.Equal(new[] { "id,name,m,l", "1,AB-1234,123,AB-123", "2,XY-56,5,XY-5" }, Lines(dir + "t28.csv"));
+            Select("t28.csv");   // a position that is a sum alone
+            Run(Host.Ribbon.FieldTruc.PerformClick, "FieldTrucate", "CmptType", "Left", "CmpFld", "name", "TrucPosit", "1+1", "NewField", "l2", "!StartTruc", "");
+            Assert.Equal(new[] { "AB", "XY" }, Lines(dir + "t28.csv").Skip(1).Select(l => l.Split(',')[4]));
             Select("t28.csv");   // 显示截取 shows the same on the sheet QueryTable
             Run(Host.Ribbon.FieldTruc.PerformClick, "FieldTrucate", "CmptType", "Right", "CmpFld", "name", "TrucPosit", "LEN()-FIND(-)", "DispTruc", "True", "!StartTruc", "");
             Assert.Equal("TrucRslt|1234|56", Host.Ui(() => string.Join("|", new[] { "A1", "A2", "A3" }.Select(a => Cell((Excel.Worksheet)(object)Host.Excel.ActiveWorkbook.Worksheets["QueryTable"], a)))));

@@ -126,6 +126,18 @@ namespace Tests
             SumAmountByCity();
             Assert.Equal(new[] { "city", "Beijing", "16", "Wuhan", "7", "合计", "43" }, Cells("AsistQuery", "G1", "G2", "H2", "G4", "H4", "G5", "H5"));
             Assert.Empty(Host.Messages);
+
+            // 插入 (E1) appends the rows pasted at G1 to the file; a value holding a comma is quoted.
+            Host.Ui(() =>
+            {
+                Sheet("AsistQuery").Range["G1:J9"].Clear();
+                Sheet("AsistQuery").Range["G1:J2"].Value = new object[,] { { "id", "city", "kind", "amount" }, { 6, "Xi'an, Shaanxi", "C", 2 } };
+            });
+            Host.Reply = DialogResult.Yes;
+            Select("AsistQuery", "E1");
+            Host.Reply = DialogResult.OK;
+            Assert.Equal("6,\"Xi'an, Shaanxi\",C,2", File.ReadAllLines(dir + "sales.csv").Last());
+            Host.Ui(() => { Sheet("AsistQuery").Range["G1:J2"].Clear(); Sheet("AsistQuery").Range["F9"].Select(); });
         }
 
         [Theory]

@@ -180,6 +180,17 @@ namespace Tests
                     var s = Sheet("WebCrawl");
                     Assert.Equal("42", Cell(s, 2, 3));
                     Assert.Equal("http://127.0.0.1:18612/p,3,/html[1]/body[1]/div[1],UTF-8,Get,,InnerText", ((Excel.Range)s.Cells[2, 3]).Comment.Text());
+                    // A match in row 1 moved up a row has no cell to pick; a selection outside the data picks nothing.
+                    Db.Set(pane, "ConditValue", Cell(s, 1, 1));
+                    ((NumericUpDown)pane.Controls.Find("UpNumber", true)[0]).Value = 1;
+                    s.Range["A1"].Select();
+                    Db.Click(pane, "GetLabels");
+                    ((NumericUpDown)pane.Controls.Find("UpNumber", true)[0]).Value = 0;
+                    s.Range["X100:X101"].Select();
+                    Db.Click(pane, "GetLabels");
+                    Assert.Equal("", Cell(s, 3, 3));
+                    Assert.Contains("数据不规范: 所选单元格全部为空", Host.Messages);
+                    Db.Set(pane, "ConditValue", "数字");
                     Db.Click(pane, "ShowModel");                       // the template sheet; the user copies the picked cell there
                     var panes = Host.AddIn.CustomTaskPanes[0];
                     Sheet("DBOPT").Activate();                       // leaving the crawl sheets hides the pane, coming back shows it

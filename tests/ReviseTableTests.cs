@@ -202,6 +202,17 @@ namespace Tests
             Click(f, "SaveTB");
             Host.Ui(() => f.Close());
             Assert.Equal("id,nm\r\n1,\"a,b\"\r\n", File.ReadAllText(Path.Combine(dir, "e.csv")));
+
+            // 拆分文件 from the editor: a page range outside the loaded pages is refused.
+            SelectTable("e.csv");
+            f = Open<EditTable>(() => Host.Ribbon.FirstPage.PerformClick());
+            Click(f, "SplitFile");
+            var split = Host.Forms<FileSplit>().Single();
+            Host.Messages.Clear();
+            Host.Ui(() => { Find(split, "startPg").Text = "0"; Find(split, "endPg").Text = "1"; });
+            Click(split, "BeginSplit");
+            Assert.Equal(new[] { "填写页数: 页数应在1到1之间" }, Host.Messages);
+            Host.Ui(() => { split.Close(); f.Close(); });
         }
     }
 }

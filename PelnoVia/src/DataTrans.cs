@@ -124,7 +124,7 @@ namespace PelnoVia
             return Convert.ToString(v, CultureInfo.InvariantCulture);
         }
 
-        private static string Field(string s, string delim)
+        internal static string Field(string s, string delim)
         {
             if (s.IndexOf(delim, StringComparison.Ordinal) < 0 && s.IndexOf('"') < 0 && s.IndexOf('\r') < 0 && s.IndexOf('\n') < 0)
                 return s;

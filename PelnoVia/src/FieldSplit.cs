@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
 
@@ -184,12 +185,13 @@ namespace PelnoVia
         private void SqlServerSplit()
         {
             string str = Spliter.Text;
-            char[] delimiterChars = str.ToArray();
+            string[] delimiterChars = { str };
 
             string strFli = SlctField.Text;
             string strTBL = SlctTB.Text;
             #region 获取分列个数
-            pb.Strsql = "SELECT TOP 1000 " + strFli + " FROM " + strTBL;
+            string fld = PblcDBOPT.QuoteName(strFli);
+            pb.Strsql = "SELECT TOP 1000 " + fld + " FROM " + PblcDBOPT.QuoteName(strTBL);
             DataTable dt = pb.GetData(pb.Strsql, "", "");
             pb.rs = DataTableQuery.DataTableToRecordset(dt);
             int intCounts = 0;
@@ -197,7 +199,7 @@ namespace PelnoVia
             {
                 if (pb.rs.Fields[0].Value != null)
                 {
-                    string[] words = Convert.ToString(pb.rs.Fields[0].Value).Split(delimiterChars);
+                    string[] words = Convert.ToString(pb.rs.Fields[0].Value).Split(delimiterChars, StringSplitOptions.None);
                     intCounts = Math.Max(intCounts, words.GetUpperBound(0));
                 }
                 pb.rs.MoveNext();
@@ -218,15 +220,17 @@ namespace PelnoVia
                     "WHILE(@i<@posindex) BEGIN SET @i=@i+1 set @pos=CHARINDEX(@value,@str,@pos+1) IF(@pos=0) RETURN 0 " +
                     "END " + "RETURN @pos " + "END";
                 pb.UpdateSql(pb.Strsql, "");
-                string strSQL = "CASE WHEN len(" + strFli + ")-len(replace(" + strFli + ",'" + str + "',''))=0 THEN " + strFli +
-                        " ELSE REPLACE(LEFT(" + strFli + ",dbo.IndexOf(" + strFli + ",'" + str + "',1)),'" + str + "','') END AS " + strFli + "1,";
+                // The delimiter is the parameter @d; the length it takes out of the field is its
+                // number of occurrences times its own length.
+                string strSQL = "CASE WHEN len(" + fld + ")-len(replace(" + fld + ",@d,''))=0 THEN " + fld +
+                        " ELSE REPLACE(LEFT(" + fld + ",dbo.IndexOf(" + fld + ",@d,1)+LEN(@d)-1),@d,'') END AS " + PblcDBOPT.QuoteName(strFli + "1") + ",";
                 for (int i = 1; i <= intCounts; i++)
                 {
-                    strSQL += "CASE WHEN len(" + strFli + ")-len(replace(" + strFli + ",'" + str + "',''))>" + i +
-                        " THEN SUBSTRING(" + strFli + ",dbo.IndexOf(" + strFli + ",'" + str + "'," + i + ") + LEN('" + str +
-                        "'),dbo.IndexOf(" + strFli + ",'" + str + "'," + (i + 1) + ")-dbo.IndexOf(" + strFli + ",'" + str + "'," + i + ")-1) WHEN len(" +
-                        strFli + ")-len(replace(" + strFli + ",'" + str + "',''))=" + i + " THEN SUBSTRING(" + strFli + ",dbo.IndexOf(" + strFli + ",'" + str + "'," + i +
-                        ")+LEN('" + str + "'),1000) ELSE '' END AS " + strFli + (i + 1) + ",";
+                    strSQL += "CASE WHEN len(" + fld + ")-len(replace(" + fld + ",@d,''))>" + i +
+                        "*LEN(@d) THEN SUBSTRING(" + fld + ",dbo.IndexOf(" + fld + ",@d," + i + ") + LEN(@d)" +
+                        ",dbo.IndexOf(" + fld + ",@d," + (i + 1) + ")-dbo.IndexOf(" + fld + ",@d," + i + ")-LEN(@d)) WHEN len(" +
+                        fld + ")-len(replace(" + fld + ",@d,''))=" + i + "*LEN(@d) THEN SUBSTRING(" + fld + ",dbo.IndexOf(" + fld + ",@d," + i +
+                        ")+LEN(@d),1000) ELSE '' END AS " + PblcDBOPT.QuoteName(strFli + (i + 1)) + ",";
                 }
                 strSQL = strSQL.Substring(0, strSQL.Length - 1);
                 string strPreColumns = FieldStr.Substring(0, ("," + FieldStr).IndexOf("," + strFli + ",") + strFli.Length);
@@ -234,11 +238,11 @@ namespace PelnoVia
                 if (strLastColumns.Length > 0)
                     strLastColumns = strLastColumns.Substring(0, strLastColumns.Length - 1);
                 string strNewTBL = strTBL + pb.RandomStr(12);
-                pb.Strsql = "SELECT " + strPreColumns + "," + strSQL + strLastColumns + " INTO " + strNewTBL + " FROM " + strTBL;
-                pb.UpdateSql(pb.Strsql, "");
+                pb.Strsql = "SELECT " + strPreColumns + "," + strSQL + strLastColumns + " INTO " + PblcDBOPT.QuoteName(strNewTBL) + " FROM " + PblcDBOPT.QuoteName(strTBL);
+                PblcDBOPT.ExecParams(pb.Strsql, "@d", str);
                 pb.DropTable(strTBL, "", "");
-                pb.Strsql = "SP_RENAME " + strNewTBL + "," + strTBL;
-                pb.UpdateSql(pb.Strsql, "");
+                pb.Strsql = "EXEC sp_rename @old, @new";
+                PblcDBOPT.ExecParams(pb.Strsql, "@old", strNewTBL, "@new", strTBL);
                 this.Close();
                 string strMessage = "已经完成了字段分列！";
                 string strTitle = "实现分列";
@@ -255,11 +259,12 @@ namespace PelnoVia
         private void MysqlSplit()
         {
             string str = Spliter.Text;
-            char[] delimiterChars = str.ToArray();
+            string[] delimiterChars = { str };
             string strFli = SlctField.Text;
             string strTBL = SlctTB.Text;
             #region 获取分列个数
-            pb.Strsql = "SELECT " + strFli + " FROM " + strTBL + " LIMIT 1000";
+            string fld = PblcDBOPT.QuoteName(strFli);
+            pb.Strsql = "SELECT " + fld + " FROM " + PblcDBOPT.QuoteName(strTBL) + " LIMIT 1000";
             DataTable dt = pb.GetData(pb.Strsql, "", "");
             pb.rs = DataTableQuery.DataTableToRecordset(dt);
             int intCounts = 0;
@@ -267,7 +272,7 @@ namespace PelnoVia
             {
                 if (pb.rs.Fields[0].Value != null)
                 {
-                    string[] words = Convert.ToString(pb.rs.Fields[0].Value).Split(delimiterChars);
+                    string[] words = Convert.ToString(pb.rs.Fields[0].Value).Split(delimiterChars, StringSplitOptions.None);
                     intCounts = Math.Max(intCounts, words.GetUpperBound(0));
                 }
                 pb.rs.MoveNext();
@@ -281,26 +286,27 @@ namespace PelnoVia
             }
             else
             {
-                string strSQL = "SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + 1 + ") AS " + strFli + "1,";
+                // The delimiter is the parameter @d.
+                string strSQL = "SUBSTRING_INDEX(" + fld + ",@d," + 1 + ") AS " + PblcDBOPT.QuoteName(strFli + "1") + ",";
                 for (int i = 1; i < intCounts; i++)
                 {
-                    strSQL += "SUBSTRING(" + strFli + ",CHAR_LENGTH(SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + i +
-                        ")) + CHAR_LENGTH('" + str + "')+1,CHAR_LENGTH(SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + (i + 1) +
-                        "))-CHAR_LENGTH(SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + i + "))-1) AS " + strFli + (i + 1) + ",";
+                    strSQL += "SUBSTRING(" + fld + ",CHAR_LENGTH(SUBSTRING_INDEX(" + fld + ",@d," + i +
+                        ")) + CHAR_LENGTH(@d)+1,CHAR_LENGTH(SUBSTRING_INDEX(" + fld + ",@d," + (i + 1) +
+                        "))-CHAR_LENGTH(SUBSTRING_INDEX(" + fld + ",@d," + i + "))-CHAR_LENGTH(@d)) AS " + PblcDBOPT.QuoteName(strFli + (i + 1)) + ",";
                 }
-                strSQL += "SUBSTRING(" + strFli + ",CHAR_LENGTH(SUBSTRING_INDEX(" + strFli + ",'" + str + "'," + intCounts +
-                    "))+CHAR_LENGTH('" + str + "')+1) AS " + strFli + (intCounts + 1) + ",";
+                strSQL += "SUBSTRING(" + fld + ",CHAR_LENGTH(SUBSTRING_INDEX(" + fld + ",@d," + intCounts +
+                    "))+CHAR_LENGTH(@d)+1) AS " + PblcDBOPT.QuoteName(strFli + (intCounts + 1)) + ",";
                 strSQL = strSQL.Substring(0, strSQL.Length - 1);
                 string strPreColumns = FieldStr.Substring(0, ("," + FieldStr).IndexOf("," + strFli + ",") + strFli.Length);
                 string strNextColumns = FieldStr.Substring(("," + FieldStr).IndexOf("," + strFli + ",") + strFli.Length);
                 if (strNextColumns.Substring(strNextColumns.Length - 1, 1).Equals(","))
                     strNextColumns = strNextColumns.Substring(0, strNextColumns.Length - 1);
                 string strNewTBL = strTBL + pb.RandomStr(12);
-                pb.Strsql = "CREATE TABLE " + strNewTBL + " SELECT " + strPreColumns + "," + strSQL + strNextColumns +
-                    " FROM " + strTBL;
-                pb.UpdateMysql(pb.Strsql, "");
+                pb.Strsql = "CREATE TABLE " + PblcDBOPT.QuoteName(strNewTBL) + " SELECT " + strPreColumns + "," + strSQL + strNextColumns +
+                    " FROM " + PblcDBOPT.QuoteName(strTBL);
+                PblcDBOPT.ExecParams(pb.Strsql, "@d", str);
                 pb.DropTable(strTBL, "", "");
-                pb.Strsql = "ALTER TABLE " + strNewTBL + " RENAME " + strTBL;
+                pb.Strsql = "ALTER TABLE " + PblcDBOPT.QuoteName(strNewTBL) + " RENAME " + PblcDBOPT.QuoteName(strTBL);
                 pb.UpdateMysql(pb.Strsql, "");
                 this.Close();
                 MessageBox.Show("已经完成了字段分列！", "实现分列", MessageBoxButtons.OK);
@@ -310,12 +316,13 @@ namespace PelnoVia
         private void OracleSplit()
         {
             string str = Spliter.Text;
-            char[] delimiterChars = str.ToArray();
+            string[] delimiterChars = { str };
 
             string strFli = SlctField.Text;
             string strTBL = SlctTB.Text;
             #region 获取分列个数
-            pb.Strsql = "SELECT " + strFli + " FROM " + strTBL + " WHERE ROWNUM <= 1000";
+            string fld = PblcDBOPT.QuoteName(strFli);
+            pb.Strsql = "SELECT " + fld + " FROM " + PblcDBOPT.QuoteName(strTBL) + " WHERE ROWNUM <= 1000";
             DataTable dt = pb.GetData(pb.Strsql, "", "");
             pb.rs = DataTableQuery.DataTableToRecordset(dt);
             int intCounts = 0;
@@ -323,7 +330,7 @@ namespace PelnoVia
             {
                 if (pb.rs.Fields[0].Value != null)
                 {
-                    string[] words = Convert.ToString(pb.rs.Fields[0].Value).Split(delimiterChars);
+                    string[] words = Convert.ToString(pb.rs.Fields[0].Value).Split(delimiterChars, StringSplitOptions.None);
                     intCounts = Math.Max(intCounts, words.GetUpperBound(0));
                 }
                 pb.rs.MoveNext();
@@ -337,10 +344,15 @@ namespace PelnoVia
             }
             else
             {
+                // Oracle takes no bind variable in CREATE TABLE, so the delimiter is written as a
+                // literal with its quotes doubled; in the pattern its regex characters are escaped.
+                // The i-th match is the i-th value with the delimiter after it, which REPLACE drops.
+                string lit = str.Replace("'", "''");
+                string pat = Regex.Replace(str, @"[\\^$.|?*+()\[\]{}]", @"\$0").Replace("'", "''");
                 string strSQL = "";
                 for (int i = 1; i <= intCounts + 1; i++)
                 {
-                    strSQL += "REPLACE(REGEXP_SUBSTR(" + strFli + ",'" + str + "+?(" + str + ")?',1," + i + "),'" + str + "','') AS " + strFli + i + ",";
+                    strSQL += "REPLACE(REGEXP_SUBSTR(" + fld + ",'(.*?)(" + pat + "|$)',1," + i + "),'" + lit + "','') AS " + PblcDBOPT.QuoteName(strFli + i) + ",";
                 }
                 strSQL = strSQL.Substring(0, strSQL.Length - 1);
                 string strPreColumns = FieldStr.Substring(0, ("," + FieldStr).IndexOf("," + strFli + ",") + strFli.Length);
@@ -349,10 +361,10 @@ namespace PelnoVia
                     strNextColumns = strNextColumns.Substring(0, strNextColumns.Length - 1);
                 string strNewTBL = "A" + pb.RandomStr(10);
                 pb.Strsql = "CREATE TABLE " + strNewTBL + " AS SELECT " + strPreColumns + "," + strSQL + strNextColumns +
-                    " FROM " + strTBL;
+                    " FROM " + PblcDBOPT.QuoteName(strTBL);
                 pb.UpdateOracle(pb.Strsql, "");
                 pb.DropTable(strTBL, "", "");
-                pb.Strsql = "ALTER TABLE " + strNewTBL + " RENAME TO " + strTBL;
+                pb.Strsql = "ALTER TABLE " + strNewTBL + " RENAME TO " + PblcDBOPT.QuoteName(strTBL);
                 pb.UpdateOracle(pb.Strsql, "");
                 this.Close();
                 MessageBox.Show("已经完成了字段分列！", "实现分列", MessageBoxButtons.OK);
@@ -364,7 +376,7 @@ namespace PelnoVia
         private void FolderPathSplit()
         {
             string str = Spliter.Text;
-            char[] delimiterChars = str.ToArray();
+            string[] delimiterChars = { str };
             string strFli = SlctField.Text;
             string strTBL = SlctTB.Text;
             #region 获取分列个数
@@ -380,7 +392,7 @@ namespace PelnoVia
 
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                string[] words = dt.Rows[i][0].ToString().Split(delimiterChars);
+                string[] words = dt.Rows[i][0].ToString().Split(delimiterChars, StringSplitOptions.None);
                 intCounts = Math.Max(intCounts, words.GetUpperBound(0));
             }
             #endregion
@@ -420,7 +432,7 @@ namespace PelnoVia
                 DataColumn dc = dt.Columns[strFli];
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    string[] words = dt.Rows[i][dc].ToString().Split(delimiterChars);
+                    string[] words = dt.Rows[i][dc].ToString().Split(delimiterChars, StringSplitOptions.None);
                     int upper = Math.Min(words.GetUpperBound(0), intCounts);
                     //upper为写入文件中真实有效的列数 如果分列结果中词语的条数大于系统计算的分列个数
                     //那么该条系统将自动舍弃大于分列个数的分列结果

@@ -355,6 +355,10 @@ namespace PelnoVia
                                 }
                                 lftdtlen = new char[Convert.ToInt32(cptb.Compute(trpos, ""))];
                             }
+                            else if (lftdtlen == null)
+                            {
+                                lftdtlen = new char[Convert.ToInt32(cptb.Compute(trpos, ""))];
+                            }
                             if (cmptype.Equals("Left"))
                             {
                                 if (lftdtlen.Length > s2.Length)
@@ -652,6 +656,10 @@ namespace PelnoVia
                                     int i3 = s2.ToString().IndexOf(regstr2) + 1;
                                     trpos = trpos.Insert(x, i3.ToString());
                                 }
+                                lftdtlen = new char[Convert.ToInt32(cptb.Compute(trpos, ""))];
+                            }
+                            else if (lftdtlen == null)
+                            {
                                 lftdtlen = new char[Convert.ToInt32(cptb.Compute(trpos, ""))];
                             }
                             if (cmptype.Equals("Left"))

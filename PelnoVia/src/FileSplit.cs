@@ -142,7 +142,11 @@ namespace PelnoVia
             }
             // Needs an open form named "EditTable"; its sbdic holds the loaded pages keyed from 1.
             EditTable editTable = (EditTable)Application.OpenForms["EditTable"];
-            _ = editTable.sbdic.Count;
+            if (editTable.sbdic == null || startPage < 1 || endPage > editTable.sbdic.Count)
+            {
+                MessageBox.Show("页数应在1到" + (editTable.sbdic == null ? 0 : editTable.sbdic.Count) + "之间", "填写页数", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return;
+            }
             StringBuilder newSb = new StringBuilder();
             // The header is added only when the range starts after page 1. A range starting at
             // page 1 is copied as is.
@@ -257,9 +261,10 @@ namespace PelnoVia
                                 pn = string.Concat(array);
                             }
                             DataTrans.StringBilderToFile(sb, PblcVar.Folder + pn, pb.CsvEncoding());
+                            sb.Clear();
                             if (!IgnoreFlds.Checked)
                             {
-                                sb.Append(editTable.flds);
+                                sb.Append(editTable.flds + "\r\n");
                             }
                             filecount++;
                             // Progress is shown in the title bar. For example, 1 of 4 files gives

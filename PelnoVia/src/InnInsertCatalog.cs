@@ -190,9 +190,23 @@ namespace PelnoVia
         private void DltCatalog_Click(object sender, EventArgs e)
         {
             app.DisplayAlerts = false; // 关闭警告框
-            var Ws = app.ActiveWorkbook.Sheets[innerCellTxt.Text]; // 取到放置目录的工作表位置
-            // Clears contents and formats of the used range but keeps the sheet itself.
-            Ws.UsedRange.Clear(); // 清除该工作表内容
+            if (newATB.Checked == true) // 目录在新建的工作表上
+            {
+                var Ws = app.ActiveWorkbook.Sheets[newTbName.Text]; // 取到放置目录的工作表位置
+                // Clears contents and formats of the used range but keeps the sheet itself.
+                Ws.UsedRange.Clear(); // 清除该工作表内容
+            }
+            else if (app.ActiveWorkbook.Worksheets.Count > 1) // 目录在当前工作表上：只清除目录所在的单元格
+            {
+                // The names stand below the chosen cell as CtExsSheet wrote them (two rows below when
+                // a top row was inserted), one for each other sheet; the back button at placeCell.
+                Worksheet ws = app.ActiveSheet;
+                ws.Range[innerCellTxt.Text].Offset[InsertTopRow.Checked ? 2 : 1, 0].Resize[app.ActiveWorkbook.Worksheets.Count - 1, 1].Clear();
+                if (BackButton.Checked == true)
+                {
+                    ws.Range[placeCell.Text].Clear();
+                }
+            }
             app.DisplayAlerts = true;//重新开启Excel警告框
             MessageBox.Show("目录删除成功！", "成功提醒",
                 MessageBoxButtons.OK, MessageBoxIcon.Asterisk); // 结果提示

@@ -88,9 +88,9 @@ namespace PelnoVia
                         strLine = "";
                         for (int j = 1; j <= m_columncountR; j++)
                         {
-                            // Values are joined with commas without quoting, so a value containing
-                            // a comma or line break adds fields or rows.
-                            strLine = strLine + myValues.GetValue(i, j) + ",";
+                            // Values are joined with commas; a value holding a comma, quote or line
+                            // break is quoted as a CSV field.
+                            strLine = strLine + DataTrans.Field(Convert.ToString(myValues.GetValue(i, j)), ",") + ",";
                         }
                         strLine = strLine.Substring(0, strLine.Length - 1);
                         m_strBuilder.AppendLine(strLine);
@@ -107,7 +107,7 @@ namespace PelnoVia
             else
             {
                 // A single cell is appended without a trailing line break.
-                m_strBuilder.Append(PblcDBOPT.GetString(rgi));
+                m_strBuilder.Append(DataTrans.Field(PblcDBOPT.GetString(rgi), ","));
                 File.AppendAllText(PblcVar.Folder + tbnm, m_strBuilder.ToString(), pb.CsvEncoding());
             }
             MessageBox.Show("数据插入完毕！", "插入进度", MessageBoxButtons.OK);

@@ -61,6 +61,7 @@ namespace PelnoVia
             char[] cs = ",".ToCharArray();
             char[] fgf = "\\".ToCharArray();
             dic.Clear();
+            dicw.Clear();
             foreach (Range range2 in range)
             {
                 string str = "";
@@ -286,7 +287,16 @@ namespace PelnoVia
             StreamReader sr = null;
             if (strs[1].Equals("Post"))
             {
-                sr = PostResponse(url, strs[2], encode);
+                try
+                {
+                    sr = PostResponse(url, strs[2], encode);
+                }
+                catch (Exception)
+                {
+                    // PostResponse has shown the error; Signal keeps the countdown balanced.
+                    handler.Signal();
+                    return;
+                }
             }
             else
             {
@@ -312,8 +322,18 @@ namespace PelnoVia
                 }
 
             }
-            doc.Load(sr);
-            sr.Close();
+            try
+            {
+                // sr is null when the post got no success status.
+                doc.Load(sr);
+                sr.Close();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                handler.Signal();
+                return;
+            }
 
             for (int i = 0; i < values.Length; i++)
             {

@@ -25,7 +25,7 @@ namespace PelnoVia
             Microsoft.Office.Interop.Excel.Range table = null;
             // With a multi-cell selection, only the part inside the used range is scanned.
             // Otherwise the used part of column A is scanned. If there is no overlap, Intersect
-            // gives null.
+            // gives null and nothing is picked.
             if (app.Selection.Cells.Count > 1)
             {
                 table = app.Intersect(app.Selection, activeSht.UsedRange);
@@ -33,6 +33,11 @@ namespace PelnoVia
             else
             {
                 table = app.Intersect(activeSht.UsedRange, activeSht.Range["A:A"]);
+            }
+            if (table == null)
+            {
+                MessageBox.Show("所选单元格全部为空", "数据不规范", MessageBoxButtons.OK);
+                return;
             }
             Microsoft.Office.Interop.Excel.Range rng = null;
             string tem_re1 = @"^\d+$";
@@ -182,12 +187,13 @@ namespace PelnoVia
                         
                     }
                 }
-                if (isValidCell)
+                // A cell whose move would go above row 1 has no cell to collect and is skipped.
+                if (isValidCell && cel.Row + tem_move >= 1)
                 {
                     if (rng == null)
                     {
                         // Offset moves the collected cell up (negative) or down (positive) by the
-                        // chosen row count. A move that goes above row 1 makes Offset throw.
+                        // chosen row count.
                         rng = cel.Offset[tem_move, 0];
                     }
                     else
@@ -282,12 +288,14 @@ namespace PelnoVia
         {
             currentTime = DateTime.Now;
             // Turning the timer off before the jobs stops a new tick from starting while a run is
-            // still busy. It is turned back on in the finally block only when StillLoop is "true".
+            // still busy. A tick that comes too early turns it back on at once; after a run it is
+            // turned back on in the finally block only when StillLoop is "true".
             OntimeWork.Enabled = false;  // this is here to stop more timer events occurring while were busy,
                                          // in case it takes more than 1 minute to perform the below tasks
 
             if (!DoesPrgContinue())
             {
+                OntimeWork.Enabled = true;
                 return;
             }
             try

@@ -125,6 +125,7 @@ namespace Microsoft.Office.Interop.Excel
         {
             int dr = CellValue.IsMissing(RowOffset) ? 0 : ToInt(RowOffset);
             int dc = CellValue.IsMissing(ColumnOffset) ? 0 : ToInt(ColumnOffset);
+            if (Areas.Any(a => a.R1 + dr < 1 || a.C1 + dc < 1)) throw Errors.Com("Application-defined or object-defined error");
             return new Range(Sheet, Areas.Select(a => new Rect(a.R1 + dr, a.C1 + dc, a.R2 + dr, a.C2 + dc)).ToList(), kind);
         }
 
