@@ -241,8 +241,7 @@ namespace PelnoVia
                 pb.Strsql = "SELECT " + strPreColumns + "," + strSQL + strLastColumns + " INTO " + PblcDBOPT.QuoteName(strNewTBL) + " FROM " + PblcDBOPT.QuoteName(strTBL);
                 PblcDBOPT.ExecParams(pb.Strsql, "@d", str);
                 pb.DropTable(strTBL, "", "");
-                pb.Strsql = "EXEC sp_rename @old, @new";
-                PblcDBOPT.ExecParams(pb.Strsql, "@old", strNewTBL, "@new", strTBL);
+                PblcDBOPT.RenameTable(strNewTBL, strTBL);
                 this.Close();
                 string strMessage = "已经完成了字段分列！";
                 string strTitle = "实现分列";
@@ -306,8 +305,7 @@ namespace PelnoVia
                     " FROM " + PblcDBOPT.QuoteName(strTBL);
                 PblcDBOPT.ExecParams(pb.Strsql, "@d", str);
                 pb.DropTable(strTBL, "", "");
-                pb.Strsql = "ALTER TABLE " + PblcDBOPT.QuoteName(strNewTBL) + " RENAME " + PblcDBOPT.QuoteName(strTBL);
-                pb.UpdateMysql(pb.Strsql, "");
+                PblcDBOPT.RenameTable(strNewTBL, strTBL);
                 this.Close();
                 MessageBox.Show("已经完成了字段分列！", "实现分列", MessageBoxButtons.OK);
             }
