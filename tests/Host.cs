@@ -56,6 +56,8 @@ namespace Tests
             thread.Start();
             ready.WaitOne();
             if (failed != null) throw new InvalidOperationException("The host did not start", failed);
+            // The message loop ends before the runner unloads the domain, so no paint on the UI thread is cut off.
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => { form.BeginInvoke((MethodInvoker)Application.ExitThread); thread.Join(5000); };
             anchor = form;
             Excel = excel;
             AddIn = addIn;
